@@ -1,0 +1,18 @@
+namespace CameraTEst
+{
+    using System;
+    using System.Windows.Forms;
+
+    static class Program
+    {
+        /// <summary>
+        /// 해당 애플리케이션의 주 진입점입니다.
+        /// </summary>
+        [MTAThread]
+        static void Main()
+        {
+            // The Form1 constructor opens the camera before this call shows the form.
+            Application.Run(new Form1());
+        }
+    }
+}
