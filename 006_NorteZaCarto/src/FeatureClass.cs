@@ -74,7 +74,7 @@ namespace NorteZa.Carto
 			else if (Filter.Type == FilterType.SpatialFilter)
 			{
 				ISpatialFilter pSpatialFilter = (ISpatialFilter)Filter;
-				if (pSpatialFilter.Geometry.Type == GeometryType.GeomDot)
+				if (pSpatialFilter.Geometry.Type == GeometryType.Point)
 				{
 					IPoint pPoint=(IPoint)pSpatialFilter.Geometry;
 					POINTD vtPoint=new POINTD();
@@ -83,7 +83,7 @@ namespace NorteZa.Carto
 					// In pixel mode the point is screen coordinates, so it is converted to map
 					// units and the buffer is scaled by the display scale; for example a buffer of
 					// 3 at scale 10 searches 30 map units.
-					if (pSpatialFilter.QType == SpatialQueryType.SQT_PIXEL)
+					if (pSpatialFilter.QType == QueryType.Pixel)
 					{
 						int iMap = VC.KWG_LAYER_GET_MAP(Class.InPtr);
 						// A layer not attached to a map has no display condition, so a pixel query
@@ -117,11 +117,11 @@ namespace NorteZa.Carto
 						}
 					}
 				}
-				else if (pSpatialFilter.Geometry.Type == GeometryType.GeomPolygon)
+				else if (pSpatialFilter.Geometry.Type == GeometryType.Polygon)
 				{
 					IPolygon pPolygon = (IPolygon)pSpatialFilter.Geometry;
 					POINTD[] vtPoint = new POINTD[pPolygon.PointCount];
-					if (pSpatialFilter.QType == SpatialQueryType.SQT_PIXEL)
+					if (pSpatialFilter.QType == QueryType.Pixel)
 					{
 						int iMap = VC.KWG_LAYER_GET_MAP(Class.InPtr);
 						int iDis = VC.KWG_MAP_GET_DISPLAYCONDITION(iMap);
@@ -210,25 +210,25 @@ namespace NorteZa.Carto
 					case 1:
 					case 11:
 					case 21:
-						return GeometryType.GeomDot;
+						return GeometryType.Point;
 
 					case 3:
 					case 13:
 					case 23:
-						return GeometryType.GeomPolyline;
+						return GeometryType.Polyline;
 
 					case 5:
 					case 15:
 					case 25:
-						return GeometryType.GeomPolygon;
+						return GeometryType.Polygon;
 
 					case 8:
 					case 18:
 					case 28:
-						return GeometryType.GeomMultiPoint;
+						return GeometryType.MultiPoint;
 
 					default:
-						return GeometryType.GeomNull;
+						return GeometryType.NotGeometry;
                 }
 			}
 		}

@@ -81,7 +81,7 @@ namespace NorteZa.Carto
 		/// 就是我们将在下面要解释的“专题图的风格”。寻求一种合适的办法是地图表达的进一步艰难环节，
 		/// 需要空间分析人员与专题规划员的分工合作。
 		/// </remarks>
-		NorteZa.Carto.Render.IFeatureLayerRender IFeatureLayer.Render
+		NorteZa.Carto.IFeatureLayerRender IFeatureLayer.Render
 		{
 			get
 			{

@@ -69,13 +69,13 @@ namespace NorteZa.Carto
 		{
 			switch(geotype)
 			{
-				case NorteZa.Geometry.GeometryType.GEOMETRYTYPE_POINT:
+				case NorteZa.Geometry.GeometryType.Point:
 					return (int)SyteLin.NorteZa.WinAPI.VC.Imp.GEOTYPE.GT_POINT;
-				case NorteZa.Geometry.GeometryType.GEOMETRYTYPE_POLYLINE:
+				case NorteZa.Geometry.GeometryType.Polyline:
 					return (int)SyteLin.NorteZa.WinAPI.VC.Imp.GEOTYPE.GT_POLYLINE;
-				case NorteZa.Geometry.GeometryType.GEOMETRYTYPE_POLYGON:
+				case NorteZa.Geometry.GeometryType.Polygon:
 					return (int)SyteLin.NorteZa.WinAPI.VC.Imp.GEOTYPE.GT_POLYGON;
-				case NorteZa.Geometry.GeometryType.GEOMETRYTYPE_ANNOTATION:
+				case NorteZa.Geometry.GeometryType.Annotation:
 					return (int)SyteLin.NorteZa.WinAPI.VC.Imp.GEOTYPE.GT_ANNOTATION;
 					default:
 					// An unknown geometry type is sent to native code as 0.

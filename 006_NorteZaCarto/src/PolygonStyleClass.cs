@@ -29,7 +29,7 @@ namespace NorteZa.Carto
 		{
 			get
 			{
-				return NorteZa.Style.StyleType.STYLETYPE_POLYGON;
+				return NorteZa.Style.StyleType.PolygonStyle;
 			}
 		}
 

@@ -124,7 +124,7 @@ namespace NorteZa.Carto
 		{
 			get
 			{
-				return NorteZa.Style.StyleType.STYLETYPE_LINE;
+				return NorteZa.Style.StyleType.PolylineStyle;
 			}
 		}
 

@@ -29,7 +29,11 @@ namespace NorteZa.CoordinateSystem
         /// <summary>
         ///自定义椭球
         /// </summary>
-        Custom = 4
+        Custom = 4,
+        /// <summary>
+        ///Korean TM (Bessel 1841)
+        /// </summary>
+        KoreanTM = 5
     };
     /// <summary>
     ///坐标系接口

@@ -20,7 +20,11 @@ namespace NorteZa.CoordinateSystem
         /// <summary>
         ///6度投影
         /// </summary>
-        Gauss6 = 2
+        Gauss6 = 2,
+        /// <summary>
+        ///Korean TM middle belt (CM 127E)
+        /// </summary>
+        Mid = 4
     }
 
     /// <summary>

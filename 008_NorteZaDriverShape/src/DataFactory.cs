@@ -166,7 +166,7 @@ namespace NorteZa.Driver.Shape
         {
             // Only shape layers carry a native pointer that the shapefile copy routine accepts.
             // Any other layer type returns false without a native call.
-            if (fClass.FeatureClassType != FeatureClassType.Shape)
+            if (fClass.FeatureClassType != FeatureClassType.ShapeLayer)
             {
                 return false;
             }

@@ -31,7 +31,11 @@ namespace NorteZa.Geometry
         /// <summary>
         /// 封套
         /// </summary>
-        Envelope = 5
+        Envelope = 5,
+        Annotation = 6,
+        AnyGeometry = 7,
+        GeometryBag = 8,
+        GeometryCollection = 9
     }
 
     /// <summary>
