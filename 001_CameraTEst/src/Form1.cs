@@ -92,6 +92,7 @@ namespace CameraTEst
                     {
                         MessageBox.Show("사진 촬영을 취소 합니다");
                         this.Close();
+                        return filename;
                     }
                     filename = cameraCaptureDlg.FileName;
 
@@ -105,7 +106,7 @@ namespace CameraTEst
                     }
                     catch
                     {
-                         ;
+                         throw;
                     }
                     try
                     {
@@ -118,7 +119,7 @@ namespace CameraTEst
                     }
                     FilePath = path;
                     pictureBox1.SizeMode = PictureBoxSizeMode.StretchImage;
-                    pictureBox1.Image = new Bitmap(path);
+                    pictureBox1.Image = new Bitmap(new MemoryStream(File.ReadAllBytes(path)));
                 }
                 else
                 {
@@ -146,16 +147,16 @@ namespace CameraTEst
         {
             StringBuilder pathBuilder = new StringBuilder(256);
 
-            //39 is SHGetSpecialFolderPath's MyPictures
-            SHGetSpecialFolderPath(IntPtr.Zero, pathBuilder, 39, false);
+            //My Pictures (SHGetSpecialFolderPath's 39 on the device)
+            pathBuilder.Append(Environment.GetFolderPath(Environment.SpecialFolder.MyPictures));
 
             //On some PocketPCs, the call fails so try it on another way.
             //And on others, the SHGetSpecialFolderPath doesn't work
             //so try it on the second way.
-            //5 is SHGetSpecialFolderPath's MyDocuments
+            //My Documents (SHGetSpecialFolderPath's 5 on the device)
             if (string.IsNullOrEmpty(pathBuilder.ToString()))
             {
-                SHGetSpecialFolderPath(IntPtr.Zero, pathBuilder, 5, false);
+                pathBuilder.Append(Environment.GetFolderPath(Environment.SpecialFolder.Personal));
 
                 if (string.IsNullOrEmpty(pathBuilder.ToString()))
                 {

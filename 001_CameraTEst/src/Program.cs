@@ -12,7 +12,10 @@ namespace CameraTEst
         static void Main()
         {
             // The Form1 constructor opens the camera before this call shows the form.
-            Application.Run(new Form1());
+            // A cancelled or failed first capture has closed (disposed) the form already.
+            Form1 form = new Form1();
+            if (!form.IsDisposed)
+                Application.Run(form);
         }
     }
 }

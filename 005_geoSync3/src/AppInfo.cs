@@ -1,6 +1,4 @@
-using geoSync3;
 using NorteZa.Carto;
-using NorteZa.CoordinateSystem;
 
 namespace geoSync3
 {

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace geoSync3
 {
     /// <summary>
-    /// Platform-invoke wrapper around the ChooseColor common dialog.
+    /// Wrapper around the ChooseColor common dialog, shown through System.Windows.Forms.ColorDialog.
     /// </summary>
     public sealed class ColorDialog
     {
@@ -54,10 +54,17 @@ namespace geoSync3
             IntPtr lpTemplateName;
         }
 
-        [DllImport("commdlg.dll", EntryPoint = "ChooseColor", CharSet = CharSet.Unicode)]
-        public static extern bool CreateColorDialog(CHOOSECOLOR chooseColor);
+        public static bool CreateColorDialog(CHOOSECOLOR chooseColor)
+        {
+            // ChooseColor, shown through System.Windows.Forms.ColorDialog; the result is 0x00BBGGRR.
+            System.Windows.Forms.ColorDialog dlg = new System.Windows.Forms.ColorDialog();
+            dlg.AnyColor = true;
+            dlg.Color = System.Drawing.ColorTranslator.FromWin32(chooseColor.rgbResult);
+            if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK) return false;
+            chooseColor.rgbResult = System.Drawing.ColorTranslator.ToWin32(dlg.Color);
+            return true;
+        }
 
-        [DllImport("coredll.dll", CharSet = CharSet.Unicode, SetLastError = true)]
-        public static extern IntPtr GetActiveWindow();
+        public static IntPtr GetActiveWindow() { return IntPtr.Zero; }
     }
 }

@@ -1,4 +1,3 @@
-using NorteZa.MapControls;
 using NorteZa.MapControls.Tools;
 using NorteZa.Carto;
 

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using System.Windows.Forms;
 using System.Drawing;
 using NorteZa.Geometry;
 using NorteZa.MapControls;
-using NorteZa.Symbol;
 using NorteZa.Carto;
 using System.Threading;
 

@@ -25,8 +25,8 @@ namespace geoSync3
             _mapcontrol = mapcontrol;
             _gpsConnect = gpsConnect;
             linepoint = new List<IPoint>();
-            locationimage = new Bitmap(@"\\Program Files\\geoSync3\\location.png");
-            position = new Bitmap(@"\\Program Files\\geoSync3\\position.bmp");
+            locationimage = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(@"\\Program Files\\geoSync3\\location.png")));
+            position = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(@"\\Program Files\\geoSync3\\position.bmp")));
         }
         Image position = null;
         /// <summary>

@@ -1,11 +1,7 @@
 using System.Collections.Generic;
-using NorteZa.Carto;
 using NorteZa.Geometry;
 using NorteZa.MapControls;
 using System.Drawing;
-using Microsoft.WindowsCE.Forms;
-using System.Drawing.Drawing2D;
-using System;
 
 namespace geoSync3
 {
@@ -38,7 +34,7 @@ namespace geoSync3
             this._Type = Type;
             this.NameIndex = 0;
             this.isMouseDown = false;
-            pointimag = new Bitmap(@"\\Program Files\\geoSync3\\point.bmp");
+            pointimag = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(@"\\Program Files\\geoSync3\\point.bmp")));
         }
         /// <summary>
         /// 删除顶点

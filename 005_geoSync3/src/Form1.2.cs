@@ -1,24 +1,14 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Threading;
-using System.Drawing.Imaging;
-using geoGPS;
-using System.Data.OleDb;
 
-using NorteZa.MapControls;
 using NorteZa.MapControls.Tools;
 using NorteZa.Carto;
 using NorteZa.Geometry;
-using NorteZa.Display;
 using NorteZa.CoordinateSystem;
 using NorteZa;
-using NorteZa.Swap;
 
 using KalmanDriver;
-using ValreFen;
-using geoGPS.Class;
-using Microsoft.Win32;
 
 namespace geoSync3
 {
@@ -58,7 +48,6 @@ namespace geoSync3
         }
 
 
-        public delegate void dele_Zoom_In_Quick();
 
         private void Zoom_In_Quick_dele()
         {
@@ -427,7 +416,6 @@ namespace geoSync3
             }
         }
 
-        NorteZa.Geometry.IColor m_selectedColor = null;
         private void Layer_Setting_Click(object sender, EventArgs e)
         {
             FrmLayers layer = new FrmLayers(mapControl1, sc, mainindex);
@@ -665,7 +653,6 @@ namespace geoSync3
             }
             checkNME = gpsConnect.checkNMEA; //NMEA 체크 읽어오기
         }
-        bool check_P = false;
 
         private void Gps_Connect_Click(object sender, EventArgs e)
         {
@@ -733,17 +720,11 @@ namespace geoSync3
 
         #region polyline_start2
         //이동 경로 그리기를 시작하는 코드
-        int count2 = 0;
-        int firest;
         NorteZa.Carto.IFeature featx;
 
         #region GPS POLYLINE 생성
         NorteZa.Geometry.IPointCollection ptColl;
         public delegate void MapClearGeometryMemory();
-        public delegate void MapCenterAtEvent(IPoint pt);
-        public delegate void MapDrawPointEvent(IPoint pt, string value);
-        public delegate void MapClickGPSPointEvent();
-        public delegate void MapDrawGPSPointEvent();
         public delegate void MapClearSpot();
         public delegate void MapZoomInAtEvent(double x, double y);
         #endregion
@@ -1100,7 +1081,6 @@ namespace geoSync3
             }
         }
 
-        int feat_name_count = 0;
         private void Quick_quickmark_stop()
         {
             if (GPStd != null)
@@ -1142,7 +1122,7 @@ namespace geoSync3
             // layer may not have them.
             for (int n = 0; n < draw_point_point.Count; n++)
             {
-                feat = ((IFeatureLayer)layerControlForCombox1.GetLayer()).Class.CreateFeature();
+                feat = ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).CreateFeature();
                 arra_ipoint[n] = draw_point_point[n];
                 IPoint tmpipoint = new PointClass();
                 tmpipoint.X = arra_ipoint[n].X;

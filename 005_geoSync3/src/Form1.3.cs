@@ -1,18 +1,9 @@
 using System;
 using System.Drawing;
-using System.Windows.Forms;
 using System.Collections.Generic;
-using geoGPS;
-using geoHelpers;
-using Microsoft.WindowsMobile.Status;
 
-using NaviControl;
-using NorteZa.Driver;
 using NorteZa.Geometry;
-using NorteZa.MapControls;
-using NorteZa.Style;
 using NorteZa.Carto;
-using NorteZa.Base;
 
 namespace geoSync3
 {
@@ -51,7 +42,7 @@ namespace geoSync3
 
             for (int i = 0; i < draw_point_point.Count; i++)
             {
-                this.feat = this.layerControlForCombox1.GetLayer().Class.CreateFeature();
+                this.feat = ((IFeatureClass)this.layerControlForCombox1.GetLayer().Class).CreateFeature();
                 arra_ipoint[i] = draw_point_point[i];
 
                 feat_name_count++;
@@ -81,8 +72,8 @@ namespace geoSync3
 
             // The features are saved one by one above; SaveEdit commits them to the layer and
             // Compress then runs on the layer's class.
-            this.layerControlForCombox1.GetLayer().Class.SaveEdit();
-            this.layerControlForCombox1.GetLayer().Class.Compress();
+            ((IFeatureClass)this.layerControlForCombox1.GetLayer().Class).SaveEdit();
+            ((IFeatureClass)this.layerControlForCombox1.GetLayer().Class).Compress();
             // The survey thread is aborted before the basic thread starts, so two threads never
             // feed the map at once; an abort failure is ignored so the restart still happens.
             if (GPStd != null)
@@ -733,7 +724,7 @@ namespace geoSync3
 
             if (this.checkSub == true)
             {
-                if (this.MAPR == true)
+                if (MAPR == true)
                 {
                     if (this.pointC == 1)
                     {
@@ -792,7 +783,7 @@ namespace geoSync3
             // receiver's course.
             if (this.checkSub == false)
             {
-                if (this.MAPR == true)
+                if (MAPR == true)
                 {
                     IEnvelope e = this.mapControl1.Map.Envelope;
                     double mapMaxX, mapMaxY, mapMinX, mapMinY;
@@ -809,7 +800,7 @@ namespace geoSync3
                 }
             }
             this.mapControl1.DrawImage(locationimage, da.X - 15, da.Y - 15, 30, 30, Color.White);
-            if (this.MAPR == true)
+            if (MAPR == true)
             {
                 // In rotating mode CenterAt gets the screen pixel position of the fix, which
                 // MapToScreen returned, not map coordinates.

@@ -1,15 +1,9 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using geoGPS;
 using NorteZa.Carto;
-using NorteZa.Carto.Styles;
-using NorteZa.CoordinateSystem;
 using NorteZa.Geometry;
-using NorteZa.MapControls;
 using System.Threading;
-using geoSync3;
-using Microsoft.WindowsMobile.Forms;
 
 namespace geoSync3
 {
@@ -105,7 +99,7 @@ namespace geoSync3
                     // In line style every point becomes its own feature in the layer chosen in the
                     // combo box. Fields 0 to 2 hold count, name and memo, field 4 the icon name
                     // and field 5 the converted time. Field 3 is left untouched.
-                    feat = ((IFeatureLayer)layerControlForCombox1.GetLayer()).Class.CreateFeature();
+                    feat = ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).CreateFeature();
                     feat.SetValue(0, feat_name_count);
                     feat.SetValue(1, feat_name);
                     feat.SetValue(2, feat_memo);
@@ -127,7 +121,7 @@ namespace geoSync3
                     // written as soon as it is taken.
                     feat.Save();
                     Thread.Sleep(0);
-                    ((IFeatureLayer)layerControlForCombox1.GetLayer()).Class.SaveEdit();
+                    ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
                 }
                 start_th = true;
             }
@@ -292,7 +286,7 @@ namespace geoSync3
                                 }
                                 feat.Shape = ptColl;
                                 feat.Save();
-                                ((IFeatureLayer)layerControlForCombox1.GetLayer()).Class.SaveEdit();
+                                ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
                             }
                             else
                             {
@@ -311,7 +305,7 @@ namespace geoSync3
                                 }
                                 feat.Shape = ptColl;
                                 feat.Save();
-                                ((IFeatureLayer)layerControlForCombox1.GetLayer()).Class.SaveEdit();
+                                ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
                             }
                         }
                         else if (ptColl.PointCount > 3)
@@ -332,7 +326,7 @@ namespace geoSync3
                                     exception = exception8;
                                 }
                                 feat2.Save();
-                                ((IFeatureLayer)layerControlForCombox1.GetLayer()).Class.SaveEdit();
+                                ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
                             }
                             else
                             {
@@ -350,7 +344,7 @@ namespace geoSync3
                                     exception = exception9;
                                 }
                                 feat2.Save();
-                                ((IFeatureLayer)layerControlForCombox1.GetLayer()).Class.SaveEdit();
+                                ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
                             }
                         }
                     }
@@ -402,7 +396,7 @@ namespace geoSync3
                                 }
                                 feat.Shape = ptColl;
                                 feat.Save();
-                                ((IFeatureLayer)layerControlForCombox1.GetLayer()).Class.SaveEdit();
+                                ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
                             }
                             else
                             {
@@ -421,7 +415,7 @@ namespace geoSync3
                                 }
                                 feat.Shape = ptColl;
                                 feat.Save();
-                                ((IFeatureLayer)layerControlForCombox1.GetLayer()).Class.SaveEdit();
+                                ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
                             }
                         }
                         else if (ptColl.PointCount > 4)
@@ -442,7 +436,7 @@ namespace geoSync3
                                     exception = exception13;
                                 }
                                 feat2.Save();
-                                ((IFeatureLayer)layerControlForCombox1.GetLayer()).Class.SaveEdit();
+                                ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
                             }
                             else
                             {
@@ -460,7 +454,7 @@ namespace geoSync3
                                     exception = exception14;
                                 }
                                 feat2.Save();
-                                ((IFeatureLayer)layerControlForCombox1.GetLayer()).Class.SaveEdit();
+                                ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
                             }
                         }
                     }

@@ -5,16 +5,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 using NorteZa.Carto;
-using NorteZa.Driver.Qst;
 using NorteZa.Geometry;
-using NorteZa.MapControls;
 using NorteZa.MapControls.Tools;
-using NorteZa.Style;
-using GLIBRARY;
-using geoGPS;
-using NorteZa.Service.ISS;
-using geoHelp;
-using Message = KalmanDriver.Message; 
 #endregion
 
 namespace geoSync3
@@ -326,7 +318,7 @@ namespace geoSync3
 
         private void Create_Project_Click(object sender, System.EventArgs e)
         {
-            pointimag = new Bitmap("\\\\\\\\\\\\Program Files\\\\geoSync3\\\\point.bmp");
+            pointimag = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes("\\\\\\\\\\\\Program Files\\\\geoSync3\\\\point.bmp")));
             RA = new RotationAngle();
             if (check_Grid)
             {

@@ -5,20 +5,10 @@ using System.Threading;
 
 
 //My custom Imports
-using NorteZa;
 using NorteZa.MapControls;
 using NorteZa.MapControls.Tools;
-using GeoSurvey;
 using NorteZa.Carto;
 using NorteZa.Geometry;
-using NorteZa.DataSources;
-using NorteZa.DataSources.Providers;
-using Microsoft.WindowsCE.Forms;
-using PocketGPS;
-using geoSync3_helper;
-using Microsoft.WindowsMobile.Status;
-using GpsItest;
-using geoSync3;
 
 namespace geoSync3
 {
@@ -764,15 +754,15 @@ namespace geoSync3
                 Quick_Cam.Image = geoSync3.Properties.Resources.ObjectInformation_down;
                 switch (f.GeometryType)
                 {
-                    case GeometryType.POINT:
+                    case GeometryType.Point:
                         mouse_state.Image = geoSync3.Properties.Resources.mouse_point_locate;
                         break;
 
-                    case GeometryType.POLYLINE:
+                    case GeometryType.Polyline:
                         mouse_state.Image = geoSync3.Properties.Resources.mouse_measure_length;
                         break;
 
-                    case GeometryType.POLYGON:
+                    case GeometryType.Polygon:
                         mouse_state.Image = geoSync3.Properties.Resources.mouse_measure_area;
                         break;
                 }
@@ -817,15 +807,15 @@ namespace geoSync3
                 Quick_Cam.Image = geoSync3.Properties.Resources.ObjectInformation_down;
                 switch (f.GeometryType)
                 {
-                    case GeometryType.POINT:
+                    case GeometryType.Point:
                         mouse_state.Image = geoSync3.Properties.Resources.mouse_point_locate;
                         break;
 
-                    case GeometryType.POLYLINE:
+                    case GeometryType.Polyline:
                         mouse_state.Image = geoSync3.Properties.Resources.mouse_measure_length;
                         break;
 
-                    case GeometryType.POLYGON:
+                    case GeometryType.Polygon:
                         mouse_state.Image = geoSync3.Properties.Resources.mouse_measure_area;
                         break;
                 }

@@ -1,11 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Resources;
 using System.Collections.Generic;
-using Microsoft.WindowsMobile.Status;
-using Microsoft.WindowsMobile.Forms;
-using Microsoft.WindowsCE.Forms;
 
 
 namespace geoSync3
@@ -833,9 +829,9 @@ namespace geoSync3
 
         private void layerControlForCombox1_LayerControlEvent_1(object sender, NorteZa.MapControls.LayerControlEventArgs e)
         {
-            // Zooming to a layer's visible extent needs a full map refresh, so the overlays are
+            // A layer shown or hidden needs a full map refresh, so the overlays are
             // drawn again on the new view.
-            if (e.Action == NorteZa.MapControls.LayerControlAction.ZoomToVisitable)
+            if (e.Action == NorteZa.MapControls.LayerControlAction.LayerVisibleChanged)
                 mapControl1.MapRefresh();
 
         }

@@ -1,15 +1,8 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
-using NaviControl;
 
-using NorteZa.CoordinateSystem.Projection;
-using NorteZa.CoordinateSystem;
 using NorteZa.MapControls;
-using NorteZa.MapControls.Tool;
 
-using HiGPS;
-using Microsoft.WindowsMobile.Status;
 
 namespace geoSync3
 {
@@ -864,5 +857,109 @@ namespace geoSync3
 			this.ResumeLayout(false);
 		}
 		#endregion
+
+		private System.Windows.Forms.MainMenu mainMenu1;
+		private System.Windows.Forms.MenuItem menuItem1;
+		private System.Windows.Forms.MenuItem Create_Project;
+		private System.Windows.Forms.MenuItem Project_Load;
+		private System.Windows.Forms.MenuItem ProjectRemove;
+		private System.Windows.Forms.MenuItem menuItem14;
+		private System.Windows.Forms.MenuItem BackMapOpen;
+		private System.Windows.Forms.MenuItem Layer_Remove;
+		private System.Windows.Forms.MenuItem Layer_Setting;
+		private System.Windows.Forms.MenuItem menuItem15;
+		private System.Windows.Forms.MenuItem Program_Quit;
+		private System.Windows.Forms.MenuItem menuItem2;
+		private System.Windows.Forms.MenuItem continue_feature;
+		private System.Windows.Forms.MenuItem Survey_Start;
+		private System.Windows.Forms.MenuItem Survey_Pause;
+		private System.Windows.Forms.MenuItem Offset_Set;
+		private System.Windows.Forms.MenuItem Survey_Stop;
+		private System.Windows.Forms.MenuItem menuItem3;
+		private System.Windows.Forms.MenuItem Shape_Select;
+		private System.Windows.Forms.MenuItem select_cancel;
+		private System.Windows.Forms.MenuItem Shape_Edit;
+		private System.Windows.Forms.MenuItem Shape_Del;
+		private System.Windows.Forms.MenuItem Draw_Object;
+		private System.Windows.Forms.MenuItem menuItem4;
+		private System.Windows.Forms.MenuItem VIEW_CENTER_GPS;
+		private System.Windows.Forms.MenuItem VIEW_CENTER_USER;
+		private System.Windows.Forms.MenuItem menuItem8;
+		private System.Windows.Forms.MenuItem View_ZoomIn;
+		private System.Windows.Forms.MenuItem View_ZoomOut;
+		private System.Windows.Forms.MenuItem Full_ZoomIn;
+		private System.Windows.Forms.MenuItem Full_ZoomOut;
+		private System.Windows.Forms.MenuItem menuItem5;
+		private System.Windows.Forms.MenuItem Distance;
+		private System.Windows.Forms.MenuItem Area_Calculator;
+		private System.Windows.Forms.MenuItem Select_Feature_Information_M;
+		private System.Windows.Forms.MenuItem Navigation;
+		private System.Windows.Forms.MenuItem Map_Search;
+		private System.Windows.Forms.MenuItem Attribute_Search;
+		private System.Windows.Forms.MenuItem Coordinate_Search;
+		private System.Windows.Forms.MenuItem SearchPoint_Manger;
+		private System.Windows.Forms.MenuItem menuItem6;
+		private System.Windows.Forms.MenuItem menuItem33;
+		private System.Windows.Forms.MenuItem Information_WGS84;
+		private System.Windows.Forms.MenuItem Information_TM;
+		private System.Windows.Forms.MenuItem Information_GPS;
+		private System.Windows.Forms.MenuItem Information_Feature;
+		private System.Windows.Forms.MenuItem Information_OffSet;
+		private System.Windows.Forms.MenuItem Information_Navigation;
+		private System.Windows.Forms.MenuItem Information_Machine;
+		private System.Windows.Forms.MenuItem menuItem9;
+		private System.Windows.Forms.MenuItem Information_ViewSW;
+		private System.Windows.Forms.MenuItem menuItem10;
+		private System.Windows.Forms.MenuItem menuItem11;
+		private System.Windows.Forms.MenuItem menuItem7;
+		private System.Windows.Forms.MenuItem Sky_Plot;
+		private System.Windows.Forms.MenuItem Setting;
+		private System.Windows.Forms.MenuItem GPSSET;
+		private System.Windows.Forms.MenuItem coordinate;
+		private System.Windows.Forms.MenuItem Antenna_Hight;
+		private System.Windows.Forms.MenuItem menuItem12;
+		private System.Windows.Forms.MenuItem Gps_Connect;
+		private System.Windows.Forms.MenuItem GPS_DisConnect;
+		private System.Windows.Forms.MenuItem Take_Picture;
+		private System.Windows.Forms.MenuItem GridView;
+		private System.Windows.Forms.MenuItem MapRotation;
+		private System.Windows.Forms.MenuItem MapClear;
+		private System.Windows.Forms.MainMenu mainMenu2;
+		private System.Windows.Forms.MainMenu mainMenu3;
+		private System.Windows.Forms.PictureBox DatWnd_Next1;
+		private System.Windows.Forms.PictureBox DatWnd_PreView;
+		private System.Windows.Forms.PictureBox Sattellite;
+		private System.Windows.Forms.PictureBox Quick_Start_Survey;
+		private System.Windows.Forms.PictureBox Quick_Pause_Survey;
+		private System.Windows.Forms.PictureBox Quick_Stop_Survey;
+		private System.Windows.Forms.PictureBox Quick_Continue_Start;
+		private System.Windows.Forms.PictureBox Quick_quick_mark;
+		private System.Windows.Forms.PictureBox Quick_Memo;
+		private System.Windows.Forms.PictureBox Zoom_In_Quick;
+		private System.Windows.Forms.PictureBox Zoom_Out_Quick;
+		private System.Windows.Forms.PictureBox View_Move;
+		private System.Windows.Forms.PictureBox Normal_Pointer;
+		private System.Windows.Forms.PictureBox Quick_Cam;
+		private System.Windows.Forms.PictureBox Main_Line;
+		private System.Windows.Forms.PictureBox Main_Line1;
+		private System.Windows.Forms.PictureBox Quick_Line_Top;
+		private System.Windows.Forms.PictureBox Quick_Line_bottom;
+		private System.Windows.Forms.Label scale;
+		private System.Windows.Forms.Label Sattellite_Num;
+		private System.Windows.Forms.PictureBox Sattllite_DatWnd;
+		private System.Windows.Forms.PictureBox DatWnd_Pic;
+		private System.Windows.Forms.PictureBox Battery_Rev;
+		private System.Windows.Forms.PictureBox Battery_PDA;
+		private System.Windows.Forms.PictureBox Offset;
+		private System.Windows.Forms.PictureBox Survey_State;
+		private System.Windows.Forms.PictureBox mouse_state;
+		private System.Windows.Forms.PictureBox P_Show_Hide;
+		private System.Windows.Forms.PictureBox Right_Line_Show_Hide;
+		private System.Windows.Forms.PictureBox Left_Line_Show_Hide;
+		private System.Windows.Forms.Label Area;
+		private NaviControl.Navigation navigation1;
+		private NaviControl.NaviCompass naviCompass1;
+		private NorteZa.MapControls.MapControl mapControl1;
+		private NorteZa.MapControls.LayerControlForCombox layerControlForCombox1;
 	}
 }

@@ -5,22 +5,15 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 using System.Threading;
-using Microsoft.WindowsMobile.Status;
 
-using System.IO.Ports;
 
 
 using geoGPS;
 using geoHelp;
-using NorteZa.Base;
 using NorteZa.Carto;
-using NorteZa.CoordinateSystem;
-using NorteZa.Driver;
 using NorteZa.Geometry;
 using NorteZa.MapControls.Tools;
-using NorteZa.Style;
 using System.Collections.Generic;
-using geoGPS.Properties;
 
 namespace geoSync3
 {	
@@ -39,10 +32,6 @@ namespace geoSync3
         public int checkCount = 0;
         public int ach = 0;
 
-        geoGPS.GPSsetting gpsSetting = new geoGPS.GPSsetting();
-        geoGPS.OffsetSetting offDlg = new geoGPS.OffsetSetting();
-        geoGPS.AntennaHeightSetting antDlg = new geoGPS.AntennaHeightSetting();
-        geoHelp.geoSyncInfo geoDlg = new geoHelp.geoSyncInfo();
         System.Windows.Forms.Timer stop_time = new System.Windows.Forms.Timer();
 
         DatWnd datwnd = new DatWnd();
@@ -184,7 +173,6 @@ namespace geoSync3
             checkNME = gpsConnect.checkNMEA;
             checkcoordi = gpsConnect.CoordSelect;
             gpsConnect.SetCoor();
-            gpsSetting = new geoGPS.GPSsetting();
 
 
             updateHandler = new geoGPS.GPSConnection.StatusCenter_StatusUpdated(appStatus_StatusUpdated);
@@ -302,13 +290,13 @@ namespace geoSync3
             listPoint = new List<IPoint>();
             point = new List<Point>();
             draw_point_point = new List<IPoint>();
-            dpts = new List<POINTD>();
+            dpts = new List<NorteZa.Geometry.POINTD>();
             avg_point = new List<IPoint>();
             avg_EstimatedAccuracy = new List<double>();
-            pointimag = new Bitmap(@"\\\\\\Program Files\\geoSync3\\point.bmp");
-            destinationimage = new Bitmap(@"\\\\\\Program Files\\geoSync3\\destination.bmp");
-            locationimage = new Bitmap(@"\\\\\\Program Files\\geoSync3\\location.png");
-            position = new Bitmap(@"\\\\\\Program Files\\geoSync3\\position.bmp");
+            pointimag = new Bitmap(new MemoryStream(File.ReadAllBytes(@"\\\\\\Program Files\\geoSync3\\point.bmp")));
+            destinationimage = new Bitmap(new MemoryStream(File.ReadAllBytes(@"\\\\\\Program Files\\geoSync3\\destination.bmp")));
+            locationimage = new Bitmap(new MemoryStream(File.ReadAllBytes(@"\\\\\\Program Files\\geoSync3\\location.png")));
+            position = new Bitmap(new MemoryStream(File.ReadAllBytes(@"\\\\\\Program Files\\geoSync3\\position.bmp")));
 
             datwnd.DatWnd_GPSInformation();
         }
@@ -399,7 +387,7 @@ namespace geoSync3
                 // that state throws.
                 switch (pFLayer1.GeometryType)
                 {
-                    case GeometryType.GeometryPoint:
+                    case GeometryType.Point:
                         start_th = false;
                         // While logging is on, point recording is skipped every fourth call. On
                         // that call aa is reset and logging stops.
@@ -422,14 +410,14 @@ namespace geoSync3
                         }
                         break;
 
-                    case GeometryType.GeometryLine:
+                    case GeometryType.Polyline:
                         start_th = false;
                         GPStd2 = new Thread(GPS_Polyline_Function);
                         GPStd2.Start();
                         _ALTthreadList.Add(GPStd2);
                         break;
 
-                    case GeometryType.GeometryPolygon:
+                    case GeometryType.Polygon:
                         start_th = false;
                         GPStd2 = new Thread(GPS_Polygon_Function);
                         GPStd2.Start();

@@ -1,25 +1,13 @@
 using System;
 using System.IO;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 
-using Microsoft.WindowsCE.Forms;
-using Microsoft.WindowsMobile.Forms;
-using Microsoft.WindowsMobile.Status;
-using geoGPS;
-using geoHelp;
-using geoSync3.geoSync3;
-using NaviControl;
-using NorteZa.Style;
 using NorteZa.MapControls;
 using NorteZa.MapControls.Tools;
-using NorteZa.CoordinateSystem;
 using NorteZa.Carto;
 using NorteZa.Geometry;
-using NorteZa.Base;
-using NorteZa.Driver;
 
 namespace geoSync3
 {
@@ -936,13 +924,13 @@ namespace geoSync3
 		/// <param name="coordinateX"></param>
 		/// <param name="coordinateY"></param>
 		/// <returns></returns>
-		public POINTD MappingPoint(double coordinateX, double coordinateY)
+		public NorteZa.Carto.POINTD MappingPoint(double coordinateX, double coordinateY)
 		{
-			POINTD tmpPoint = new POINTD();
+			NorteZa.Carto.POINTD tmpPoint = new NorteZa.Carto.POINTD();
 			tmpPoint.X = coordinateX;
 			tmpPoint.Y = coordinateY;
 			// Returns the map's mapped coordinates for the given x and y.
-			POINTD MappingCoordinate = this.mapControl1.Map.MappingPoint(tmpPoint);
+			NorteZa.Carto.POINTD MappingCoordinate = this.mapControl1.Map.MappingPoint(tmpPoint);
 			return MappingCoordinate;
 		}
 
@@ -958,7 +946,7 @@ namespace geoSync3
 			IPoint[] Mapping = new IPoint[NeedMapping.GetLength(0)];
 			for (int i = 0; i < NeedMapping.GetLength(0); i++)
 			{
-				POINTD tmpPoint = new POINTD();
+				NorteZa.Carto.POINTD tmpPoint = new NorteZa.Carto.POINTD();
 				tmpPoint.X = NeedMapping[i].X;
 				tmpPoint.Y = NeedMapping[i].Y;
 				Mapping[i] = new PointClass();

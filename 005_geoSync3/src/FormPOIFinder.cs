@@ -4,15 +4,11 @@ using System.Text;
 using System.IO;
 
 using System.Drawing;
-using System.ComponentModel;
 using System.Windows.Forms;
 
-using Microsoft.WindowsCE.Forms;
 
-using NorteZa.Base;
 using NorteZa.Carto;
 using NorteZa.Geometry;
-using NorteZa.CoordinateSystem;
 using NorteZa.MapControls;
 
 using NorteZa.Carto.Render;
@@ -33,7 +29,6 @@ namespace geoSync3
         private ColumnHeader columnHeader1;
         private Label label1;
         private ComboBox CB_FieldList;
-        private Microsoft.WindowsCE.Forms.InputPanel inputPanel1;
 
         private System.ComponentModel.IContainer components = null;
         private Panel panel2;
@@ -171,14 +166,14 @@ namespace geoSync3
 
                     MemoryFeatureClassField field = new MemoryFeatureClassField();
                     field.FieldName = "id";
-                    field.FieldType = MemoryFeatureClassFieldType.georInteger;
+                    field.FieldType = MemoryFeatureClassFieldType.Int;
                     field.FieldLength = 4;
                     field.FieldDecimals = 0;
                     fields.Add(field);
 
                     field = new MemoryFeatureClassField();
                     field.FieldName = "name";
-                    field.FieldType = MemoryFeatureClassFieldType.georText;
+                    field.FieldType = MemoryFeatureClassFieldType.String;
                     field.FieldLength = 50;
                     field.FieldDecimals = 0;
                     fields.Add(field);
@@ -207,7 +202,7 @@ namespace geoSync3
                     IPoint[] points = null;
                     switch (((IFeature)(listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Tag)).Shape.Type)
                     {
-                        case GeometryType.geoPolyline:
+                        case GeometryType.Polyline:
 
                             IPolyline theLine = (IPolyline)((IFeature)(listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Tag)).Shape;
 
@@ -245,7 +240,7 @@ namespace geoSync3
                                 }
                             }
                             break;
-                        case GeometryType.geoPolygon:
+                        case GeometryType.Polygon:
                             IPolygon thePoly = (IPolygon)((IFeature)(listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Tag)).Shape;
 
                             memFeature.Shape = thePoly;
@@ -283,7 +278,7 @@ namespace geoSync3
                             }
 
                             break;
-                        case GeometryType.geoPoint:
+                        case GeometryType.Point:
                             IPoint thePoint1 = (IPoint)((IFeature)(listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Tag)).Shape;
                             memFeature.Shape = thePoint1;
                             memFeature.Save();
@@ -364,15 +359,15 @@ namespace geoSync3
                     // feature.
                     switch (((IFeature)(listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Tag)).Shape.Type)
                     {
-                        case GeometryType.geoPolyline:
+                        case GeometryType.Polyline:
                             _mapControl.DrawLine(pen, points);
                             _mapControl.DrawString("←이곳이 " + listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Text + " 입니다.", new Font(FontFamily.GenericSerif, 6, System.Drawing.FontStyle.Bold), new SolidBrush(Color.Blue), (float)sPoint.X, (float)sPoint.Y);
                             break;
-                        case GeometryType.geoPoint:
+                        case GeometryType.Point:
                             _mapControl.DrawPoint(pen, brush, nav_x, nav_y, 8);
                             _mapControl.DrawString("←이곳이 " + listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Text + " 입니다.", new Font(FontFamily.GenericSerif, 6, System.Drawing.FontStyle.Bold), new SolidBrush(Color.Blue), (float)sPoint.X, (float)sPoint.Y);
                             break;
-                        case GeometryType.geoPolygon:
+                        case GeometryType.Polygon:
 
                             _mapControl.DrawPolygon(pen, brush, points);
                             _mapControl.DrawString("←이곳이 " + listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Text + " 입니다.", new Font(FontFamily.GenericSerif, 6, System.Drawing.FontStyle.Bold), new SolidBrush(Color.Blue), (float)sPoint.X, (float)sPoint.Y);
@@ -1100,7 +1095,6 @@ namespace geoSync3
             this.CB_FieldList = new ComboBox();
             this.listViewPOIs = new ListView();
             this.columnHeader1 = new ColumnHeader();
-            this.inputPanel1 = new Microsoft.WindowsCE.Forms.InputPanel();
             this.CB_SiDo = new ComboBox();
             this.CB_SiGunGu = new ComboBox();
             this.CB_UbMD = new ComboBox();

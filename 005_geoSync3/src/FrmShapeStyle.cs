@@ -1,23 +1,8 @@
 using System;
 using System.Windows.Forms;
-using System.Drawing;
-using System.Drawing.Imaging;
 using NorteZa.MapControls;
-using NorteZa;
 using NorteZa.Carto;
-using NorteZa.Driver;
-using NorteZa.Base;
-using geoHelp;
-using geoSync3.Helper;
-using PFTGPSXTLib;
-using NorteZa.Style;
-using geoSync3;
-using NorteZa.Style.Styling;
-using NorteZa.CoordinateSystems.Projections;
-using NorteZa.CoordinateSystems;
 using System.IO;
-using Interop;
-using Microsoft.WindowsCE.Forms;
 
 namespace geoSync3
 {

@@ -1,8 +1,7 @@
+using System;
 using NorteZa.MapControls;
-using NorteZa.MapControls.Renderers;
 using NorteZa.MapControls.Tools;
 using NorteZa.Geometry;
-using NorteZa.Style;
 using NorteZa.Carto;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -45,8 +44,8 @@ namespace geoSync3
             
             linepoint = new List<IPoint>();
 
-            locationimage = new Bitmap("\\\\\\\\\\\\Program Files\\\\geoSync3\\\\location.png");
-            position = new Bitmap("\\\\\\\\\\\\Program Files\\\\geoSync3\\\\position.bmp");
+            locationimage = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes("\\\\\\\\\\\\Program Files\\\\geoSync3\\\\location.png")));
+            position = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes("\\\\\\\\\\\\Program Files\\\\geoSync3\\\\position.bmp")));
         }
 
 

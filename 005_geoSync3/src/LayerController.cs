@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.WindowsCE.Forms;
 using System.Windows.Forms;
-using Microsoft.WindowsMobile.Status;
-using Microsoft.WindowsMobile.Forms;
 using System.IO;
 using System.Text;
-using System.Xml.Serialization;
 namespace geoSync3
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using NorteZa.MapControls;
 using NorteZa.MapControls.Tools;
-using NorteZa.Carto;
 using NorteZa.Geometry;
 using System.Windows.Forms;
 

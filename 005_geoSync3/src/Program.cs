@@ -8,10 +8,10 @@ namespace geoSync3
         /// <summary>
         /// The main entry point for the application.
         /// </summary>
-        [MTAThread]
+        [STAThread]
         static void Main()
         {
-            // The main form runs on the calling thread; the apartment is set by the MTAThread
+            // The main form runs on the calling thread; the apartment is set by the STAThread
             // attribute.
             Application.Run(new Form1());
         }

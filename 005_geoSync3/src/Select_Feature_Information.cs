@@ -6,7 +6,6 @@ using geoGPS;
 using NorteZa.Geometry;
 using NorteZa.CoordinateSystem;
 using NorteZa.Carto;
-using NorteZa.MapControls.Tools;
 using NorteZa.MapControls;
 
 namespace geoSync3
@@ -100,7 +99,7 @@ namespace geoSync3
 				Sfilter = new SpatialFilterClass();
 				Sfilter.Geometry = spoint;
 				Sfilter.Buffer = 20;
-				Sfilter.QType = QueryType.Point;
+				Sfilter.QType = QueryType.Pixel;
 
 				f = null;
 				fc = null;
@@ -135,7 +134,7 @@ namespace geoSync3
 						// Field 3 is loaded as an image file only when its text contains "jpg".
 						// The match is a case-sensitive substring test, so "JPG" does not match.
 						int yes = pictName.IndexOf("jpg");
-						if (yes> -1 ) _picb2.Image = new System.Drawing.Bitmap(f.GetValue(3).ToString());
+						if (yes> -1 ) _picb2.Image = new System.Drawing.Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(f.GetValue(3).ToString())));
 
 						IGeometry sgeometry = f.Shape;
 						switch (sgeometry.Type)
@@ -175,7 +174,7 @@ namespace geoSync3
 							_lab5.Text = loc +"\r\n"+ loc2;
 							break;
 
-							case GeometryType.MultiPolygon:
+							case GeometryType.Polygon:
 							double distance2 = 0,distance = 0;
 							if(gpsConnect2.CoordSelect <= -1)
 							{
@@ -398,7 +397,7 @@ namespace geoSync3
 						IGeometry sgeometry = f.Shape;
 						switch (sgeometry.Type)
 						{
-							case GeometryType.MultiPolygon:
+							case GeometryType.Polygon:
 								double distance2 = 0,distance = 0;
 								        if(gpsConnect2.CoordSelect <= -1)
 										{
@@ -543,7 +542,7 @@ namespace geoSync3
 
 
 		/// <summary>
-		/// Projects one vertex with a Korean TM coordinate system and a Gauss "Mid" projection; the
+		/// Projects one vertex with a Korean TM coordinate system (Bessel, middle belt 127E); the
 		/// first two arguments receive the vertex X and Y, and the projected pair comes back
 		/// through x and y. Both objects are created and disposed on every call, so a polygon with
 		/// n vertices builds them n times.
@@ -551,9 +550,9 @@ namespace geoSync3
 		private void ProjCalculate(double lgt, double ltt, ref double x, ref double y)
 		{
 			//* T.M Projection Calculator
-			ICoordinateSystem csys = new CoordinateSystemClass(CoordinateSystemType.KoreanTM);
+			ICoordinateSystem csys = new CoordinateSystem_CustomClass("Bessel1841", 6377397.155, 1 / 299.1528128); // Korean TM (Bessel)
 
-			IProjection tm = new Projection_GaussClass(GaussProjectionType.Mid, true);
+			IProjection tm = new Projection_GaussClass((int)GaussProjectionType.Gauss3, 127.0); // middle belt, CM 127E
 			
 			tm.ProjCal(csys, lgt, ltt , ref x, ref y );
 
@@ -810,7 +809,7 @@ namespace geoSync3
 			Sfilter.Geometry = spoint;
 			_pl.Visible = true;
 			Sfilter.Buffer = 500;
-			Sfilter.QType = QueryType.Point;
+			Sfilter.QType = QueryType.Pixel;
 
 			f = null;
 			fc = null;
@@ -839,7 +838,7 @@ namespace geoSync3
 				
 				while (f != null)
 				{
-					if (f.Shape.Type == GeometryType.MultiPolygon)
+					if (f.Shape.Type == GeometryType.Polygon)
 					{
 						ListViewItem lvi = new ListViewItem(f.GetValue(1).ToString());
 						LV.Items.Add(lvi);

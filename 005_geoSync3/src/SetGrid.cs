@@ -2,12 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using NorteZa.Geometry;
 using NorteZa.Carto;
-using NorteZa.CoordinateSystem;
-using NorteZa.MapControls;
 using NorteZa.Carto.Render;
-using NorteZa.Style;
 
 namespace geoSync3
 {

@@ -5,10 +5,7 @@ using NorteZa.Carto;
 using NorteZa.Geometry;
 using System.Drawing;
 using System.Windows.Forms;
-using NorteZa.MapControls.Tools;
 using NorteZa.MapControls;
-using NorteZa.MapControls.MesureTools;
-using System.Drawing.Drawing2D;
 
 namespace geoSync3
 {
@@ -156,8 +153,7 @@ namespace geoSync3
 		
 		protected override void OnMouseUp(object sender, MouseEventArgs e)
 		{
-			if (MeController.MouseUp(new Point(e.X, e.Y)))
-				return;
+			MeController.MouseUp(new Point(e.X, e.Y));
 			
 			return;
 			

@@ -1,9 +1,7 @@
 using System;
 
 using NorteZa.MapControls;
-using NorteZa.MapControls.Tools;
 using NorteZa.Carto;
-using NorteZa.CoordinateSystem;
 using NorteZa.Geometry;
 using System.Windows.Forms;
 

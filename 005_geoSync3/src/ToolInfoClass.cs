@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Microsoft.WindowsCE.Forms;
 namespace geoSync3
 {
 	/// <summary>
@@ -15,8 +14,8 @@ namespace geoSync3
 			NorteZa.Carto.ISpatialFilter spf = new NorteZa.Carto.SpatialFilterClass();
 			// Radius comes from a settings string; Double.Parse throws if it is empty or not a
 			// number, before any layer is searched.
-			spf.Buffer = Double.Parse(geoSync3.Settings.POISearchRadius);
-			spf.QType = NorteZa.Carto.QueryType.INTERSECT;
+			spf.Buffer = Double.Parse(Settings.POISearchRadius);
+			spf.QType = NorteZa.Carto.QueryType.Map;
 			spf.Geometry = (NorteZa.Geometry.IGeometry)this.Map.PointToMapPoint(e.X, e.Y);
 
 			NorteZa.Carto.IFeatureClass fclass;
@@ -25,7 +24,7 @@ namespace geoSync3
 			FormList fl = new FormList();
 			for (int i=0; i<this.Map.Map.LayerCount; i++)
 			{
-				if (this.Map.Map.GetLayer(i).Type == NorteZa.Carto.LayerType.Feature)
+				if (this.Map.Map.GetLayer(i).Type == NorteZa.Carto.LayerType.FeatureLayer)
 				{					
 					fclass =  (NorteZa.Carto.IFeatureClass)this.Map.Map.GetLayer(i).Class;
 					fcur = fclass.Search((NorteZa.Carto.IQueryFilter)spf);
@@ -36,7 +35,7 @@ namespace geoSync3
 					{
 						// Only points are listed; X and Y come from the shape's first vertex.
 						if (fe.Shape.Type == NorteZa.Geometry.GeometryType.Point)
-							fl.listViewPOIs.Items.Add(new ListViewItem(new String[]{fe.GetValue(fclass.Fields.FindField(geoSync3.Settings.POISearchField)).ToString(), ((NorteZa.Geometry.IPointCollection)(NorteZa.Geometry.IPolyline)fe.Shape).GetPoint(0).X.ToString(), ((NorteZa.Geometry.IPointCollection)(NorteZa.Geometry.IPolyline)fe.Shape).GetPoint(0).Y.ToString()}));
+							fl.listViewPOIs.Items.Add(new ListViewItem(new String[]{fe.GetValue(fclass.Fields.FindField(Settings.POISearchField)).ToString(), ((NorteZa.Geometry.IPointCollection)(NorteZa.Geometry.IPolyline)fe.Shape).GetPoint(0).X.ToString(), ((NorteZa.Geometry.IPointCollection)(NorteZa.Geometry.IPolyline)fe.Shape).GetPoint(0).Y.ToString()}));
 						fe = fcur.Next();
 					}
 				}

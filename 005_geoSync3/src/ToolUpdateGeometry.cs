@@ -4,9 +4,7 @@ using NorteZa.MapControls;
 using System.Windows.Forms;
 using NorteZa.Geometry;
 using NorteZa.Carto;
-using Microsoft.WindowsCE.Forms;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 
 namespace geoSync3
 {
@@ -35,18 +33,18 @@ namespace geoSync3
             // vertices below, from the point collection.
             switch (_feat.Shape.Type)
             {
-                case GeometryType.gtPoint:
+                case GeometryType.Point:
                     MeController = new EditController(Map, listPoint, listPoint1, PicType.Point);
                     IPoint p = (IPoint)_feat.Shape;
                     listPoint.Add(p);
                     listPoint1.Add(Map.MapToScreen(p.X,p.Y));
                     setCmd();
                     break;
-                case GeometryType.gtPolygon:
+                case GeometryType.Polygon:
                     MeController = new EditController(Map, listPoint, listPoint1, PicType.Polygon);
                     geo = _feat.Shape;
                     break;
-                case GeometryType.gtPolyline:
+                case GeometryType.Polyline:
                     MeController = new EditController(Map, listPoint, listPoint1, PicType.Polyline);
                     geo = _feat.Shape;
                     break;
@@ -84,16 +82,16 @@ namespace geoSync3
             IPointCollection pCollecton=null;
             switch (_feat.Shape.Type)
             {
-                case GeometryType.gtPoint:
+                case GeometryType.Point:
                     if (listPoint.Count>0)
                     {
                         geo =(IPoint) listPoint[0];
                     }
                     break;
-                case GeometryType.gtPolygon:
+                case GeometryType.Polygon:
                     pCollecton = new PolygonClass();
                     break;
-                case GeometryType.gtPolyline:
+                case GeometryType.Polyline:
                     pCollecton = new PolylineClass();
                     break;
             }

@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using NorteZa.MapControls.Tools;
-using NorteZa.Carto;
-using NorteZa.CoordinateSystem;
 
 namespace geoSync3
 {

@@ -1,11 +1,10 @@
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 
 namespace geoSync3
 {
     /// <summary>
-    /// Plays sound files through the native PlaySound function imported from CoreDll.dll.
+    /// Plays sound files through PlaySound (System.Media.SoundPlayer in place of CoreDll.dll's).
     /// </summary>
     public class WavPlay
     {
@@ -48,8 +47,16 @@ namespace geoSync3
         /// SND_PURGE 0x40 : purge non-static events for task : 재생 목록을 정리하고 반복하고 있는 사운드 중지, 그리고 다른 사운드가 재생중인 장치에 보내지는 사운드 알림도 중지 시킨다<br />
         /// SND_APPLICATION 0x80 : look for application specific association
         /// </param>
-        [DllImport("CoreDll.dll", EntryPoint = "PlaySound", CharSet = CharSet.Auto)]
-        private static extern int PlaySound(String pszSound, int hmod, int falgs);
+        private static readonly System.Media.SoundPlayer player = new System.Media.SoundPlayer();
+        private static int PlaySound(String pszSound, int hmod, int falgs)
+        {
+            // The device's PlaySound, done by SoundPlayer: a file is played, null stops, an alias is not played.
+            player.Stop();
+            if (pszSound == null || (falgs & (int)SND.SND_FILENAME) == 0) return 0;
+            player.SoundLocation = pszSound;
+            player.Play();
+            return 1;
+        }
 
         public WavPlay() { }       
         

@@ -4,11 +4,9 @@ using NorteZa.MapControls;
 using NorteZa.Geometry;
 using NorteZa.Carto;
 using NorteZa.MapControls.Tools;
-using Microsoft.WindowsCE.Forms;
 using System.Windows.Forms;
-using System.Drawing;
-using geoH = geoHelp;
 using NaviControl;
+using POINTD = NorteZa.Carto.POINTD;
 
 namespace geoSync3
 {

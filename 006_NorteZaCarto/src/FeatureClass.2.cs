@@ -304,6 +304,33 @@ namespace NorteZa.Carto
 						case 8:
 						case 18:
 						case 28:
+							// Each point of a multipoint is a one-point segment written with the flat
+							// index, as setGeometry reads it; entries that are not points (a built
+							// MultiPointClass holds itself at index 0) are skipped.
+							pGeomC = (IGeometryCollection)_Shape;
+							List<IPoint> pMultiPts = new List<IPoint>();
+							for (int i = 0; i < pGeomC.GeometryCount; i++)
+							{
+								if (pGeomC.GetGeometry(i) is IPoint)
+								{
+									pMultiPts.Add((IPoint)pGeomC.GetGeometry(i));
+								}
+							}
+							pPointCount2 = new int[Math.Max(pMultiPts.Count, 1)];
+							for (int k = 0; k < pMultiPts.Count; k++)
+							{
+								pPointCount2[k] = 1;
+							}
+							iNewGeometry = VC.KWG_GEOMETRY_CREATE(pMultiPts.Count > 0 ? iGeometryType : 0, pMultiPts.Count, ref pPointCount2[0]);
+							for (int k = 0; k < pMultiPts.Count; k++)
+							{
+								VC.KWG_GEOMETRY_SET_POINTX(iNewGeometry, k, pMultiPts[k].X);
+								VC.KWG_GEOMETRY_SET_POINTY(iNewGeometry, k, pMultiPts[k].Y);
+								VC.KWG_GEOMETRY_SET_POINTZ(iNewGeometry, k, pMultiPts[k].Z);
+							}
+							VC.KWG_GEOMETRY_MATH_BOUND(iNewGeometry);
+							break;
+
 						case 3:
 						case 13:
 						case 23:

@@ -24,6 +24,7 @@ namespace NorteZa.Carto
         {
             m_InPtr = InPtr;
             m_Used = Used;
+            LayerChanged += new EventHandler(OnLayerChanged);
         }
         /// <summary>
         /// Creates a new native map that this wrapper owns, so m_Used starts false.

@@ -8,16 +8,6 @@ using NorteZa.Carto;
 
 namespace NorteZa.MapControls
 {
-    /// <summary>
-    /// Enum for Button Location
-    /// </summary>
-    public enum ButtonLocation
-    { 
-        TopLeftButton, 
-        TopRightButton, 
-        BottomLeftButton, 
-        BottomRightButton
-    }
 
     /// <summary>
     /// draw map feature control

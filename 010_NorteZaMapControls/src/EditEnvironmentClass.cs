@@ -725,7 +725,7 @@ namespace NorteZa.MapControls
             }
             else
             {
-                pts = this.OperationMap.MapToScreen(OperationMap.Width / 2, OperationMap.Height / 2);
+                pts = new Point(OperationMap.Width / 2, OperationMap.Height / 2);
             }
 
             pts.X = pts.X - this.draw.Width / 2;

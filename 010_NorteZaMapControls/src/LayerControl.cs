@@ -41,7 +41,9 @@ namespace NorteZa.MapControls
 
 			// Row height follows the list font: image lists, the map icon and the top panel are
 			// all sized to the measured text height, so icons stay square and match each row.
-			Graphics tmp =Graphics.FromImage(img.Images[0]);
+			// Measured on a scratch bitmap: reading img.Images before the ImageSize change below
+			// creates the list's handle, and the resize then drops all its images.
+			Graphics tmp =Graphics.FromImage(new Bitmap(1, 1));
 			SizeF sztmp = tmp.MeasureString("test",listLayer.Font);
 			img.ImageSize = new System.Drawing.Size(Convert.ToInt32(sztmp.Height),Convert.ToInt32(sztmp.Height));
 			imgOld.ImageSize = new Size(Convert.ToInt32(sztmp.Height),Convert.ToInt32(sztmp.Height));

@@ -248,7 +248,7 @@ namespace NorteZa.MapControls
                         _IsMapRefresh = false;
                     }
 					//刷新编辑环境
-					this._editEnvironment.EnvironmentUpdate();
+					if (this._editEnvironment != null) this._editEnvironment.EnvironmentUpdate();
 				}
 			}
 			catch
@@ -536,25 +536,27 @@ namespace NorteZa.MapControls
 			// blue gives 16711680.
 			int color=fontcolor.R+fontcolor.G*256+fontcolor.B*256*256;
 			System.Drawing.Graphics gPic=Graphics.FromImage(picMap.Image);
-			System.IntPtr Hdc=gPic.GetHdc();
-			KWG_DRAW_FONT(Hdc.ToInt32(),x,y,fontname,fontindex,fontsize,fontangle,color);
-			gPic.ReleaseHdc(Hdc);
+			// Drawn with System.Drawing: the native call took the HDC as a 32-bit int, which a
+			// 64-bit process cannot give. Character fontindex, size in pixels, angle in degrees
+			// counter-clockwise about (x, y).
+			gPic.TranslateTransform(x, y);
+			gPic.RotateTransform((float)-fontangle);
+			using (Font font = new Font(fontname.ToString(), fontsize, GraphicsUnit.Pixel))
+			using (Brush brush = new SolidBrush(Color.FromArgb(255, fontcolor)))
+				gPic.DrawString(((char)fontindex).ToString(), font, brush, 0, 0);
 			gPic.Dispose();
 			this.picMap.Refresh();
 		}
 		public void DrawImage(Image img, int x, int y, int width, int height, Color transcolor)
 		{
 			System.Drawing.Graphics gPic=Graphics.FromImage(picMap.Image);
-			System.IntPtr Hdc=gPic.GetHdc();
-			System.Drawing.Graphics gTempPic=Graphics.FromImage(img);
-			System.IntPtr HdcTemp=gTempPic.GetHdc();
-			// Same 0x00BBGGRR packing as in DrawFont.
-			int color=transcolor.R+transcolor.G*256+transcolor.B*256*256;
-			VC.KWGTransparentBlt2(Hdc.ToInt32(),x,y,width,height,HdcTemp.ToInt32(),0,0,img.Width,img.Height,color);
-			// The two HDCs are released in reverse order of acquisition.
-			gTempPic.ReleaseHdc(HdcTemp);
-			gTempPic.Dispose();
-			gPic.ReleaseHdc(Hdc);
+			// Drawn with System.Drawing (the native transparent blit took 32-bit int HDCs): the
+			// whole image is scaled into the rectangle, pixels of transcolor (alpha ignored) skipped.
+			Color key=Color.FromArgb(255,transcolor.R,transcolor.G,transcolor.B);
+			ImageAttributes attr=new ImageAttributes();
+			attr.SetColorKey(key,key);
+			gPic.DrawImage(img,new Rectangle(x,y,width,height),0,0,img.Width,img.Height,GraphicsUnit.Pixel,attr);
+			attr.Dispose();
 			gPic.Dispose();
 			this.picMap.Refresh();
 		}
@@ -629,7 +631,8 @@ namespace NorteZa.MapControls
 
         private void picMap_EnabledChanged(object sender, EventArgs e)
         {
-            base.OnEnabledChanged(e);
+            // Not forwarded: picMap changes with this control, whose OnEnabledChanged already ran
+            // and notifies picMap again, so forwarding recursed without end (a modal dialog hangs).
         }
 
         private void picMap_GotFocus(object sender, EventArgs e)
@@ -712,8 +715,8 @@ namespace NorteZa.MapControls
             // / 801 * 400.
             nenvelope.MinX = x - mw / this.Size.Width * (this.Size.Width / 2);
             nenvelope.MaxX = x + mw / this.Size.Width * (this.Size.Width / 2);
-            nenvelope.MinY = y + mh / this.Size.Height * (this.Size.Height / 2);
-            nenvelope.MaxY = y - mh / this.Size.Height * (this.Size.Height / 2);
+            nenvelope.MinY = y - mh / this.Size.Height * (this.Size.Height / 2);
+            nenvelope.MaxY = y + mh / this.Size.Height * (this.Size.Height / 2);
             this._Map.Envelope = nenvelope;
             this.MapRefresh();
         }
@@ -813,7 +816,7 @@ namespace NorteZa.MapControls
             // These types are handled as collections, and each part is flashed on its own.
             if(geo.Type==NorteZa.Geometry.GeometryType.MultiPoint||
                 geo.Type==NorteZa.Geometry.GeometryType.Polygon||
-                geo.Type==NorteZa.Geometry.GeometryType.LineString)
+                geo.Type==NorteZa.Geometry.GeometryType.Polyline)
             {
                 NorteZa.Geometry.IGeometryCollection geocol=(NorteZa.Geometry.IGeometryCollection)geo;
                 for(int i=0;i<geocol.GeometryCount;++i)
@@ -837,7 +840,7 @@ namespace NorteZa.MapControls
                 case NorteZa.Geometry.GeometryType.Polygon:
                     gg.FillPolygon(new System.Drawing.SolidBrush(color), pts);
                     break;
-                case GeometryType.LineString:
+                case GeometryType.Polyline:
                     gg.DrawLines(new System.Drawing.Pen(color,2f), pts);
                     break;
                 default:

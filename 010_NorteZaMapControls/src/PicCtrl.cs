@@ -117,7 +117,7 @@ namespace NorteZa.MapControls
         /// </summary>
         public void CreatePic(int x, int y)
         {//创建一个新的采样点
-            if (picType != PicType.None)
+            if (picType != PicType.Null)
             {
                 // Point mode keeps a single point, so both point lists and the existing handles
                 // are dropped before the new one is added.
@@ -159,7 +159,7 @@ namespace NorteZa.MapControls
         /// </summary>
         public void InsertPic(int index, int x, int y)
         {//插入一个新的采样点
-            if (picType != PicType.None)
+            if (picType != PicType.Null)
             {
                 if (picType == PicType.Point)
                 {
@@ -231,7 +231,7 @@ namespace NorteZa.MapControls
         {
             switch (_Type)
             {
-                case PicType.None:
+                case PicType.Null:
                     break;
                 case PicType.Polyline:
                     Drawline();

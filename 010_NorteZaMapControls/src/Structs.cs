@@ -1,6 +1,5 @@
 namespace NorteZa.MapControls
 {
-	public enum LanguageType { Chinese , English};
 
 	/// <summary>
 	/// Shape a tracking tool collects; Envelope is the default value 0.

@@ -1,14 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using NorteZa.Carto;
 using NorteZa.CoordinateSystem;
 using NorteZa.Geometry;
-using Microsoft.WindowsCE.Forms;
-using NorteZa.MapControls.Tools;
-using Microsoft.WindowsMobile.Status;
-using Microsoft.WindowsMobile.Forms;
-using geoSync3;
 using geoGPS;
 
 namespace NorteZa

@@ -52,9 +52,9 @@ namespace NorteZa.MapControls.Tools
 
             if (pOpenDig.ShowDialog() == DialogResult.OK)
             {
-                // Splits the path after the last backslash. Example: "C:\data\roads.shp" gives
-                // index 8, folder "C:\data\" with its trailing backslash, and name "roads.shp".
-                int index = pOpenDig.FileName.LastIndexOf("\\") + 1;
+                // Splits the path after the last backslash or slash. Example: "C:\data\roads.shp"
+                // gives index 8, folder "C:\data\" with its trailing backslash, and name "roads.shp".
+                int index = pOpenDig.FileName.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                 // The driver follows the selected filter, not the extension of the file name.
                 switch (pOpenDig.FilterIndex)
                 {
@@ -72,7 +72,7 @@ namespace NorteZa.MapControls.Tools
                         Map.MapRefresh();
                         break;
                     case 2:
-                        Driver.Ogr.OgrDataFactory dx = new Driver.Ogr.OgrDataFactory(pOpenDig.FileName.Substring(0, index));
+                        IDataFactory dx = new Driver.Ogr.OgrDataFactory(pOpenDig.FileName.Substring(0, index));
                         IFeatureClass clsDx = (IFeatureClass)dx.Open(
                                    pOpenDig.FileName.Substring(index, pOpenDig.FileName.Length - index),
                                    _isEdit);

@@ -15,7 +15,7 @@ namespace NorteZa.MapControls.Tools
             // The query uses a 20-unit buffer around the clicked screen point, so features near
             // the click are found as well as those directly under it.
             Filter.Buffer = 20;
-            Filter.QType = Carto.QueryType.Intersection;
+            Filter.QType = Carto.QueryType.Pixel;
             Geometry.IPoint point = new Geometry.PointClass();
             point.X = e.X;
             point.Y = e.Y;

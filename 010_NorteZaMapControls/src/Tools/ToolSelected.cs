@@ -141,16 +141,16 @@ namespace NorteZa.MapControls.Tools
 			Graphics g = Graphics.FromImage(Map.MapImage);
 			switch (geo.Type)
 			{
-				case GeometryType.geoPoint:
+				case GeometryType.Point:
 					IPoint pt =  (IPoint)geo;
 					Point p = Map.MapToScreen(pt.X,pt.Y);
 					// A 7x7 square centred on the point, one pixel left and up of exact centre.
 					g.DrawRectangle(new Pen(Color.FromArgb(128,255,255)),new Rectangle(p.X-4,p.Y-4,7,7));
 					break;
-				case GeometryType.geoPolygon:
+				case GeometryType.Polygon:
 					g.DrawPolygon(new Pen(Color.FromArgb(128,255,255)), Map.Map.MapToScreen(getPts(geo)));
 					break;
-				case GeometryType.geoLine:
+				case GeometryType.Polyline:
 					g.DrawLines(new Pen(Color.FromArgb(128,255,255)),Map.Map.MapToScreen(getPts(geo)));
 					break;
 			}

@@ -1,0 +1,23 @@
+using System;
+
+namespace geoHelp
+{
+    /// <summary>
+    /// Registration data of the program. SetSnFileName only records the name of the
+    /// serial-number file; nothing reads or checks that file.
+    /// </summary>
+    public static class Register
+    {
+        private static string snFileName = null;
+
+        public static string SnFileName
+        {
+            get { return snFileName; }
+        }
+
+        public static void SetSnFileName(string fileName)
+        {
+            snFileName = fileName;
+        }
+    }
+}
