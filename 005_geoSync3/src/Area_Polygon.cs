@@ -73,9 +73,9 @@ namespace geoSync3
 
         private void ProjCalculate(double lgt, double ltt, ref double x, ref double y)
         {
-            // Korean TM: Bessel ellipsoid, middle belt (central meridian 127E).
-            ICoordinateSystem csys = new CoordinateSystem_CustomClass("Bessel1841", 6377397.155, 1 / 299.1528128);
-            IProjection tm = new Projection_GaussClass((int)GaussProjectionType.Gauss3, 127.0);
+            // Korean TM, middle belt (central meridian 127E), as Select_Feature_Information.
+            ICoordinateSystem csys = new CoordinateSystemClass(CoordinateSystemType.KoreanTM);
+            IProjection tm = new Projection_GaussClass(GaussProjectionType.Mid, true);
             tm.ProjCal(csys, lgt, ltt, ref x, ref y);
             ((IDisposable)csys).Dispose();
             ((IDisposable)tm).Dispose();

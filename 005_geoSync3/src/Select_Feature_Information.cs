@@ -542,7 +542,7 @@ namespace geoSync3
 
 
 		/// <summary>
-		/// Projects one vertex with a Korean TM coordinate system (Bessel, middle belt 127E); the
+		/// Projects one vertex with a Korean TM coordinate system and a Gauss "Mid" projection; the
 		/// first two arguments receive the vertex X and Y, and the projected pair comes back
 		/// through x and y. Both objects are created and disposed on every call, so a polygon with
 		/// n vertices builds them n times.
@@ -550,9 +550,9 @@ namespace geoSync3
 		private void ProjCalculate(double lgt, double ltt, ref double x, ref double y)
 		{
 			//* T.M Projection Calculator
-			ICoordinateSystem csys = new CoordinateSystem_CustomClass("Bessel1841", 6377397.155, 1 / 299.1528128); // Korean TM (Bessel)
+			ICoordinateSystem csys = new CoordinateSystemClass(CoordinateSystemType.KoreanTM);
 
-			IProjection tm = new Projection_GaussClass((int)GaussProjectionType.Gauss3, 127.0); // middle belt, CM 127E
+			IProjection tm = new Projection_GaussClass(GaussProjectionType.Mid, true);
 			
 			tm.ProjCal(csys, lgt, ltt , ref x, ref y );
 

@@ -902,22 +902,27 @@ namespace NorteZa.MapControls
             if (picMove.Image != null)
             { 
                 picMove.Image.Dispose(); 
+                picMove.Image = null;  // dropped too: a paint still queued for the removed box would draw the disposed image
             }
             if (this.picTopLeft.Image != null)
             { 
                 this.picTopLeft.Image.Dispose();
+                this.picTopLeft.Image = null;
             }
             if (this.picTopRight.Image != null)
             {
                 this.picTopRight.Image.Dispose(); 
+                this.picTopRight.Image = null;
             }
             if (this.picBottomLeft.Image != null)
             {
                 this.picBottomLeft.Image.Dispose();
+                this.picBottomLeft.Image = null;
             }
             if (this.picBottomRight.Image != null)
             {
                 this.picBottomRight.Image.Dispose();
+                this.picBottomRight.Image = null;
             }
             if (Map != null)
             {

@@ -157,14 +157,17 @@ namespace MapControlsExample
             mapControl.Flash(list, Color.Red, 3, 500);
         }
 
+        // The edit bar goes over the map's top left corner; drag the cross-hair and let go to add a vertex.
         void EditNew(object sender, EventArgs e)
         {
+            mapControl.editEnvironment.Location = new Point(layerControl.Width, toolbox.Bottom);
             mapControl.editEnvironment.Layer = SelectedLayer();
             mapControl.editEnvironment.Show();
         }
 
         void EditSelected(object sender, EventArgs e)
         {
+            mapControl.editEnvironment.Location = new Point(layerControl.Width, toolbox.Bottom);
             mapControl.editEnvironment.isEditFeature = mapControl.SelectedFeature;
             mapControl.editEnvironment.Show();
         }
