@@ -453,7 +453,7 @@ namespace NorteZa.MapControls
                     _ImgClone = (Image)value.Clone();
                     if (MePic != null)
                     {
-                        MePic.Img = value;
+                        MePic.Img = (Image)value.Clone();  // a copy: PicCtrl disposes its snapshot on the next set
                     }
                 }
                 else

@@ -219,10 +219,10 @@ namespace NorteZa.MapControls
             _Pics.Clear();
 
             // With isSave false, the map goes back to the pre-edit snapshot and any drawn outline
-            // is discarded.
+            // is discarded. A copy, as in Drawline: the snapshot itself is disposed when Img is set.
             if (!isSave)
             {
-                this._Map.MapImage = this.oldImage;
+                this._Map.MapImage = (Image)this.oldImage.Clone();
                 this._Map.Refresh();
             }
         }

@@ -68,8 +68,8 @@ namespace MapControlsExample
                     new MenuItem("Flash layer", Flash),
                     new MenuItem("Refresh", delegate { mapControl.MapRefresh(); }) }),
                 new MenuItem("&Edit", new MenuItem[] {
-                    new MenuItem("Begin edit (selected layer)", delegate { Class().BeginEdit(); }),
-                    new MenuItem("Save edit", delegate { Class().SaveEdit(); mapControl.MapRefresh(); }),
+                    new MenuItem("Begin edit (selected layer)", delegate { if (Class() != null) Class().BeginEdit(); }),
+                    new MenuItem("Save edit", delegate { if (Class() != null) Class().SaveEdit(); mapControl.MapRefresh(); }),
                     new MenuItem("Edit environment: new feature", EditNew),
                     new MenuItem("Edit environment: selected feature", EditSelected),
                     new MenuItem("Edit environment: hide", delegate { mapControl.editEnvironment.Hide(); }),
