@@ -14,26 +14,10 @@ namespace geoSync3.Tests
     [Collection("WinForms")]
     public class AppStartTests
     {
-        static void InstallData()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "005_geoSync3/data")))
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            string data = Path.Combine(dir, "005_geoSync3/data");
-            foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
-            {
-                string dest = "/Program Files/geoSync3" + file.Substring(data.Length);
-                Directory.CreateDirectory(Path.GetDirectoryName(dest));
-                if (!File.Exists(dest))
-                    File.Copy(file, dest);
-            }
-        }
-
         [Fact]
         public void ActivationClosedUnconfirmedThenMainWindowOpens()
         {
-            Assert.Equal("all", Environment.GetEnvironmentVariable("MONO_IOMAP"));
-            InstallData();
+            AppHarness.InstallData();
             bool activation = false;
             Form main = null;
             string menu = null, statusText = null;
