@@ -10,11 +10,6 @@ namespace geoHelp
     {
         private static string snFileName = null;
 
-        public static string SnFileName
-        {
-            get { return snFileName; }
-        }
-
         public static void SetSnFileName(string fileName)
         {
             snFileName = fileName;
