@@ -11,6 +11,7 @@ namespace geoSync3.Tests
     // geoGPS.GPSConnection as Form1 uses it: the receiver is a pseudo-terminal pair made by socat;
     // the connection opens one end (the port of its settings file geoGPS.ini), the test writes
     // NMEA sentences into the other end.
+    [Collection("WinForms")]   // geoGPS.ini is shared with the app tests, which run in this collection
     public class GpsTests : IDisposable
     {
         readonly string ini = Path.Combine(Path.GetDirectoryName(typeof(GPSConnection).Assembly.Location), "geoGPS.ini");

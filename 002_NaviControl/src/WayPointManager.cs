@@ -93,7 +93,7 @@ namespace NaviControl
             this.checkBoxNavi.Size = new System.Drawing.Size(127, 23);
             this.checkBoxNavi.TabIndex = 1;
             this.checkBoxNavi.Text = "네비게이션 사용";
-            this.checkBoxNavi.CheckStateChanged += new System.EventHandler(this.checkBoxNavi_CheckStateChanged);
+            this.checkBoxNavi.CheckedChanged += new System.EventHandler(this.checkBoxNavi_CheckStateChanged);
             // 
             // buttonAdd
             // 

@@ -120,9 +120,8 @@ namespace geoSync3
                         Form1.checkD = false;
                     }
                 }
-                // Only totals strictly above 1000 are shown in km, e.g. 1534.7 shows "1.53km". A
-                // total of exactly 1000 shows no message at all.
-                if (g_dist > 1000)
+                // Totals from 1000 up are shown in km, e.g. 1534.7 shows "1.53km".
+                if (g_dist >= 1000)
                 {
                     double g_ddist = g_dist / 1000;
                     ff = g_ddist.ToString();

@@ -94,8 +94,8 @@ namespace geoSync3
 
         /// <summary>
         /// One point-survey step. In quick-mark mode every fix is kept and the survey stops itself
-        /// after three fixes; otherwise the new fix is averaged with the first stored fix into a
-        /// single point.
+        /// after three fixes; otherwise every fix is stored for the average taken when the survey
+        /// stops.
         /// </summary>
         private void GPS_Point_Function()
         {
@@ -125,12 +125,17 @@ namespace geoSync3
                 {
                     if (this.offset_mode)
                     {
-                        // With the laser offset on, its values overwrite line_offset_XP/YP;
-                        // otherwise whatever values those fields already hold are used.
+                        // The point offset comes from the laser or, without it, from the manual
+                        // point offset.
                         if (this.gpsConnect.OFFSETLASER)
                         {
                             this.line_offset_XP = this.gpsConnect.LASERDX;
                             this.line_offset_YP = this.gpsConnect.LASERDY;
+                        }
+                        else
+                        {
+                            this.line_offset_XP = this.gpsConnect.MANUALDX;
+                            this.line_offset_YP = this.gpsConnect.MANUALDY;
                         }
 
                         dLocalX = gpsConnect.DLocalX + line_offset_XP;
@@ -264,28 +269,8 @@ namespace geoSync3
 
                     d_clickpoint.X = goodPoint.X;
                     d_clickpoint.Y = goodPoint.Y;
-                    // Only with more than one point stored is the new fix averaged with the first
-                    // one, and the list is then replaced by that single average. Example: X 100.0
-                    // and 102.0 give 101.0. A second fix is simply added to the list and is
-                    // averaged only from the third fix on.
-                    if (this.draw_point_point.Count > 1)
-                    {
-                        IPoint averagePoint;
-
-                        averagePoint = new PointClass();
-                        averagePoint.X = (draw_point_point[0].X + pointObj.X) / 2;
-                        averagePoint.Y = (draw_point_point[0].Y + pointObj.Y) / 2;
-                        averagePoint.Z = (draw_point_point[0].Z + pointObj.Z) / 2;
-
-                        this.draw_point_point = new List<IPoint>();
-
-                        this.draw_point_point.Add(averagePoint);
-                        pointObj = averagePoint;
-                    }
-                    else
-                    {
-                        this.draw_point_point.Add(pointObj);
-                    }
+                    // Every fix is kept; Survey_Stop_Func averages the most accurate of them.
+                    this.draw_point_point.Add(pointObj);
 
                     IEnvelope iEn;
                     double mapMaxX, mapMaxY, mapMinX, mapMinY;
@@ -777,8 +762,8 @@ namespace geoSync3
             da = new Point();
             NorteZa.Carto.POINTD po = this.MappingPoint(this.gpsConnect.DLocalX, this.gpsConnect.DLocalY);
             da = this.mapControl1.MapToScreen(po.X, po.Y);
-            a1.X = da.X;
-            a1.Y = da.Y;
+            a1.X = po.X;
+            a1.Y = po.Y;
             // When no survey is running, this method sets the map rotation itself from the
             // receiver's course.
             if (this.checkSub == false)
@@ -802,8 +787,7 @@ namespace geoSync3
             this.mapControl1.DrawImage(locationimage, da.X - 15, da.Y - 15, 30, 30, Color.White);
             if (MAPR == true)
             {
-                // In rotating mode CenterAt gets the screen pixel position of the fix, which
-                // MapToScreen returned, not map coordinates.
+                // In rotating mode the map is centred on the fix, mapped as OnMapCenterAtEvent does.
                 this.mapControl1.Map.CenterAt = a1;
             }
 

@@ -190,13 +190,13 @@ namespace geoSync3
                 }
                 if (shp_style == "polygon")
                 {
-                    // The area is computed from dpts. Only as many entries as ptColl holds are
-                    // copied, and a copy that fails leaves that slot at its default value.
+                    // The area is computed from the vertices of the polygon being recorded.
                     for (int j = 0; j < ptColl.PointCount; j++)
                     {
                         try
                         {
-                            dptArray[j] = dpts[j];
+                            dptArray[j].X = ptColl.GetPoint(j).X;
+                            dptArray[j].Y = ptColl.GetPoint(j).Y;
                         }
                         catch (Exception exception4)
                         {
@@ -718,6 +718,8 @@ namespace geoSync3
             shpstyle_draw = false;
             draw_point_point.Clear();
             avg_point.Clear();
+            avg_EstimatedAccuracy.Clear();
+            g_dist = 0;
             start_thread_check = false;
             start_th = false;
             start_thread2_check = false;

@@ -174,6 +174,8 @@ namespace geoSync3
             shpstyle_draw = false;
             draw_point_point.Clear();
             avg_point.Clear();
+            avg_EstimatedAccuracy.Clear();
+            g_dist = 0;
 
             start_thread_check = false;
             start_th = false;
@@ -295,6 +297,9 @@ namespace geoSync3
                     str_gpstime = str_gpstime.Replace(" 오전 ", "T");
                     temp_1 = str_gpstime.Split(new char[] { 'T' });
                     temp = temp_1[1].Split(new char[] { ':' });
+                    // 오전 12 is the hour after midnight: "12:05:10" becomes "00:05:10".
+                    if ("12" == temp[0])
+                        str_gpstime = temp_1[0] + "T00" + temp_1[1].Substring(2);
                     // For morning times, a single-digit hour is zero-padded so the time always has
                     // two hour digits. For example, "9:05" becomes "09:05".
                     if (1 == temp[0].Length)
@@ -377,6 +382,7 @@ namespace geoSync3
             feat_point_count = 0;
             feat_polyline_count = 0;
             feat_polygon_count = 0;
+            point_count = 0;
             Clicks = null;
             Click = new System.Drawing.Point();
             mapControl1.MapRefresh();

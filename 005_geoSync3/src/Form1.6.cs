@@ -51,8 +51,8 @@ namespace geoSync3
                 Popen = true;
                 OkeyClick(null, null);
             }
-            // A new LayerController is created per load. LoadLayerSettings fills it for each layer
-            // in turn, so every layer reads the values of its own .set file.
+            // A new LayerController is created per load, and again per layer below, so every layer
+            // reads the values of its own .set file (or the defaults when it has none).
             sc = new LayerController();
 
             
@@ -119,6 +119,7 @@ namespace geoSync3
 
                     start_navi = false;
                     naviCount = 0;
+                    point_count = 0;
                     nav_point = new List<string>();
 
                     // Clears any waypoints left from the previous project. Failures are ignored so
@@ -165,6 +166,12 @@ namespace geoSync3
                     zoom_In.OnClick();
 
                     dataroot = new DataRoot();
+                    // A project without a grid keeps no rotation record of the project before.
+                    rotvalue = 0;
+                    RGB = null;
+                    lineS = null;
+                    PontS = null;
+                    ILayer gridLayer = null;
 
                     string temp = "";
 
@@ -269,6 +276,10 @@ namespace geoSync3
 
                                         IFeatureLayer alayer = new FeatureLayerClass(radf);
 
+                                        // A later rotation record replaces the grid layer of an earlier one.
+                                        if (gridLayer != null)
+                                            mapControl1.Map.RemoveAtLayer(gridLayer);
+                                        gridLayer = alayer;
                                         mapControl1.Map.AddLayer(alayer);
 
                                         IFeatureLayerSimpleRender farender = new FeatureLayerSimpleRenderClass();
@@ -331,6 +342,7 @@ namespace geoSync3
                                 // for example "C:\d\roads.shp" gives "C:\d\roads.set". The
                                 // returned result is not checked, so the sc values are used even
                                 // if loading failed.
+                                sc = new LayerController();
                                 int result = sc.LoadLayerSettings(fpath);
 
 
@@ -559,6 +571,7 @@ namespace geoSync3
                     // records to this project's file.
                     project_filename = projectName;
                     projectpath = projectName;
+                    ProjectName = projectName;
 
                     double maxXX = 0;
                     double maxYY = 0;

@@ -50,13 +50,14 @@ namespace geoSync3
                     {
                        
                         // Fields 2 to 4 and 5 to 7 are degree, minute and second triples. They are
-                        // converted to decimal degrees and then projected, and the target is read
-                        // back from DLocalX/DLocalY, so ConvertXYZ must run before those reads.
+                        // converted to decimal degrees and then projected on a connection of its
+                        // own, so the receiver's current position in gpsConnect stays as it is.
                         double det1 = gpsConnect.DMS2WGS(Convert.ToDouble(array1[2]), Convert.ToDouble(array1[3]), Convert.ToDouble(array1[4]));
                         double det2 = gpsConnect.DMS2WGS(Convert.ToDouble(array1[5]), Convert.ToDouble(array1[6]), Convert.ToDouble(array1[7]));
-                        gpsConnect.ConvertXYZ(det1, det2, 0);
-                        nav_X = gpsConnect.DLocalX;
-                        nav_Y = gpsConnect.DLocalY;
+                        geoGPS.GPSConnection target = new geoGPS.GPSConnection(1.1);
+                        target.ConvertXYZ(det1, det2, 0);
+                        nav_X = target.DLocalX;
+                        nav_Y = target.DLocalY;
                         start_navi = true;
                         nav_sw = true;
                     }

@@ -550,8 +550,11 @@ namespace geoSync3
         private void Attribute_Search_Click(object sender, EventArgs e)
         {
             FormPOIFinder finder = new FormPOIFinder(mapControl1);
-            finder.ShowDialog();
+            DialogResult found = finder.ShowDialog();
             mapControl1.MapRefresh();
+            // A found feature taken as destination goes on to the destination manager.
+            if (found == DialogResult.OK)
+                Map_Search2(mapControl1);
         }
 
         /// <summary>

@@ -257,7 +257,7 @@ namespace geoSync3
 		private string[] GetFileDirAndName(string value)
 		{
 			string[] res = new string[2];
-			int Index = value.LastIndexOf("\\");
+			int Index = value.LastIndexOfAny(new char[] { '\\', '/' });
 			res[0] = value.Substring(0, Index + 1);
 			res[1] = value.Substring(Index + 1, value.Length - Index - 1);
 			return res;
@@ -461,7 +461,7 @@ namespace geoSync3
 
 		/// <summary>
 		/// Turns the map by +45 degrees. Examples: 0 -&gt; 45, 315 -&gt; 360, 350 -&gt; 395 -&gt;
-		/// 35. 360 is first set to 45 and then raised to 90.
+		/// 35, 360 -&gt; 45.
 		/// </summary>
 		protected virtual void Btn1Click(Object sender, EventArgs e)
 		{
@@ -469,7 +469,7 @@ namespace geoSync3
 			{
 				rotvalue = 45;
 			}
-			if (rotvalue < 360)
+			else if (rotvalue < 360)
 			{
 				rotvalue = rotvalue + 45;
 			}
@@ -490,8 +490,8 @@ namespace geoSync3
 			this.mapControl1.MapRefresh();
 		}
 		/// <summary>
-		/// Turns the map by -45 degrees. Examples: 90 -&gt; 45 -&gt; 0, 60 -&gt; 15 -&gt; 330, 0
-		/// -&gt; 315, 360 -&gt; 315 -&gt; 270.
+		/// Turns the map by -45 degrees. Examples: 90 -&gt; 45, 45 -&gt; 0, 60 -&gt; 15, 0
+		/// -&gt; 315, 360 -&gt; 315.
 		/// </summary>
 		protected virtual void Btn2Click(Object sender, EventArgs e)
 		{
@@ -499,17 +499,13 @@ namespace geoSync3
 			{
 				rotvalue = 315;
 			}
-			if (rotvalue > 45)
+			else if (rotvalue >= 45)
 			{
 				rotvalue = rotvalue - 45;
 			}
-			if (rotvalue < 45)
+			else
 			{
 				rotvalue = rotvalue + 360 - 45;
-			}
-			if (rotvalue == 45)
-			{
-				rotvalue = 0;
 			}
 			if (rotvalue > 360)
 			{
@@ -526,7 +522,7 @@ namespace geoSync3
 			this.mapControl1.MapRefresh();
 		}
 		/// <summary>
-		/// Turns the map by +1 degree. Examples: 359 -&gt; 360, and 360 -&gt; 1 -&gt; 2.
+		/// Turns the map by +1 degree. Examples: 359 -&gt; 360, and 360 -&gt; 1.
 		/// </summary>
 		protected virtual void Btn3Click(Object sender, EventArgs e)
 		{
@@ -534,7 +530,7 @@ namespace geoSync3
 			{
 				rotvalue = 1;
 			}
-			if (rotvalue < 360)
+			else if (rotvalue < 360)
 			{
 				rotvalue = rotvalue + 1;
 			}
@@ -553,8 +549,7 @@ namespace geoSync3
 			this.mapControl1.MapRefresh();
 		}
 		/// <summary>
-		/// Turns the map by -1 degree. Examples: 2 -&gt; 1 -&gt; 0, 0 -&gt; 359, and 360 -&gt; 359
-		/// -&gt; 358.
+		/// Turns the map by -1 degree. Examples: 2 -&gt; 1, 1 -&gt; 0, 0 -&gt; 359, and 360 -&gt; 359.
 		/// </summary>
 		protected virtual void Btn4Click(Object sender, EventArgs e)
 		{
@@ -562,21 +557,17 @@ namespace geoSync3
 			{
 				rotvalue = 359;
 			}
-			if (rotvalue > 1)
+			else if (rotvalue >= 1)
 			{
 				rotvalue = rotvalue - 1;
 			}
-			if (rotvalue < 1)
+			else
 			{
 				rotvalue = rotvalue + 360 - 1;
 			}
 			if (rotvalue > 360)
 			{
 				rotvalue = rotvalue - 360;
-			}
-			if (rotvalue == 1)
-			{
-				rotvalue = 0;
 			}
 			else
 			{ }

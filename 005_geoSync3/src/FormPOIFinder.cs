@@ -1053,11 +1053,6 @@ namespace geoSync3
                             }
 
                         }
-                        else
-                        {
-                            
-                            SW = false;
-                        }
                     }
                 }
 

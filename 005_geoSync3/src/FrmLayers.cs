@@ -252,6 +252,7 @@ namespace geoSync3
 
 			// 레이어 옆의 .set 파일에 라벨 설정을 저장합니다. 먼저 이 레이어의 파일을 읽어서
 			// 다른 레이어의 색이나 굵기가 들어가지 않게 합니다.
+			_sc = new LayerController();
 			_sc.LoadLayerSettings(lyr.Name);
 			_sc.LabelViewField = fieldindex < 0 ? "Nothing" : CB_Field.SelectedItem.ToString();
 			_sc.LabelSize = fontsize;

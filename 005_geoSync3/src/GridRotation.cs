@@ -321,6 +321,7 @@ namespace geoSync3
                     m_ptNew2.Y = tempTopTop;
                     pline2.AddPoint(m_ptNew2);
 
+                    m_ptNew2 = new PointClass();
                     m_ptNew2.X = right;
                     m_ptNew2.Y = tempTopTop;
                     pline2.AddPoint(m_ptNew2);
@@ -375,6 +376,7 @@ namespace geoSync3
                     tempm_pt.Y = top;
                     tempppline.AddPoint(tempm_pt);
 
+                    tempm_pt = new PointClass();
                     tempm_pt.X = tempXCur;
                     tempm_pt.Y = bottom;
                     tempppline.AddPoint(tempm_pt);
@@ -562,7 +564,7 @@ namespace geoSync3
             // Form1.rotvalue moves in steps of 45 and wraps past 360. For example, 300 becomes
             // 345, and 345 becomes 390, which wraps to 30.
             if (Form1.rotvalue == 360 ) Form1.rotvalue = 45;
-            if (Form1.rotvalue < 360 ) Form1.rotvalue =  Form1.rotvalue + 45;
+            else if (Form1.rotvalue < 360 ) Form1.rotvalue =  Form1.rotvalue + 45;
             if (Form1.rotvalue > 360) Form1.rotvalue = Form1.rotvalue - 360;
             // The rotation centre is taken from the view centre only once. After that, it is
             // reused until OkeyClick resets it.
@@ -581,9 +583,8 @@ namespace geoSync3
             // Steps back by 45 and wraps below the bottom of the range. For example, 30 becomes
             // 345.
             if (Form1.rotvalue == 360) Form1.rotvalue = 315;
-            if (Form1.rotvalue > 45)  Form1.rotvalue =  Form1.rotvalue - 45;
-            if (Form1.rotvalue < 45)  Form1.rotvalue = ( Form1.rotvalue + 360) - 45;
-            if (Form1.rotvalue == 45) Form1.rotvalue = 0;
+            else if (Form1.rotvalue >= 45)  Form1.rotvalue =  Form1.rotvalue - 45;
+            else Form1.rotvalue = ( Form1.rotvalue + 360) - 45;
             if (Form1.rotvalue > 360) Form1.rotvalue = Form1.rotvalue - 360;
             if (Form1._pointMapAngleCenter == null)
             {
@@ -597,7 +598,7 @@ namespace geoSync3
         {
             // Steps up by 1 and wraps. For example, 359 becomes 360.
             if (Form1.rotvalue == 360) Form1.rotvalue = 1;
-            if ( Form1.rotvalue < 360)  Form1.rotvalue++;
+            else if ( Form1.rotvalue < 360)  Form1.rotvalue++;
             if (Form1.rotvalue > 360) Form1.rotvalue = Form1.rotvalue - 360;
             if (Form1._pointMapAngleCenter == null)
             {
@@ -609,12 +610,11 @@ namespace geoSync3
         }
         protected virtual void Btn4Click(object sender, EventArgs e)
         {
-            // Steps back by 1. A value of 0 becomes 359, and 2 becomes 1, which is then set to 0.
+            // Steps back by 1. A value of 0 becomes 359, and 1 becomes 0.
             if (Form1.rotvalue == 360) Form1.rotvalue = 359;
-            if (Form1.rotvalue > 1)  Form1.rotvalue--;
-            if ( Form1.rotvalue < 1)  Form1.rotvalue = ( Form1.rotvalue + 360) - 1;
+            else if (Form1.rotvalue >= 1)  Form1.rotvalue--;
+            else Form1.rotvalue = ( Form1.rotvalue + 360) - 1;
             if (Form1.rotvalue > 360) Form1.rotvalue = Form1.rotvalue - 360;
-            if (Form1.rotvalue == 1) Form1.rotvalue = 0;
             if (Form1._pointMapAngleCenter == null)
             {
                 Form1._pointMapAngleCenter = _mapcontrol.Map.Envelope.CenterAt;

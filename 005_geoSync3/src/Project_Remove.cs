@@ -111,7 +111,7 @@ namespace geoSync3
                 }
 
                 // Each non-empty line of the .gsp is treated as a file path; only lines naming a
-                // _polygon/_polyline/_point shapefile or a .jpg are acted on.
+                // _polygon/_polyline/_point, "(Quick)" or grid shapefile or a .jpg are acted on.
                 sr_gsp.BaseStream.Seek(0, SeekOrigin.Begin);
 
                 while (sr_gsp.Peek() > -1)
@@ -123,7 +123,7 @@ namespace geoSync3
                         continue;
                     }
                     //shp와 jpg만 삭제
-                    else if (linedata.IndexOf("_polygon.shp") > -1 || linedata.IndexOf("_polyline.shp") > -1 || linedata.IndexOf("_point.shp") > -1 || linedata.IndexOf(".jpg") > -1)
+                    else if (linedata.IndexOf("_polygon.shp") > -1 || linedata.IndexOf("_polyline.shp") > -1 || linedata.IndexOf("_point.shp") > -1 || linedata.IndexOf("(Quick).shp") > -1 || linedata.IndexOf("_GridPolyline.shp") > -1 || linedata.IndexOf(".jpg") > -1)
                     {
                         try
                         {

@@ -132,9 +132,10 @@ namespace geoSync3
 						_txtb2.Text = f.GetValue(2).ToString();
 						string pictName = f.GetValue(3).ToString();
 						// Field 3 is loaded as an image file only when its text contains "jpg".
-						// The match is a case-sensitive substring test, so "JPG" does not match.
+						// The match is a case-sensitive substring test, so "JPG" does not match. A
+						// feature without one clears the picture.
 						int yes = pictName.IndexOf("jpg");
-						if (yes> -1 ) _picb2.Image = new System.Drawing.Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(f.GetValue(3).ToString())));
+						_picb2.Image = yes > -1 ? new System.Drawing.Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(f.GetValue(3).ToString()))) : null;
 
 						IGeometry sgeometry = f.Shape;
 						switch (sgeometry.Type)
@@ -577,6 +578,7 @@ namespace geoSync3
 			// Disposes the image that was loaded from field 3 when the detail panel is closed. The
 			// table layout has no picture, so Btn3Click2 skips this step.
 			if(_picb2.Image != null) _picb2.Image.Dispose();
+			_picb2.Image = null;
 			_pl.Visible = false;
 
 		}

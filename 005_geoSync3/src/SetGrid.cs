@@ -129,6 +129,7 @@ namespace geoSync3
             this.line_thickness.Items.Add("5");
             this.line_thickness.Location = new System.Drawing.Point(72, 100);
             this.line_thickness.Name = "line_thickness";
+            this.line_thickness.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.line_thickness.Size = new System.Drawing.Size(127, 22);
             this.line_thickness.TabIndex = 101;
             // 
@@ -258,8 +259,7 @@ namespace geoSync3
             {                
                 case "Polyline":	
 					pFeaLayerRender.PolylineStyle.SetLineSymbolColor(0,Color.FromArgb((int)polyline_c_R,(int)polyline_c_G,(int)polyline_c_B));
-					// int.Parse throws if the width box holds text that is not an integer, since
-					// this line is outside the try block.
+					// The width box is a drop-down list, so it holds one of the widths 1-5.
 					pFeaLayerRender.PolylineStyle.SetLineSymbolWidth(0,int.Parse(line_thickness.Text));					
 					break;
             }

@@ -167,7 +167,7 @@ namespace geoSync3
             
 			// 데이터 삭제시 점갯수 버그 수정.
 			// GEOMETRY TYPE이 변경된 후 점 그리기 메뉴를 재선택안했기 때문에 발생하는 문제 
-            if (_layer.GeometryType == GeometryType.Point)
+            if (_layer.GeometryType == GeometryType.Point && selectItem != 0)
 			{
 				//XY Point                                
 				pointindex--;
@@ -187,8 +187,7 @@ namespace geoSync3
 				}
 			}
 
-			// Index 0 is the placeholder, so nothing is removed. pointindex has already been
-			// decremented for point layers at this point.
+			// Index 0 is the placeholder, so nothing is removed.
 			if (selectItem == 0)
 			{
 				MessageBox.Show("더 이상 삭제할 버텍스(vertex)가 없습니다.");
@@ -220,11 +219,8 @@ namespace geoSync3
 			for (int i = 0; i < listPoint.Count; i++)
 			{
 			    // 피처 이름 값 넣어주기
-			    if (i == 0)
-			    {
-			        Form1.feat_name_count++;
-                    Form1.feat_point_count++;
-			    }
+			    Form1.feat_name_count++;
+                Form1.feat_point_count++;
 
 				feat = fc.CreateFeature() as IFeature;
 				feat.Shape = listPoint[i] as IGeometry;
@@ -251,17 +247,11 @@ namespace geoSync3
                     }
                 }
                 feat.Save();
-                // 피처 아이디 증가
-                Form1.feat_point_count++;
-                Form1.feat_name_count++;
 			}
 
 			fc.SaveEdit();
 			fc.Compress();
 			
-            // A further bump after saving. The next tool session starts numbering from this value.
-            Form1.feat_point_count++;
-
 			Map.MapRefresh();
 			_pl.Visible = false;
 

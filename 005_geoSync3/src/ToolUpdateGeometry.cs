@@ -19,6 +19,7 @@ namespace geoSync3
         public ToolUpdateGeometry(Form frm, IFeatureLayer layer, IFeature feat, LayerControlForCombox LC)
             : base(frm, layer, LC)
         {
+            _layer = layer;
             _feat = feat;
         }
 

@@ -79,12 +79,18 @@ namespace NorteZa.MapControls
 
 		/// <summary>
 		/// Re-assigning Map rebuilds the list from the current map, so Refresh also picks up layer
-		/// changes.
+		/// changes; the selected row stays selected (Mono refreshes the controls of a form each
+		/// time a modal dialog disables and enables it).
 		/// </summary>
 		public override void Refresh()
 		{
+			int index = -1;
+			for (int i = listLayer.Items.Count - 1; i >= 0; i--)
+				if (listLayer.Items[i].Selected)
+					index = i;
 			base.Refresh();
 			this.Map = this._Map;
+			SetLayer(index);
 		}
 
 		public MapControl Map

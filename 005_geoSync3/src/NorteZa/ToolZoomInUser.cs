@@ -44,7 +44,7 @@ namespace NorteZa
             // The Y term is always zero, so this is simply the envelope width in map units.
             double distance2 = Math.Pow(Math.Pow(Map.Map.Envelope.MaxX - Map.Map.Envelope.MinX, 2) + Math.Pow(Map.Map.Envelope.MinY - Map.Map.Envelope.MinY, 2), 0.5);
             double difnum1 = CoordinateSystemClass.Distance(p1.X, p1.Y, p2.X, p2.Y);
-            if (_gpsConnect.CoordSelect > -1)
+            if (_gpsConnect.CoordSelect <= -1)
             {
                 // Converts the ground width to a 480-pixel-wide reference. For example, 240 m
                 // shown across a 240-pixel map gives 480.
@@ -100,7 +100,7 @@ namespace NorteZa
             p2.Y = Map.Map.Envelope.MinY;
             double distance2 = Math.Pow(Math.Pow(Map.Map.Envelope.MaxX - Map.Map.Envelope.MinX, 2) + Math.Pow(Map.Map.Envelope.MinY - Map.Map.Envelope.MinY, 2), 0.5);
             double difnum1 = CoordinateSystemClass.Distance(p1.X, p1.Y, p2.X, p2.Y);
-            if (_gpsConnect.CoordSelect > -1)
+            if (_gpsConnect.CoordSelect <= -1)
             {
                 double p_maptogps_m1 = (difnum1 / Convert.ToDouble(Map.Width)) * 480;//실거리
                 // A drag of under 2 map units in either direction is refused only when the scale
