@@ -243,19 +243,15 @@ namespace geoSync3
         [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
         public class SYSTEM_POWER_STATUS_EX
         {
-            public byte ACLineStatus;
-            public byte BatteryFlag;
             public byte BatteryLifePercent;
         }
 
         /// <summary>
         /// Stand-in for the device's power reading (coredll GetSystemPowerStatusEx): this host
-        /// reports mains power, 100 %.
+        /// reports 100 %.
         /// </summary>
         private static bool GetSystemPowerStatusEx(SYSTEM_POWER_STATUS_EX status, bool update)
         {
-            status.ACLineStatus = 1;
-            status.BatteryFlag = 8;
             status.BatteryLifePercent = 100;
             return true;
         }

@@ -11,14 +11,10 @@ namespace geoSync3
     public class NormalPointer : NorteZa.MapControls.Tools.ToolClass
     {
         MapControl _mapcontrol;
-        private GPSConnection _gpsConnect;
-        private DatWnd _datwnd;
 
         public NormalPointer(MapControl mapcontrol, GPSConnection gpsConnect, DatWnd datwnd)
         {
             _mapcontrol = mapcontrol;
-            _gpsConnect = gpsConnect;
-            _datwnd = datwnd;
         }
 
         protected override void OnMouseDown(object sender, MouseEventArgs e)

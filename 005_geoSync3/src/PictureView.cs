@@ -13,13 +13,11 @@ namespace geoSync3
     /// </summary>
     public class PictureView : ToolClass
     {
-        private Form1 _frm;
         private IFeatureLayer _layer;
         private string _project;
 
         public PictureView(Form1 frm, IFeatureLayer layer, string projectFileName)
         {
-            _frm = frm;
             _layer = layer;
             _project = projectFileName;
         }

@@ -27,6 +27,8 @@ namespace geoSync3
             SND_APPLICATION =  0x80
         };
 
+        private static readonly System.Media.SoundPlayer player = new System.Media.SoundPlayer();
+
         /// <summary>
         /// PlaySound API 를 이용하여 파일을 재생시킵니다.
         /// </summary>
@@ -47,7 +49,6 @@ namespace geoSync3
         /// SND_PURGE 0x40 : purge non-static events for task : 재생 목록을 정리하고 반복하고 있는 사운드 중지, 그리고 다른 사운드가 재생중인 장치에 보내지는 사운드 알림도 중지 시킨다<br />
         /// SND_APPLICATION 0x80 : look for application specific association
         /// </param>
-        private static readonly System.Media.SoundPlayer player = new System.Media.SoundPlayer();
         private static int PlaySound(String pszSound, int hmod, int falgs)
         {
             // The device's PlaySound, done by SoundPlayer: a file is played, null stops, an alias is not played.

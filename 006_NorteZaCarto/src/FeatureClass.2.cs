@@ -347,9 +347,9 @@ namespace NorteZa.Carto
 									case 8:
 									case 18:
 									case 28:
-										// Parts below the minimum point count (1 for multipoint, 2
-										// for polyline, 3 for polygon) turn the whole shape into
-										// an empty geometry and stop the loop.
+										// Parts below the minimum point count (2 for polyline, 3
+										// for polygon; multipoints are written above) turn the whole
+										// shape into an empty geometry and stop the loop.
 										if (pPointC.PointCount < 1)
 										{
 											iNewGeometry = VC.KWG_GEOMETRY_CREATE(0, 0, ref pPointCount2[0]);

@@ -536,14 +536,9 @@ namespace NorteZa.MapControls
 			// blue gives 16711680.
 			int color=fontcolor.R+fontcolor.G*256+fontcolor.B*256*256;
 			System.Drawing.Graphics gPic=Graphics.FromImage(picMap.Image);
-			// Drawn with System.Drawing: the native call took the HDC as a 32-bit int, which a
-			// 64-bit process cannot give. Character fontindex, size in pixels, angle in degrees
-			// counter-clockwise about (x, y).
-			gPic.TranslateTransform(x, y);
-			gPic.RotateTransform((float)-fontangle);
-			using (Font font = new Font(fontname.ToString(), fontsize, GraphicsUnit.Pixel))
-			using (Brush brush = new SolidBrush(Color.FromArgb(255, fontcolor)))
-				gPic.DrawString(((char)fontindex).ToString(), font, brush, 0, 0);
+			System.IntPtr Hdc=gPic.GetHdc();
+			KWG_DRAW_FONT(Hdc.ToInt32(),x,y,fontname,fontindex,fontsize,fontangle,color);
+			gPic.ReleaseHdc(Hdc);
 			gPic.Dispose();
 			this.picMap.Refresh();
 		}

@@ -28,7 +28,6 @@ namespace geoGPS
         public event SatNMEAStatus satNmea_Status;
 
         internal GPSSettings settings;
-        readonly double version;
         readonly object sync = new object();
         SerialPort port;
         Stream stream;
@@ -52,11 +51,10 @@ namespace geoGPS
         internal string lastGGA;
 
         /// <summary>
-        /// version: the interface version the program was written against (1.1); kept only.
+        /// version: the interface version the program was written against (1.1); not used.
         /// </summary>
         public GPSConnection(double version)
         {
-            this.version = version;
             GPSReceiver = new GPSReceiver();
             GPSTime = "";
             EstimatedAccuracy = "";
