@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using NorteZa.MapControls.Tools;
 using NorteZa.MapControls;
 using NorteZa.Geometry;
-using NorteZa.CoordinateSystem;
 using System.Drawing;
 using System.Collections.Generic;
 using geoGPS;
@@ -52,7 +51,7 @@ namespace geoSync3
             {
                 double x = pnts[i].X, y = pnts[i].Y;
                 if (_gpsConnect.CoordSelect <= -1)
-                    ProjCalculate(pnts[i].X, pnts[i].Y, ref x, ref y);
+                    Select_Feature_Information.ProjCalculate(pnts[i].X, pnts[i].Y, ref x, ref y);
                 pt[i].X = x;
                 pt[i].Y = y;
             }
@@ -69,16 +68,6 @@ namespace geoSync3
             Form1.checkA = false;
 
             _mapcontrol.MapRefresh();
-        }
-
-        private void ProjCalculate(double lgt, double ltt, ref double x, ref double y)
-        {
-            // Korean TM, middle belt (central meridian 127E), as Select_Feature_Information.
-            ICoordinateSystem csys = new CoordinateSystemClass(CoordinateSystemType.KoreanTM);
-            IProjection tm = new Projection_GaussClass(GaussProjectionType.Mid, true);
-            tm.ProjCal(csys, lgt, ltt, ref x, ref y);
-            ((IDisposable)csys).Dispose();
-            ((IDisposable)tm).Dispose();
         }
     }
 }

@@ -548,7 +548,7 @@ namespace geoSync3
 		/// through x and y. Both objects are created and disposed on every call, so a polygon with
 		/// n vertices builds them n times.
 		/// </summary>
-		private void ProjCalculate(double lgt, double ltt, ref double x, ref double y)
+		internal static void ProjCalculate(double lgt, double ltt, ref double x, ref double y)
 		{
 			//* T.M Projection Calculator
 			ICoordinateSystem csys = new CoordinateSystemClass(CoordinateSystemType.KoreanTM);
