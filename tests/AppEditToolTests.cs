@@ -84,13 +84,23 @@ namespace geoSync3.Tests
 
         IPoint At(int x, int y) { return Map.PointToMapPoint(x, y); }
 
-        // 도형 그리기: points numbered on across saves (점1, 점2, then 점3), a line, and a polygon whose third
-        // tap comes after the "3 points" warning box (the chosen layer must survive the box).
+        // A menu item as the user meets it: only an enabled item is clicked.
+        void Menu(string item)
+        {
+            MenuItem m = H.Get<MenuItem>(form, item);
+            Assert.True(m.Enabled && ((MenuItem)m.Parent).Enabled, item);
+            m.PerformClick();
+            Application.DoEvents();
+        }
+
+        // 도형 그리기 (in edit mode): points numbered on across saves (점1, 점2, then 점3), a line, and a polygon
+        // whose third tap comes after the "3 points" warning box (the chosen layer must survive the box).
         [Fact]
         public void DrawPointsLineAndPolygon()
         {
             IFeatureClass points = Layer("_point");
-            H.Call(form, "Draw_Object_Click");
+            Menu("Shape_Select");
+            Menu("Draw_Object");
             Tap(50, 50);
             Tap(80, 60);
             Press("_bt3");
@@ -103,7 +113,7 @@ namespace geoSync3.Tests
             Assert.Equal(At(80, 60).X, p.X, 6);
 
             IFeatureClass lines = Layer("_polyline");
-            H.Call(form, "Draw_Object_Click");
+            Menu("Draw_Object");
             Tap(20, 20);
             Tap(100, 20);
             Press("_bt3");
@@ -112,7 +122,7 @@ namespace geoSync3.Tests
             Assert.Equal(2, ((IPointCollection)((IPolyline)lines.GetFeature(0).Shape).GetGeometry(0)).PointCount);
 
             IFeatureClass polygons = Layer("_polygon");
-            H.Call(form, "Draw_Object_Click");
+            Menu("Draw_Object");
             Tap(20, 20);
             Tap(100, 20);
             Press("_bt3");
@@ -125,23 +135,27 @@ namespace geoSync3.Tests
         // The number in a "거리 : 12.34m" / "면적 : 5.6㎡" message.
         static double Shown(string box, string unit) { return double.Parse(box.Substring(box.IndexOf(": ") + 2).Split(new[] { unit }, StringSplitOptions.None)[0]); }
 
-        // 도형 편집모드/선택 -> tap -> 선택; 도형 편집 -> drag a vertex -> 저장; 취소; 도형 삭제.
+        // Edit mode from the menu: 도형 편집모드/선택 turns on the edit items; 도형 그리기; tap -> 선택; 도형 편집 ->
+        // drag a vertex -> 저장; 도형 편집모드/취소 turns them off; 도형 삭제.
         [Fact]
         public void SelectEditCancelAndDelete()
         {
             IFeatureClass polygons = Layer("_polygon");
-            H.Call(form, "Draw_Object_Click");
+            string[] editItems = { "select_cancel", "Shape_Edit", "Shape_Del", "Draw_Object" };
+            Assert.DoesNotContain(editItems, i => H.Get<MenuItem>(form, i).Enabled);
+            Menu("Shape_Select");
+            Menu("Draw_Object");
             Tap(20, 20);
             Tap(100, 20);
             Tap(100, 100);
             Press("_bt3");
             Type info = typeof(app::geoSync3.AppInfo);
-            H.Call(form, "Shape_Select_Click");
+            Menu("Shape_Select");
             Tap(100, 20);
             Press("_bt3");
             Assert.NotNull(H.Get<IFeature>(info, "SelectedFeature"));
 
-            H.Call(form, "Shape_Edit_Click");
+            Menu("Shape_Edit");
             Assert.Equal("ToolUpdateGeometry", Map.CurTool.GetType().Name);
             Map.CurTool.OnMouseDown(Map, new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0));
             Map.CurTool.OnMouseMove(Map, new MouseEventArgs(MouseButtons.Left, 1, 120, 110, 0));
@@ -151,17 +165,16 @@ namespace geoSync3.Tests
             Assert.Equal(At(120, 110).X, moved.X, 6);
             Assert.Equal(At(120, 110).Y, moved.Y, 6);
 
-            H.Call(form, "select_cancel_Click");
+            Menu("select_cancel");
             Assert.Null(H.Get<IFeature>(info, "SelectedFeature"));
-            H.Call(form, "Shape_Del_Click");
-            Assert.Contains(boxes, b => b.Contains("도형을 선택하세요"));
+            Assert.DoesNotContain(editItems, i => H.Get<MenuItem>(form, i).Enabled);
 
-            H.Call(form, "Shape_Select_Click");
+            Menu("Shape_Select");
             Tap(100, 20);
             Press("_bt3");
-            H.Call(form, "Shape_Del_Click");
+            Menu("Shape_Del");
             Assert.Null(H.Get<IFeature>(info, "SelectedFeature"));
-            H.Call(form, "Shape_Select_Click");
+            Menu("Shape_Select");
             Tap(100, 20);
             Assert.Empty(H.Get<ComboBox>(Map.CurTool, "_cmb").Items);
         }
@@ -196,7 +209,8 @@ namespace geoSync3.Tests
         public void FeatureInformationAndMemo()
         {
             IFeatureClass points = Layer("_point");
-            H.Call(form, "Draw_Object_Click");
+            Menu("Shape_Select");
+            Menu("Draw_Object");
             Tap(60, 60);
             Press("_bt3");
 

@@ -164,28 +164,38 @@ namespace geoSync3.Tests
             string a;
             F form = NewProject(null, out a);
             string dxf = Dir + a + "_bg.dxf";
-            Dxf(dxf, "POINT", "8", "POLES", "10", "3.0", "20", "4.0");
+            Dxf(dxf, "LINE", "8", "POLES", "10", "200000.0", "20", "450000.0", "11", "200300.0", "21", "450100.0");
             AnswerFile(dxf);
             H.Call(form, "BackMapOpen_Click");
             NorteZa.Carto.Map map = Map(form).Map;
             Assert.Equal(1, map.LayerCount);
             Assert.Contains(dxf.Replace('/', '\\'), File.ReadAllText(Dir + a + ".gsp").Replace('/', '\\'));
+            // the view shows the drawing, and the live position loop runs
+            Assert.True(map.Envelope.MinX <= 200000 && map.Envelope.MaxX >= 200300 && map.Envelope.MinY <= 450000 && map.Envelope.MaxY >= 450100);
+            Assert.True(H.Get<System.Threading.Thread>(form, "BasicThread").IsAlive);
 
             H.WhenShown<app::geoSync3.FrmLayers>(f =>
             {
                 H.Get<ComboBox>(f, "CB_Field").SelectedIndex = 1;
                 H.Get<ComboBox>(f, "CB_FontSize").SelectedItem = "21";
+                H.Get<ComboBox>(f, "CB_Scale").SelectedItem = "600";
                 H.Call(f, "OK_Click");
             });
             H.Call(form, "Layer_Setting_Click");
             IFeatureLayer layer = (IFeatureLayer)map.GetLayer(0);
             Assert.Equal(0, layer.LableFieldIndex);
             Assert.Equal(21, layer.LabelFontSize);
-            Assert.EndsWith("/21/300", File.ReadAllText(Dir + a + "_bg.set"));
+            string saved = File.ReadAllText(Dir + a + "_bg.set");
+            Assert.EndsWith("/21/600", saved);
+            // opened again, the dialog shows the layer's saved values: 확인 keeps them
+            H.WhenShown<app::geoSync3.FrmLayers>(f => H.Call(f, "OK_Click"));
+            H.Call(form, "Layer_Setting_Click");
+            Assert.Equal(saved, File.ReadAllText(Dir + a + "_bg.set"));
 
             H.Get<LayerControlForCombox>(form, "layerControlForCombox1").SetLayer(0);
             H.Call(form, "Layer_Remove_Click");
             Assert.Equal(0, map.LayerCount);
+            Assert.DoesNotContain("_bg.dxf", File.ReadAllText(Dir + a + ".gsp"));
             Close(form);
         }
 

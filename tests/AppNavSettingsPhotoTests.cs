@@ -272,7 +272,7 @@ namespace geoSync3.Tests
 
             Assert.Equal(p.X, Static<double>("nav_X"), 6);
             Assert.Equal(p.Y, Static<double>("nav_Y"), 6);
-            Assert.Equal("Well", Static<string>("way_point_name"));
+            Assert.StartsWith("Well,True,", Static<List<string>>("nav_point")[0]);
             Assert.True(Static<bool>("NaviCheck"));
             Assert.True(Static<bool>("start_navi"));
         }

@@ -243,7 +243,11 @@ namespace geoSync3.Tests
             Survey(F(0, 0), F(10, 0), F(20, 0), F(30, 0));
             Stop();
             StartSurvey("ShpStyle_PolyLine");
-            Survey(F(0, 40), F(0, 50), F(0, 55), F(0, 58), F(0, 60));
+            Survey(F(0, 40), F(0, 50), F(0, 55));
+            // zoomed in and out while walking: the line is drawn on from a later vertex
+            Call(form, "Full_ZoomIn_Click");
+            Call(form, "Full_ZoomOut_Click");
+            Survey(F(0, 58), F(0, 60));
             string shown = Get<geoGPS.DatWnd>(form, "datwnd").label5.Text;
             Stop();
             // the second line picked on the map (as Shape_Select's tool does) and continued: starts paused
@@ -260,12 +264,13 @@ namespace geoSync3.Tests
             Assert.Equal("선2", lines.GetFeature(1).GetValue(1));
             double[] c = Coords(lines.GetFeature(1).Shape);
             Assert.Equal(14, c.Length);
-            // the length readout of the second line counts that line only: at most its full length
+            // the length readout of the second line counts that line only, each segment once, from its
+            // second vertex on (the readout starts at the third vertex)
             double length = 0;
-            for (int i = 0; i + 3 < 10; i += 2)
+            for (int i = 2; i + 3 < 10; i += 2)
                 length += Math.Sqrt(Math.Pow(c[i + 2] - c[i], 2) + Math.Pow(c[i + 3] - c[i + 1], 2));
             Assert.EndsWith("m", shown);
-            Assert.InRange(double.Parse(shown.Substring(4).TrimEnd('m')), 1, length);
+            Assert.Equal(length, double.Parse(shown.Substring(4).TrimEnd('m')), 2);
         }
 
         [Fact]
@@ -324,6 +329,9 @@ namespace geoSync3.Tests
             Assert.Equal(mean[0] + 2, p.X, 2);
             Assert.Equal(mean[1], p.Y, 2);
             Assert.False(Get<bool>(form, "quickmark_mode"));
+            // as after a normal stop: the receiver can be disconnected
+            Assert.True(Get<MenuItem>(form, "GPS_DisConnect").Enabled);
+            Assert.True(Get<PictureBox>(form, "Sattellite").Enabled);
         }
 
         [Fact]

@@ -230,6 +230,39 @@ namespace geoSync3.Tests
             }
         }
 
+        // The Draw tool on a point layer: a click, then the save button (answered Yes) saves the point where clicked.
+        [Fact]
+        public void DrawToolSavesAPointOnAPointLayerAtTheClick()
+        {
+            Form form = new Form();
+            Map map = new Map("draw");
+            Squares(map);
+            MemoryFeatureClassField id = new MemoryFeatureClassField();
+            id.FieldName = "id"; id.FieldType = MemoryFeatureClassFieldType.String; id.FieldLength = 8;
+            IFeatureClass poles = new MemoryFeatureClassClass("poles", 10, GeometryType.Point, new List<MemoryFeatureClassField> { id });
+            IFeatureLayer layer = new FeatureLayerClass(poles);
+            map.AddLayer(layer);
+            MapControl mc = Show(map, form);
+            try
+            {
+                ITool tool = new ToolDrawGeometry(layer);
+                tool.OnCreate(mc);
+                mc.CurTool = tool;
+                tool.OnMouseDown(mc, new MouseEventArgs(MouseButtons.Left, 1, 120, 80, 0));
+                PictureBox save = (PictureBox)typeof(DrawControl).GetField("picTopLeft", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .GetValue(All(mc).OfType<DrawControl>().Single());
+                WithDialogs(f => f.DialogResult = DialogResult.Yes, () => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(save, new object[] { EventArgs.Empty }));
+                Assert.Equal(1, poles.FeatureCount);
+                IPoint p = (IPoint)poles.GetFeature(0).Shape, at = mc.PointToMapPoint(120, 80);
+                Assert.Equal(at.X, p.X, 9);
+                Assert.Equal(at.Y, p.Y, 9);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         // The edit environment draws its vertices on a copy of the map image: hiding it and refreshing
         // the map must leave the map image usable (it once disposed the image on screen).
         [Fact]

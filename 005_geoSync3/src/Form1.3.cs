@@ -110,7 +110,7 @@ namespace geoSync3
                 CenterEvent = new MapCenterAtEvent(OnMapCenterAtEvent);
                 DrawEvent = new MapDrawPointEvent(OnMapDrawPointEvent);
                 ClickEvent = new MapClickGPSPointEvent(OnMapClickGPSPointEvent);
-                StateEvent = new MenuStateEvent(Survey_Stop_Func);
+                StateEvent = delegate { Quick_Stop_Survey_Click(null, null); };
                 onlyone_start = true;
             }
 
@@ -221,9 +221,9 @@ namespace geoSync3
 
                     this.mapControl1.Invoke(ClickEvent);
                     quickmark_count++;
-                    // After the third quick mark the counter is reset and StateEvent
-                    // (Survey_Stop_Func) is invoked on the UI thread; start_th is cleared first so
-                    // the step is not treated as running.
+                    // After the third quick mark the counter is reset and StateEvent (the normal
+                    // stop, Quick_Stop_Survey_Click) is invoked on the UI thread; start_th is
+                    // cleared first so the step is not treated as running.
                     if (quickmark_count == 3)
                     {
                         quickmark_count = 0;

@@ -210,10 +210,10 @@ namespace geoSync3
                     try
                     {
                         // The last segment length is the plain Euclidean distance between the last
-                        // two entries of pts. For example, (0,0) to (3,4) gives 5. If those
-                        // entries are missing, the exception is swallowed and g_dist stays as it
+                        // two collected points. For example, (0,0) to (3,4) gives 5. If those
+                        // points are missing, the exception is swallowed and g_dist stays as it
                         // was.
-                        double num6 = Math.Pow(Math.Pow(pts[num2 - 1].X - pts[num2 - 2].X, 2.0) + Math.Pow(pts[num2 - 1].Y - pts[num2 - 2].Y, 2.0), 0.5);
+                        double num6 = Math.Pow(Math.Pow(ptColl.GetPoint(ptColl.PointCount - 1).X - ptColl.GetPoint(ptColl.PointCount - 2).X, 2.0) + Math.Pow(ptColl.GetPoint(ptColl.PointCount - 1).Y - ptColl.GetPoint(ptColl.PointCount - 2).Y, 2.0), 0.5);
                         g_dist += num6;
                     }
                     catch (Exception exception5)

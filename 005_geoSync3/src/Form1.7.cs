@@ -435,15 +435,15 @@ namespace geoSync3
 		}
 
         /// <summary>
-        /// Called after a target has been picked on the map while nav_sw is set. It reopens the
-        /// waypoint manager with that point passed in as "지도에서 선택,style,X,Y", then clears nav_sw so
-        /// the dialog opens only once for each pick.
+        /// Called after a target has been found by attribute while nav_sw is set. It reopens the
+        /// waypoint manager with that point passed in as "name,style,X,Y" under the found name
+        /// (way_point_name), then clears nav_sw so the dialog opens only once for each pick.
         /// </summary>
         public void Map_Search2(MapControl mapControl_b)
         {
             if (nav_sw)
             {
-                string s = "지도에서 선택," + nav_style_XY + "," + nav_X + "," + nav_Y;
+                string s = way_point_name + "," + nav_style_XY + "," + nav_X + "," + nav_Y;
                 NaviControl.WayPointManager way_manager = new NaviControl.WayPointManager(nav_point,s);
                 way_manager.CHECKNAVI = NaviCheck;
                 way_manager.ShowDialog();

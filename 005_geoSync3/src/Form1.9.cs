@@ -443,7 +443,11 @@ namespace geoSync3
                 sw.WriteLine(dlg.FileName);
             map_load = true;
             LayerAdd_State();
+            // As opening a project ends: the full extent, the scale shown and the live position loop.
+            mapControl1.Map.Envelope = mapControl1.Map.FullEnvelope;
             mapControl1.MapRefresh();
+            View_Scale();
+            BasicThread_Start();
         }
 
         private void Layer_Remove_Click(object sender, EventArgs e)
@@ -455,6 +459,9 @@ namespace geoSync3
                 return;
             }
             dataroot.RemoveRoot(layer.Caption);
+            // The layer's line leaves the project's .gsp too, so it stays removed when the project is opened again.
+            string gsp = "\\My Documents\\\\My Project\\\\" + project_filename + ".gsp";
+            File.WriteAllLines(gsp, Array.FindAll(File.ReadAllLines(gsp), line => Path.GetFileNameWithoutExtension(line.Replace('\\', '/')) != layer.Caption));
             mapControl1.Map.RemoveAtLayer(layer);
             layerControlForCombox1.Refresh();
             mapControl1.MapRefresh();
@@ -476,10 +483,12 @@ namespace geoSync3
             ITool tool = new ToolSelected(this, (IFeatureLayer)layerControlForCombox1.GetLayer(), BasicThread, "select");
             tool.OnCreate(mapControl1);
             mapControl1.CurTool = tool;
+            select_cancel.Enabled = Shape_Edit.Enabled = Shape_Del.Enabled = Draw_Object.Enabled = true;
         }
 
         private void select_cancel_Click(object sender, EventArgs e)
         {
+            select_cancel.Enabled = Shape_Edit.Enabled = Shape_Del.Enabled = Draw_Object.Enabled = false;
             AppInfo.SelectedFeature = null;
             Normal_Mouse();
             mapControl1.MapRefresh();

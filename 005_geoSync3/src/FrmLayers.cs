@@ -206,13 +206,10 @@ namespace geoSync3
 				CB_Layer.SelectedIndex = 0;
 				lyr = ((LayerItem)CB_Layer.SelectedItem).Layer;
 			}
-			// 필드 목록의 0번은 "Nothing"(라벨 없음) 이므로 필드 번호 + 1 입니다.
-			if (fieldindex + 1 >= 0 && fieldindex + 1 < CB_Field.Items.Count)
-				CB_Field.SelectedIndex = fieldindex + 1;
 		}
 
 		/// <summary>
-		/// 레이어를 바꾸면 그 레이어의 필드와 현재 라벨 설정을 보여줍니다.
+		/// 레이어를 바꾸면 그 레이어의 필드와 .set 파일에 저장된 라벨 필드, 표시 축척을 보여줍니다.
 		/// </summary>
 		private void Select_Layer(object sender, EventArgs e)
 		{
@@ -222,8 +219,11 @@ namespace geoSync3
 			CB_Field.Items.Add("Nothing");
 			for (int i = 0; i < fc.Fields.FieldCount; i++)
 				CB_Field.Items.Add(fc.Fields.GetField(i).Name);
-			int index = layer.LableFieldIndex + 1;
-			CB_Field.SelectedIndex = (index >= 0 && index < CB_Field.Items.Count) ? index : 0;
+			LayerController saved = new LayerController();
+			saved.LoadLayerSettings(layer.Name);
+			// 필드 목록의 0번은 "Nothing"(라벨 없음) 입니다.
+			CB_Field.SelectedIndex = Math.Max(CB_Field.Items.IndexOf(saved.LabelViewField), 0);
+			CB_Scale.SelectedItem = saved.LabelScale;
 			if (CB_FontSize.Items.Contains(layer.LabelFontSize.ToString()))
 				CB_FontSize.SelectedItem = layer.LabelFontSize.ToString();
 			TB_Caption.Text = layer.Caption;

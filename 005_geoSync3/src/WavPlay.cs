@@ -28,6 +28,8 @@ namespace geoSync3
         };
 
         private static readonly System.Media.SoundPlayer player = new System.Media.SoundPlayer();
+        // Linux has a sound device when ALSA lists a playback device (Mono's SoundPlayer plays through ALSA).
+        private static readonly bool noDevice = Environment.OSVersion.Platform == PlatformID.Unix && !(Directory.Exists("/dev/snd") && Directory.GetFiles("/dev/snd", "pcmC*p").Length > 0);
 
         /// <summary>
         /// PlaySound API 를 이용하여 파일을 재생시킵니다.
@@ -51,10 +53,12 @@ namespace geoSync3
         /// </param>
         private static int PlaySound(String pszSound, int hmod, int falgs)
         {
-            // The device's PlaySound, done by SoundPlayer: a file is played, null stops, an alias is not played.
+            // The device's PlaySound, done by SoundPlayer: a file is played, null stops, an alias is not played,
+            // and with SND_NOWAIT nothing is played when there is no sound device.
             player.Stop();
             if (pszSound == null || (falgs & (int)SND.SND_FILENAME) == 0) return 0;
             player.SoundLocation = pszSound;
+            if ((falgs & (int)SND.SND_NOWAIT) != 0 && noDevice) return 0;
             player.Play();
             return 1;
         }

@@ -840,9 +840,9 @@ namespace NorteZa.MapControls
         private void AddPoint(Point pt)
         {
             IniMePic();
+                MePic.CreatePic(pt.X , pt.Y );
                 listDisplayPts.Add(pt);
                 listMapPts.Add(Map.PointToMapPoint(pt.X, pt.Y));
-                MePic.CreatePic(pt.X , pt.Y );
                 MePic.Draw();
                 this.BringToFront();
                 Show(new Point(pt.X - this.Width / 2, pt.Y - this.Height / 2));
