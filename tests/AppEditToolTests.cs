@@ -155,15 +155,25 @@ namespace geoSync3.Tests
             Press("_bt3");
             Assert.NotNull(H.Get<IFeature>(info, "SelectedFeature"));
 
+            // the ring is read open (3 corners); its first corner's handle (a black 10x10 square) shows at once
+            IPoint first = ((IPointCollection)((IPolygon)polygons.GetFeature(0).Shape).GetGeometry(0)).GetPoint(0);
+            System.Drawing.Point from = Map.MapToScreen(first.X, first.Y);
             Menu("Shape_Edit");
             Assert.Equal("ToolUpdateGeometry", Map.CurTool.GetType().Name);
-            Map.CurTool.OnMouseDown(Map, new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0));
-            Map.CurTool.OnMouseMove(Map, new MouseEventArgs(MouseButtons.Left, 1, 120, 110, 0));
-            Map.CurTool.OnMouseUp(Map, new MouseEventArgs(MouseButtons.Left, 1, 120, 110, 0));
+            Assert.Equal(System.Drawing.Color.Black.ToArgb(), ((System.Drawing.Bitmap)H.Get<PictureBox>(Map, "picMap").Image).GetPixel(from.X - 4, from.Y - 4).ToArgb());
+            Map.CurTool.OnMouseDown(Map, new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+            Map.CurTool.OnMouseMove(Map, new MouseEventArgs(MouseButtons.Left, 1, 40, 60, 0));
+            Map.CurTool.OnMouseUp(Map, new MouseEventArgs(MouseButtons.Left, 1, 40, 60, 0));
             Press("_bt3");
-            IPoint moved = ((IPointCollection)((IPolygon)polygons.GetFeature(0).Shape).GetGeometry(0)).GetPoint(2);
-            Assert.Equal(At(120, 110).X, moved.X, 6);
-            Assert.Equal(At(120, 110).Y, moved.Y, 6);
+            IPointCollection ring = (IPointCollection)((IPolygon)polygons.GetFeature(0).Shape).GetGeometry(0);
+            Assert.Equal(3, ring.PointCount);
+            Assert.Equal(At(40, 60).X, ring.GetPoint(0).X, 6);
+            Assert.Equal(At(40, 60).Y, ring.GetPoint(0).Y, 6);
+            // the file closes the ring on the moved corner: 4 points, the first (byte 156) repeated last
+            byte[] shp = File.ReadAllBytes(Dir + name + "_polygon.shp");
+            Assert.Equal(4, BitConverter.ToInt32(shp, 148));
+            Assert.Equal(BitConverter.ToString(shp, 156, 16), BitConverter.ToString(shp, 204, 16));
+            Assert.Equal(At(40, 60).X, BitConverter.ToDouble(shp, 156), 6);
 
             Menu("select_cancel");
             Assert.Null(H.Get<IFeature>(info, "SelectedFeature"));

@@ -120,8 +120,10 @@ namespace geoSync3.Tests
                 Assert.Equal(3, env.MinX); Assert.Equal(2, env.MinY);
                 Assert.Equal(type == GeometryType.Point ? 3 : 7, env.MaxX);
                 if (type == GeometryType.MultiPoint) Assert.Equal(2, ((IGeometryCollection)f.Shape).GeometryCount);
-                if (type == GeometryType.Polygon) Assert.Equal(4, ((IPointCollection)f.Shape).PointCount);  // closed ring
+                if (type == GeometryType.Polygon) Assert.Equal(3, ((IPointCollection)f.Shape).PointCount);  // read open
             }
+            // the file holds the polygon's ring closed: 4 points (record 0's point count at byte 148)
+            Assert.Equal(4, BitConverter.ToInt32(File.ReadAllBytes(Path.Combine(dir.Replace('\\', '/'), "proj_Polygon.shp")), 148));
             // the DBF holds CP949 ("측점" = C3 F8 C1 A1), cut to the field width at a character boundary
             byte[] dbf = File.ReadAllBytes(Path.Combine(dir.Replace('\\', '/'), "proj_Point.dbf"));
             Assert.Contains("C3-F8-C1-A1", BitConverter.ToString(dbf));

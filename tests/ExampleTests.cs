@@ -277,7 +277,7 @@ namespace geoSync3.Tests
                 IEditEnvironment env = mc.editEnvironment;
                 env.isEditFeature = fc.GetFeature(0);
                 env.Show();
-                Assert.Equal(5, All(mc).OfType<PictureBox>().Count(p => p.Name.StartsWith("Temp")));   // the closed ring's vertices
+                Assert.Equal(4, All(mc).OfType<PictureBox>().Count(p => p.Name.StartsWith("Temp")));   // one per corner
                 mc.MapRefresh();
                 env.Hide();
                 Assert.Equal(0, All(mc).OfType<PictureBox>().Count(p => p.Name.StartsWith("Temp")));

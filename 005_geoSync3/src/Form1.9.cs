@@ -504,6 +504,7 @@ namespace geoSync3
             ITool tool = new ToolUpdateGeometry(this, (IFeatureLayer)layerControlForCombox1.GetLayer(), AppInfo.SelectedFeature, layerControlForCombox1);
             tool.OnCreate(mapControl1);
             mapControl1.CurTool = tool;
+            ((ToolUpdateGeometry)tool).show();
         }
         #endregion
 

@@ -1,6 +1,6 @@
 /*
  * kwg_geometry.c - KMGisLib stand-in: geometry objects (KWG_GEOMETRY_*, engine.md §2.8) and the
- * internal geometry helpers (copy, bound, append, polygon ring closing/orientation).
+ * internal geometry helpers (copy, bound, append, polygon ring closing, opening and orientation).
  */
 #include "kwg_internal.h"
 #include <stdlib.h>
@@ -189,6 +189,22 @@ void kwg_geom_polygon_normalize(kwg_geom *g)
         }
     }
     kwg_geom_bound(g);
+}
+
+/* rings as the program keeps them: without the vertex that repeats the first (in place) */
+void kwg_geom_polygon_open(kwg_geom *g)
+{
+    if (!g || kwg_shpt_base(g->type) != 5) return;
+    int p = 0;
+    for (int k = 0; k < g->nseg; k++) {
+        int s = g->seg_start[k], n = g->seg_count[k];
+        if (n > 1 && g->x[s] == g->x[s + n - 1] && g->y[s] == g->y[s + n - 1]) n--;
+        memmove(g->x + p, g->x + s, sizeof(double) * n);
+        memmove(g->y + p, g->y + s, sizeof(double) * n);
+        memmove(g->z + p, g->z + s, sizeof(double) * n);
+        g->seg_start[k] = p; g->seg_count[k] = n; p += n;
+    }
+    g->npts = p;
 }
 
 /* ---------------------------------------------------------------- exports */

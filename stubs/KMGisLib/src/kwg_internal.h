@@ -187,6 +187,8 @@ int        kwg_layer_extent(kwg_layer *L, double *minx, double *miny, double *ma
 int        kwg_layer_find_field(kwg_layer *L, const char *name);  /* case-insensitive, -1 */
 /* close rings and orient them outer clockwise, holes counter-clockwise (in place) */
 void       kwg_geom_polygon_normalize(kwg_geom *g);
+/* drop each ring's closing vertex, as GET_GEOMETRY hands polygons to the program (in place) */
+void       kwg_geom_polygon_open(kwg_geom *g);
 
 /* ---------------------------------------------------------------- where clauses (kwg_sql.c) */
 typedef struct kwg_sql kwg_sql;

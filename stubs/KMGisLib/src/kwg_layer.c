@@ -297,6 +297,7 @@ KWG_API int KWG_FEATURELAYER_GET_GEOMETRY(int featurelayer_ptr, int ngeometry)
     kwg_layer *L = kwg_featurelayer_get(featurelayer_ptr);
     kwg_geom *g = kwg_layer_read_geom(L, ngeometry);
     if (g && kwg_layer_is_deleted(L, ngeometry)) kwg_geom_clear(g);
+    kwg_geom_polygon_open(g);
     return kwg_geom_register(g);
 }
 
