@@ -213,7 +213,8 @@ namespace geoSync3
                         // two collected points. For example, (0,0) to (3,4) gives 5. If those
                         // points are missing, the exception is swallowed and g_dist stays as it
                         // was.
-                        double num6 = Math.Pow(Math.Pow(ptColl.GetPoint(ptColl.PointCount - 1).X - ptColl.GetPoint(ptColl.PointCount - 2).X, 2.0) + Math.Pow(ptColl.GetPoint(ptColl.PointCount - 1).Y - ptColl.GetPoint(ptColl.PointCount - 2).Y, 2.0), 0.5);
+                        IPoint last = ptColl.GetPoint(ptColl.PointCount - 1), prev = ptColl.GetPoint(ptColl.PointCount - 2);
+                        double num6 = Math.Pow(Math.Pow(last.X - prev.X, 2.0) + Math.Pow(last.Y - prev.Y, 2.0), 0.5);
                         g_dist += num6;
                     }
                     catch (Exception exception5)
