@@ -68,6 +68,10 @@ namespace NaviControl
             {
                 components.Dispose();
             }
+            if (disposing && (bufferBmp != null))
+            {
+                bufferBmp.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -87,7 +91,10 @@ namespace NaviControl
             radius = Math.Min (this.Width - 4, this.Height - 4) / 2;
             centre.Y = radius + 1;
 
+            Bitmap oldBmp = this.bufferBmp;
             this.bufferBmp = new Bitmap(this.Width, this.Height);
+            if (oldBmp != null)
+                oldBmp.Dispose();
             Graphics g = Graphics.FromImage(this.bufferBmp);
 
             //Draw background
@@ -146,7 +153,10 @@ namespace NaviControl
             radius = Math.Min(this.Width - 4, this.Height - 4) / 2;
             centre.Y = radius + 1;
             
+            Bitmap oldBmp = this.bufferBmp;
             this.bufferBmp = new Bitmap(this.Width, this.Height);
+            if (oldBmp != null)
+                oldBmp.Dispose();
             Graphics g = Graphics.FromImage(this.bufferBmp);
 
             //Draw background
