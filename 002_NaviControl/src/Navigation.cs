@@ -115,7 +115,7 @@ namespace NaviControl
         {
             naviStyle = style;
             // In the fixed view the degree is used with its sign; in the heads-up view a negative
-            // degree is folded to its absolute value, so -30 draws the same as 30.
+            // degree is wrapped around the circle, so -30 draws the same as 330.
             if (naviStyle == true)
             {
                 Deg2Rad(degree);
@@ -128,7 +128,7 @@ namespace NaviControl
                 }
                 else
                 {
-                    double bDegree = Math.Abs(degree);
+                    double bDegree = (degree % 360.0) + 360.0;
                     Deg2Rad(bDegree);
                 }
             }
