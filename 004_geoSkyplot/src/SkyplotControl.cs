@@ -348,6 +348,11 @@ namespace geoSkyplot
         /// </summary>
         public void EndConstellationUpdate()
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new UpdateCallback(EndConstellationUpdate));
+                return;
+            }
             // Rows are matched by PRN text against this epoch's list. Rows that still match are
             // updated where they stand, so their order in the grid stays the same.
             for (int i = 0; i < this.table.Rows.Count; i++)
@@ -441,7 +446,7 @@ namespace geoSkyplot
         /// <param name="isUsed">is used</param>
         public void SetNewNMEAConstellationInformation(string prn, string elevationAngle, string azimuth, string l1SNR, bool isUsed)
         {
-            Satellite satellite = new Satellite(prn, Convert.ToDouble(elevationAngle), Convert.ToDouble(l1SNR), Convert.ToDouble(azimuth), isUsed, isUsed); 
+            Satellite satellite = new Satellite(prn, Convert.ToDouble(elevationAngle), string.IsNullOrEmpty(l1SNR) ? 0d : Convert.ToDouble(l1SNR), Convert.ToDouble(azimuth), isUsed, isUsed); 
             // A duplicate PRN within one epoch throws here too.
             this.newSatList.Add(prn, satellite);
         }
@@ -470,6 +475,8 @@ namespace geoSkyplot
         }
         private delegate void SetTextCallback(string txt);
         private delegate void setTextCallback2(string txt2);
+        private delegate void UpdateCallback();
+        private delegate void SetPositionCallback(double latitude, double longitude, double altitude);
         private void setTxt(string txt)
         {
             this.labelTTPDOP.Text = txt;
@@ -484,6 +491,11 @@ namespace geoSkyplot
         /// <param name="altitude">altitude</param>
         public void SetNewPosition(double latitude, double longitude, double altitude)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new SetPositionCallback(SetNewPosition), new object[] { latitude, longitude, altitude });
+                return;
+            }
             // The sign is removed and shown as a hemisphere letter instead. For example, -122.5 is
             // shown as 122.500000 followed by W.
             char eastWest = 'E';
@@ -574,7 +586,14 @@ namespace geoSkyplot
             }
             // Refresh repaints straight away, so the new buffer shows without waiting for the
             // message loop.
-            this.skyPanel.Refresh();
+            if (skyPanel.InvokeRequired)
+            {
+                skyPanel.Invoke(new UpdateCallback(this.skyPanel.Refresh));
+            }
+            else
+            {
+                this.skyPanel.Refresh();
+            }
         }
 
         /// <summary>
