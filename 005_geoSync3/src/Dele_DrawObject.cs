@@ -44,6 +44,8 @@ namespace geoSync3
         public void Recieve_GPS_Polyline_Draw(object pXY)
         {
             mut.WaitOne();
+            try
+            {
 
             p_XY sent = (p_XY)pXY;
             // The first call binds to layer 0 and starts editing it; later calls reuse that class
@@ -88,17 +90,22 @@ namespace geoSync3
                 // thread draws nothing.
                 if (_mapControl1.InvokeRequired)
                 {
-                    _mapControl1.Invoke(new DrawLineDelegate(_mapControl1.DrawLine), _mapControl1, DrawPen, tmpPoint);
+                    _mapControl1.Invoke(new DrawLineDelegate(_mapControl1.DrawLine), DrawPen, listPoint.ToArray());
                 }
             }
-            // A new feature is created for every position, each holding the whole line so far, so
-            // n positions leave n saved features.
-            pFeature1 = pFeatureClass1.CreateFeature();
+            // One feature is created for the first position; later positions update its line and
+            // save it again.
+            if (pFeature1 == null)
+                pFeature1 = pFeatureClass1.CreateFeature();
             line1.AddPoint(geo_point);
             pFeature1.Shape = line1 as IGeometry;
             pFeature1.Save();
-            // Any exception before this point leaves the mutex held and blocks later calls.
-            mut.ReleaseMutex();
+            }
+            finally
+            {
+                // The mutex is released even when an exception occurs above.
+                mut.ReleaseMutex();
+            }
         }
 
         public void Center(IPoint ipoint)
