@@ -19,6 +19,7 @@ namespace geoSync3
             feature_start = false;
             onlyone_start = false;
             int i = 0;
+            bool save_failed = false;
             // Holds start_th false over roughly 300 ms so worker loops that poll it can see the
             // stop before the threads are aborted.
             for (i = 0; i < 10; i++)
@@ -145,16 +146,21 @@ namespace geoSync3
                         feat.Shape = point_pt;
                         feat.Save();
                     }
-                    catch
-                    { }
+                    catch (Exception ex)
+                    {
+                        save_failed = true;
+                        MessageBox.Show(ex.Message);
+                    }
                     // Waits one second between Save and SaveEdit.
                     Thread.Sleep(1000);
                     try
                     {
                         ((IFeatureClass)((NorteZa.Carto.ILayer)(IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        save_failed = true;
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -253,11 +259,12 @@ namespace geoSync3
             {
                 Thread.Sleep(30);
             }
-            // quickmark_mode was set false above, so the confirmation and control re-enabling
-            // always run here.
+            // quickmark_mode was set false above, so the control re-enabling always runs here;
+            // the confirmation shows only when saving succeeded.
             if (quickmark_mode == false)
             {
-                MessageBox.Show("저장완료");
+                if (!save_failed)
+                    MessageBox.Show("저장완료");
                 checkSub = false;
                 g_basicThread_start = true;
                 MapRotation.Enabled = true;
