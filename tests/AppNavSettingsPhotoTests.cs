@@ -204,6 +204,22 @@ namespace geoSync3.Tests
             Assert.Same(form, AppHarness.Get<Control>(form, "naviCompass1").Parent);
             Assert.False(AppHarness.Get<bool>(form, "navi_level1"));
             Assert.EndsWith("navi_level1.wav", AppHarness.Get<System.Media.SoundPlayer>(typeof(app::geoSync3.WavPlay), "player").SoundLocation);
+
+            // heads-up, coming north from 2 m south: the target, 36.87° east of north, is drawn to the right
+            Dialogs(f => { if (f is WayPointManager) AppHarness.Get<RadioButton>(f, "radioBtnHeadUp").Checked = true; return TakeLast()(f); });
+            AppHarness.Call(form, "SearchPoint_Manger_Click");
+            byte[] here = gga;
+            gga = Encoding.ASCII.GetBytes("$GPGGA,051530.00,3733.9889,N,12658.6800,E,1,08,0.9,38.0,M,26.5,M,,*57\r\n");
+            for (int i = 0; i < 20; i++) { Application.DoEvents(); Thread.Sleep(50); }
+            gga = here;
+            Control navigation = AppHarness.Get<Control>(form, "navigation1");
+            for (int i = 0; i < 100 && Math.Abs(AppHarness.Get<double>(navigation, "degreeForTriangle") - 0.6435) > 0.01; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Check();
+            Assert.Equal(0.6435, AppHarness.Get<double>(navigation, "degreeForTriangle"), 2);
         }
 
         [Fact]

@@ -614,7 +614,7 @@ namespace geoSync3
 			double pre_y_z;
 			// The sign of this cross-product-like term decides which side of the heading the
 			// target lies on, and so whether the angle is added to or subtracted from 180.
-			pre_y_z = (nav_locationX - now_locationX)*(pre_locationY - now_locationY)-(nav_locationY - now_locationY)*( pre_locationX - nav_locationX);
+			pre_y_z = (nav_locationX - now_locationX)*(pre_locationY - now_locationY)-(nav_locationY - now_locationY)*( pre_locationX - now_locationX);
 			double head_angle=0;
 
 			if(pre_y_z>=0.0000)
