@@ -379,12 +379,12 @@ namespace geoSync3
 
             // start_th acts as a one-shot trigger. Each geometry branch clears it before starting
             // a recording thread, so one trigger starts only one thread.
-            if (start_th)
+            if (start_th && pFLayer1 != null)
             {
                 start_thread2_check = true;
 
-                // pFLayer1 stays null if the layer lookup above threw. Reaching this switch in
-                // that state throws.
+                // pFLayer1 stays null if the layer lookup above threw. In that state the trigger
+                // stays pending until a later update finds a layer.
                 switch (pFLayer1.GeometryType)
                 {
                     case GeometryType.Point:
