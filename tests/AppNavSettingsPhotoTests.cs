@@ -313,25 +313,28 @@ namespace geoSync3.Tests
                 AddFeature(layer, p, 0, lot);
             }
             int listed = -1;
-            Dialogs(On<app::geoSync3.FormPOIFinder>(f =>
+            Dialogs(On<app::geoSync3.FormPOIFinder>(f => f.BeginInvoke(new Action(() =>
             {
-                AppHarness.Get<ComboBox>(f, "CB_SiDo").SelectedItem = "서울특별시";
-                AppHarness.Get<ComboBox>(f, "CB_SiGunGu").SelectedItem = "종로구";
-                AppHarness.Get<ComboBox>(f, "CB_UbMD").SelectedItem = "신교동";
-                AppHarness.Get<TextBox>(f, "TB_JIBearn_F").Text = "12";
-                AppHarness.Get<TextBox>(f, "TB_JIBearn_S").Text = "3";
-                f.BeginInvoke(new Action(() =>
+                try
                 {
+                    // searched before a province is chosen: a box asks for one
+                    AppHarness.Call(f, "BT_ADDSEARCH_Click");
+                    AppHarness.Get<ComboBox>(f, "CB_SiDo").SelectedItem = "서울특별시";
+                    AppHarness.Get<ComboBox>(f, "CB_SiGunGu").SelectedItem = "종로구";
+                    AppHarness.Get<ComboBox>(f, "CB_UbMD").SelectedItem = "신교동";
+                    AppHarness.Get<TextBox>(f, "TB_JIBearn_F").Text = "12";
+                    AppHarness.Get<TextBox>(f, "TB_JIBearn_S").Text = "3";
                     AppHarness.Call(f, "BT_ADDSEARCH_Click");
                     listed = AppHarness.Get<ListView>(f, "listViewPOIs").Items.Count;
-                    AppHarness.Call(f, "menuItem2_Click");
-                }));
-            }));
+                }
+                catch (Exception ex) { failure = ex; }
+                AppHarness.Call(f, "menuItem2_Click");
+            }))));
             AppHarness.Call(form, "Attribute_Search_Click");
             Check();
 
             Assert.Equal(1, listed);
-            Assert.Equal(0, otherBoxes);    // no "검색한 주소가 없습니다"
+            Assert.Equal(1, otherBoxes);    // the province box, no "검색한 주소가 없습니다"
         }
 
         [Fact]

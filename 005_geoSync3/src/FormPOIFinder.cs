@@ -465,6 +465,12 @@ namespace geoSync3
                             //Get selected field name
                             string selectedFieldName = CB_FieldList.SelectedItem.ToString();
 
+                            // Layers that do not have the chosen field are skipped.
+                            if (poiFeatureClass.Fields.FindField(selectedFieldName) == -1)
+                            {
+                                continue;
+                            }
+
                             //Build search SQL
                             string strSQL = "";
 
@@ -940,6 +946,12 @@ namespace geoSync3
             // when no ri is chosen.
             string findtxt = (CB_SiDo.SelectedItem ?? "").ToString() + "," + (CB_SiGunGu.SelectedItem ?? "").ToString() + "," + (CB_UbMD.SelectedItem ?? "").ToString() + "," + (CB_Ri.SelectedItem ?? "").ToString();
 
+            if (pnu_filename == "")
+            {
+                MessageBox.Show("시/도를 선택해 주세요.");
+                return;
+            }
+
             FileStream fs = new FileStream("\\Program Files\\\\geoSync3\\\\system\\\\PNU\\\\" + pnu_filename + ".csv", FileMode.Open, FileAccess.Read);
             StreamReader reader = new StreamReader(fs, Encoding.Default);
 
@@ -1000,6 +1012,12 @@ namespace geoSync3
                         IFeatureClass poiFeatureClass = (IFeatureClass)thePOILayer.Class;
 
                         string selectedFieldName = "PNU";
+
+                        // Layers without both the PNU and Jibun fields are skipped.
+                        if (poiFeatureClass.Fields.FindField(selectedFieldName) == -1 || poiFeatureClass.Fields.FindField("Jibun") == -1)
+                        {
+                            continue;
+                        }
 
                         //Build search SQL
                         string strSQL = "";
