@@ -115,7 +115,7 @@ namespace geoSync3
             IFeatureLayer fl = null;
             for (int i = 0; i < mapcontrols.Map.LayerCount; ++i)
             {
-                fl = (IFeatureLayer)mapcontrols.Map.GetLayer(i);
+                fl = mapcontrols.Map.GetLayer(i) as IFeatureLayer;
                 if (mapcontrols.Map.GetLayer(i).Type == LayerType.FeatureLayer)
                 {
                     if (fl.Name.IndexOf("_point(Quick)") > -1)
@@ -178,7 +178,7 @@ namespace geoSync3
             IFeatureLayer fl = null;
             for (int i = 0; i < mapcontrols.Map.LayerCount; ++i)
             {
-                fl = (IFeatureLayer)mapcontrols.Map.GetLayer(i);
+                fl = mapcontrols.Map.GetLayer(i) as IFeatureLayer;
                 if (mapcontrols.Map.GetLayer(i).Type == LayerType.FeatureLayer)
                 {
                     if (fl.Name.IndexOf("_point(Quick)") > -1)
@@ -573,7 +573,7 @@ namespace geoSync3
                     IFeatureLayer fl = null;
                     for (int i = 0; i < mapcontrols.Map.LayerCount; ++i)
                     {
-                        fl = (IFeatureLayer)mapcontrols.Map.GetLayer(i);
+                        fl = mapcontrols.Map.GetLayer(i) as IFeatureLayer;
                         if (mapcontrols.Map.GetLayer(i).Type == LayerType.FeatureLayer)
                         {
                             // Names containing "_point(Quick)" are skipped. Matching is by
