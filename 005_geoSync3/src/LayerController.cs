@@ -135,8 +135,8 @@ namespace geoSync3
 
         /// <summary>
         /// Reads only the first line. Returns 0 when all eleven fields were applied and -1 for an
-        /// empty file or a wrong field count. A non-numeric field makes Parse throw rather than
-        /// return -1.
+        /// empty file, a wrong field count or a field that does not parse as a number; in those
+        /// cases no field is changed.
         /// </summary>
         private int LoadSettings(string fPath)
         {
@@ -153,16 +153,38 @@ namespace geoSync3
                     string[] strarr = strbuff.Split('/');
                     if (strarr.Length == DATA_LENGTH)
                     {
-                        _maxVisible = double.Parse(strarr[0]);
-                        _polygonColorR = int.Parse(strarr[1]);
-                        _polygonColorG = int.Parse(strarr[2]);
-                        _polygonColorB = int.Parse(strarr[3]);
-                        _polylineColorR = int.Parse(strarr[4]);
-                        _polylineColorG = int.Parse(strarr[5]);
-                        _polylineColorB = int.Parse(strarr[6]);
-                        _polylineThickness = int.Parse(strarr[7]);
+                        double maxVisible;
+                        int pgR, pgG, pgB, plR, plG, plB, thickness, labelsize;
+                        try
+                        {
+                            maxVisible = double.Parse(strarr[0]);
+                            pgR = int.Parse(strarr[1]);
+                            pgG = int.Parse(strarr[2]);
+                            pgB = int.Parse(strarr[3]);
+                            plR = int.Parse(strarr[4]);
+                            plG = int.Parse(strarr[5]);
+                            plB = int.Parse(strarr[6]);
+                            thickness = int.Parse(strarr[7]);
+                            labelsize = int.Parse(strarr[9]);
+                        }
+                        catch (FormatException)
+                        {
+                            return -1;
+                        }
+                        catch (OverflowException)
+                        {
+                            return -1;
+                        }
+                        _maxVisible = maxVisible;
+                        _polygonColorR = pgR;
+                        _polygonColorG = pgG;
+                        _polygonColorB = pgB;
+                        _polylineColorR = plR;
+                        _polylineColorG = plG;
+                        _polylineColorB = plB;
+                        _polylineThickness = thickness;
                         _labelviewField = strarr[8];
-                        _labelsize = int.Parse(strarr[9]);
+                        _labelsize = labelsize;
                         _labelScale = strarr[10];
                         return 0;
                     }
