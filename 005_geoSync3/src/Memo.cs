@@ -91,6 +91,7 @@ namespace geoSync3
                     feat = cur.Next();
                     if (feat == null)
                     {
+                        _pl.Visible = false;
                         MessageBox.Show("선택된 객체가 없습니다.");
                     }
                     else
