@@ -108,6 +108,10 @@ namespace geoSync3
             // its direction is the axis the new point is measured against.
             double dX00 = (k * k * dA0 - k * dB0 + dX0 + k * dY0) / (1 + k * k);
             double dY00 = (k * k * dY0 + k * dX0 + dB0 - k * dA0) / (1 + k * k);
+            if (dA0 == dA1)
+            {
+                dX00 = dA0; dY00 = dY0;
+            }
 
             dbC = Math.Atan2(dY00 - dY0, dX00 - dX0);
             dbD = (dX1 - dX0) * Math.Cos(-dbC) - (dY1 - dY0) * Math.Sin(-dbC);
