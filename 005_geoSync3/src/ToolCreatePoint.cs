@@ -106,10 +106,10 @@ namespace geoSync3
             // 레이어의 geometry 타입이 일치하지 않으면 건너뜀.
 			if (_layer2.GeometryType != _layer.GeometryType)
 			{
-				// The lists are replaced rather than cleared, so MeController keeps the previous
+				// The lists are cleared in place, so MeController keeps seeing the same
 				// instances.
-				listPoint   = new List<IPoint>();
-				listPoint1  = new List<Point>();
+				listPoint.Clear();
+				listPoint1.Clear();
 				MessageBox.Show("레이어 변경시 다시 도형 그리기 메뉴를 클릭 후 사용해 주세요");
 				return;
 			}
@@ -137,6 +137,8 @@ namespace geoSync3
             listPoint.Add(pntPoint);
             listPoint1.Add(new Point(pntTemp.X, pntTemp.Y));
 
+            if (_layer == null)
+                _layer = _layer2;
             setCmd();
             _Map.Map.CenterAt = pntPoint;               
             _pl.Visible = true;
