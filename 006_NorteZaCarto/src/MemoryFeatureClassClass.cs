@@ -33,8 +33,8 @@ namespace NorteZa.Carto
 			// Field names are joined with a leading comma per field and one closing comma, e.g.
 			// "ID" and "NAME" give ",ID,NAME,".
 			System.Text.StringBuilder sbFields=new System.Text.StringBuilder();
-			int[] fieldLength= new int[Fields.Count];
-			int[] fieldFddecimals= new int[Fields.Count];
+			int[] fieldLength= new int[System.Math.Max(1, Fields.Count)];
+			int[] fieldFddecimals= new int[System.Math.Max(1, Fields.Count)];
 			// Type codes are one letter per field with no separator, e.g. Int then String gives
 			// "NC".
 			System.Text.StringBuilder sbfieldsType=new System.Text.StringBuilder();
