@@ -400,16 +400,21 @@ namespace NorteZa.Geometry
             get
             {
                 IEnvelope iFace = new EnvelopeClass();
+                bool seeded = false;
                 for (int i = 0; i < geoList.Count; i++)
                 {
-                    // Every list entry is cast to IPoint, so an entry that doesn't implement
-                    // IPoint throws InvalidCastException here.
+                    // The instance itself, which the constructor puts at index 0, is no point and
+                    // is skipped. Every other list entry is cast to IPoint, so an entry that
+                    // doesn't implement IPoint throws InvalidCastException here.
+                    if (object.ReferenceEquals(geoList[i], this))
+                        continue;
                     IPoint iPt = (IPoint)geoList[i];
-                    // The first entry seeds all four bounds, and later entries only widen them
+                    // The first point seeds all four bounds, and later points only widen them
                     // with Min and Max. For points (1,5), (4,2) and (3,3) the result is X 1..4 and
-                    // Y 2..5. An empty list returns the zeroed envelope.
-                    if (i == 0)
+                    // Y 2..5. A multipoint without points returns the zeroed envelope.
+                    if (!seeded)
                     {
+                        seeded = true;
                         iFace.MinX = iPt.X;
                         iFace.MaxX = iPt.X;
                         iFace.MinY = iPt.Y;
