@@ -694,6 +694,7 @@ namespace NorteZa.MapControls
         private void picMove_MouseDown(object sender, MouseEventArgs e)
         {
             IniMePic();
+            isMoveScreen = false;
             if (Img != null && MePic != null )
             {
                 IsMove = true;
@@ -735,7 +736,7 @@ namespace NorteZa.MapControls
         private void picMove_MouseUp(object sender, MouseEventArgs e)
         {
             IsMove = false;
-            if(!isMoveScreen)
+            if(!isMoveScreen && Map != null)
                 AddPoint(new Point(this.Location.X + this.Width / 2, this.Location.Y + this.Height / 2));
         }
         /// <summary>
