@@ -70,6 +70,7 @@ namespace NorteZa.MapControls
 
 		private void OnMapChanged(object sender, EventArgs e)
 		{
+			HookLayerChanged();
 
 			for(int i=0;i<this.listLayer.Items.Count;i++)
 				this.listLayer.Items[i].Selected = false;
@@ -99,17 +100,29 @@ namespace NorteZa.MapControls
 			{
 				return _Map;
 			}
-			// Each assignment adds the handlers again without removing earlier ones, so setting
-			// the same map twice makes each change rebuild the list twice.
+			// Each assignment removes the handlers from the previous map control and its map
+			// before adding them to the new ones.
 			set
 			{
+				if(_Map != null)
+					_Map.MapChanged -=new EventHandler(OnMapChanged);
 				this._Map = value;
 				this.SetLayer();
-				if (_Map != null && _Map.Map != null)
-					_Map.Map.LayerChanged +=new EventHandler(OnLayerChanged);
+				HookLayerChanged();
 				if(_Map != null)
 					_Map.MapChanged +=new EventHandler(OnMapChanged);
 			}
+		}
+
+		private Map _LayerMap;
+
+		private void HookLayerChanged()
+		{
+			if(_LayerMap != null)
+				_LayerMap.LayerChanged -=new EventHandler(OnLayerChanged);
+			_LayerMap = _Map != null ? _Map.Map : null;
+			if(_LayerMap != null)
+				_LayerMap.LayerChanged +=new EventHandler(OnLayerChanged);
 		}
 
 		private void OnStyleChanged(object sender, EventArgs e)
