@@ -107,14 +107,32 @@ namespace geoSync3.Tests
                 Assert.Equal(full.MaxX, map.Envelope.MaxX, 9);
 
                 string caption = null;
+                int boxes = 0;
                 Setup.Language = LanguageType.English;
                 WithDialogs(f =>
                 {
-                    caption = f.Text;
+                    if (f.GetType().Name.Contains("MessageBox"))
+                    {
+                        boxes++;
+                        f.DialogResult = DialogResult.OK;
+                        return;
+                    }
                     TextBox[] xy = f.Controls.OfType<TextBox>().OrderBy(b => b.Top).ToArray();
-                    xy[0].Text = "127.035"; xy[1].Text = "37.005";
-                    f.Controls.OfType<Button>().First().PerformClick();
+                    Button go = f.Controls.OfType<Button>().First();
+                    // first a mistyped X: a box asks again and the dialog stays open
+                    if (caption == null)
+                    {
+                        xy[0].Text = "127.O35"; xy[1].Text = "37.005";
+                        f.BeginInvoke(new Action(go.PerformClick));
+                    }
+                    else if (boxes == 1)
+                    {
+                        xy[0].Text = "127.035";
+                        go.PerformClick();
+                    }
+                    caption = f.Text;
                 }, () => Run(new CommandGotoXY(), mc));
+                Assert.Equal(1, boxes);
                 Assert.Equal("Go to XY", caption);
                 Assert.Equal(127.035, (map.Envelope.MinX + map.Envelope.MaxX) / 2, 9);
                 Assert.Equal(37.005, (map.Envelope.MinY + map.Envelope.MaxY) / 2, 9);

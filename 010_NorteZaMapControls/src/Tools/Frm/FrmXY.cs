@@ -61,8 +61,19 @@ namespace NorteZa.MapControls.Tools.Frm
             }
             // Parsed with the current culture's number format, so the decimal separator depends on
             // the user's settings.
-            X = Convert.ToDouble(TxtX.Text);
-            Y = Convert.ToDouble(TxtY.Text);
+            double x, y;
+            try
+            {
+                x = Convert.ToDouble(TxtX.Text);
+                y = Convert.ToDouble(TxtY.Text);
+            }
+            catch (FormatException)
+            {
+                MessageBox.Show(FrmXYMessage1);
+                return;
+            }
+            X = x;
+            Y = y;
             this.Close();
         }
 
