@@ -198,11 +198,14 @@ namespace NorteZa.MapControls
         /// </summary>
         public void ShowTools()
         {
-            // Creates a picture for every listed tool, including ones already shown, so calling
-            // this more than once duplicates the pictures.
+            // Creates a picture for every listed tool that has none yet, so calling this again
+            // after AddTool only adds the new tools.
             for (int i = 0; i < listTool.Count; i++)
             {
-                CreatePic(listTool[i], i);
+                if (!panToolsMain.Controls.ContainsKey("pic" + i.ToString()))
+                {
+                    CreatePic(listTool[i], i);
+                }
             }
 
             CalculatedControls();
