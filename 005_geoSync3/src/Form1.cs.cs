@@ -284,7 +284,9 @@ namespace geoSync3
 			for (; i < mapControl1.Map.LayerCount; i++)
 			{
 				IFeatureLayer Fl;
-				// Every layer is cast to IFeatureLayer, so a layer of another type fails here.
+				// Only feature layers can be the grid layer; a raster layer is skipped.
+				if (mapControl1.Map.GetLayer(i).Type != LayerType.FeatureLayer)
+					continue;
 				Fl = (IFeatureLayer)mapControl1.Map.GetLayer(i);
 				string st;
 				st = Fl.Caption;

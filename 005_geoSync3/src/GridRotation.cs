@@ -232,6 +232,8 @@ namespace geoSync3
                 // stays 0.
                 for (; temp < _mapcontrol.Map.LayerCount; temp++)
                 {
+                    if (_mapcontrol.Map.GetLayer(temp).Type != LayerType.FeatureLayer)
+                        continue;
                     IFeatureLayer layer = (IFeatureLayer)_mapcontrol.Map.GetLayer(temp);
 
                     tempma = layer.Caption;

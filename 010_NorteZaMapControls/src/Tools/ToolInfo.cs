@@ -25,9 +25,8 @@ namespace NorteZa.MapControls.Tools
             bool bValue = false;
             for (int i = 0; i < Map.Map.LayerCount; i++)
             {
-                if (Map.Map.GetLayer(i).Visible)
+                if (Map.Map.GetLayer(i).Visible && Map.Map.GetLayer(i).Type == Carto.LayerType.FeatureLayer)
                 {
-                    // Every visible layer's Class is cast to a feature class, so it must be one.
                     Carto.IFeatureClass FClass = (Carto.IFeatureClass)Map.Map.GetLayer(i).Class;
                     Carto.IFeatureCursor PCursor = FClass.Search(Filter);
                     PCursor.Flush();
