@@ -14,7 +14,7 @@ using H = geoSync3.Tests.AppHarness;
 
 namespace geoSync3.Tests
 {
-    // geoSync3's Edit and Tools menus (issue 8): each test makes a project through 새프로젝트, adds the
+    // geoSync3's Edit and Tools menus: each test makes a project through 새프로젝트, adds the
     // survey layers as a survey start does (File_Copy, Layer_Add, ProjectFile_Write), and taps the map
     // through the tool the menu handler installs. Message boxes are answered Yes and their text kept.
     [Collection("WinForms")]

@@ -13,7 +13,7 @@ using F = app::geoSync3.Form1;
 
 namespace geoSync3.Tests
 {
-    // Issue 8, the File, View and Info jobs of geoSync3's main form, each run through Form1's handlers as the
+    // The File, View and Info jobs of geoSync3's main form, each run through Form1's handlers as the
     // menu calls them, on a project the test makes. Helpers kept in this file: NewProject, Answer (a dialog
     // told by its type name: Mono's file dialog form and message boxes), AnswerFile, Mouse, Drag, Dxf.
     [Collection("WinForms")]
