@@ -1,379 +1,517 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 
 namespace NorteZa.Carto
 {
-	using NorteZa.Base;
 	using NorteZa.Geometry;
 	using VCLib;
+	using NorteZa.Base;
 
 	/// <summary>
-	/// Iterates matching features from the last index down to the first; RecCount is nonzero only
-	/// when every feature matches, in which case indexes are used directly instead of SearchIds.
+	/// Caches one feature's attribute strings and geometry; edits stay local until Save writes them
+	/// back to the engine.
 	/// </summary>
-	internal class FeatureCursorClass : IFeatureCursor
+	internal class FeatureClass : IFeature2
 	{
 		private ClassClass _Class;
-		private IQueryFilter _Filter;
-		private int SearchCount;
-		private int RecCount;
-		private int[] SearchIds;
-		private int DataRecIndex = -1;
+		private IGeometry _Shape;
+		protected internal int DataIndex;
+		private List<object> listValue;
+		private bool _isDataUpdate;
+		private bool _isGeometryUpdate;
 
-		internal FeatureCursorClass(IFeatureClass Class, IQueryFilter Filter)
+
+		private void Ini(IFeatureClass Class)
 		{
 			this._Class = (ClassClass)Class;
-			this._Filter = Filter;
+			listValue = new List<object>();
+		}
 
-			//返回记录数为0
-			if (VC.KWG_FEATURELAYER_GET_GEOMETRY_COUNT(Class.InPtr) == 0)
+		internal FeatureClass(IFeatureClass Class, int DataIndex)
+		{
+			Ini(Class);	
+			this.DataIndex = DataIndex;
+
+			// The geometry and data row are native copies that are read into managed objects and
+			// then freed below.
+			int iGeometry=VC.KWG_FEATURELAYER_GET_GEOMETRY(Class.InPtr, DataIndex);
+			int iRow= VC.KWG_FEATURELAYER_GET_DATAROW(Class.InPtr, DataIndex);
+			//属性集
+			for (int i = 0; i < Class.Fields.FieldCount; i++)
+			{
+				// Each cell is read as text, truncated to 255 characters.
+				StringBuilder value = new StringBuilder(255);
+				VC.KWG_DATAROW_GET_CELL(iRow, i, value);
+				listValue.Add(value.ToString());
+			}
+			//几何数据
+			setGeometry(iGeometry);
+			
+			VC.KWG_GEOMETRY_DELETE(iGeometry);
+			VC.KWG_DATAROW_DELETE(iRow);
+
+			_isGeometryUpdate = false;
+			_isDataUpdate = false;
+		}
+
+		/// <summary>
+		/// Builds an unsaved feature with index -1 and one empty string per field.
+		/// </summary>
+		internal FeatureClass(IFeatureClass Class)
+		{
+			Ini(Class);
+			DataIndex = -1;
+			//属性集空
+			for (int i = 0; i < Class.Fields.FieldCount; i++)
+			{
+				listValue.Add("");
+			}
+		}
+
+		private void setGeometry(int geometry_ptr)
+		{
+			//几何数据
+			int iSegmentCount = VC.KWG_GEOMETRY_GET_SEGMENT_COUNT(geometry_ptr);
+			// A geometry with no segments is kept as a null shape.
+			if (iSegmentCount == 0)
+			{
+				_Shape = null;
+				return;
+			}
+			//根据不同类型创建几何对象
+			IGeometry pGeometry = null;
+			IGeometry[] aryGeometry = null;
+			switch (VC.KWG_GEOMETRY_GET_TYPE(geometry_ptr))
+			{
+				case 1:
+				case 11:
+				case 21:
+					IPoint pDotTemp = new PointClass();
+					double x = 0;
+					double y = 0;
+					double z = 0;
+					// A dot geometry keeps only point 0.
+					VC.KWG_GEOMETRY_GET_POINTX(geometry_ptr, 0, ref x);
+					VC.KWG_GEOMETRY_GET_POINTY(geometry_ptr, 0, ref y);
+					VC.KWG_GEOMETRY_GET_POINTZ(geometry_ptr, 0, ref z);
+
+					pDotTemp.X = x;
+					pDotTemp.Y = y;
+					pDotTemp.Z = z;
+					_Shape = pDotTemp;
+					return;
+
+				case 8:
+				case 18:
+				case 28:
+					pGeometry = new MultiPointClass();
+					aryGeometry = new IGeometry[iSegmentCount];
+					for (int i = 0; i < iSegmentCount; i++)
+					{
+						aryGeometry[i] = new PointClass();
+					}
+					break;
+
+				case 3:
+				case 13:
+				case 23:
+					pGeometry = new PolylineClass();
+					aryGeometry = new IGeometry[iSegmentCount];
+					for (int i = 0; i < iSegmentCount; i++)
+					{
+						aryGeometry[i] = new PolylineClass();
+					}
+					break;
+
+				case 5:
+				case 15:
+				case 25:
+					pGeometry = new PolygonClass();
+					aryGeometry = new IGeometry[iSegmentCount];
+					for (int i = 0; i < iSegmentCount; i++)
+					{
+						aryGeometry[i] = new PolygonClass();
+
+					}
+					break;
+			}
+			//形成群
+			IGeometryCollection pGeometryC = (IGeometryCollection)pGeometry;
+			//根据不同类型赋值
+			for (int i = 0; i < iSegmentCount; i++)
+			{
+				int iPointCount = VC.KWG_GEOMETRY_GET_SEGMENT_POINT_COUNT(geometry_ptr, i);
+				// Multipoint segments are single points read by segment index; the other kinds
+				// read each segment's own point list.
+				if (pGeometry.GetType() == typeof(MultiPointClass))
+				{
+					IPoint pDotTemp = new PointClass();
+					double x = 0;
+					double y = 0;
+					double z = 0;
+					VC.KWG_GEOMETRY_GET_POINTX(geometry_ptr, i, ref x);
+					VC.KWG_GEOMETRY_GET_POINTY(geometry_ptr, i, ref y);
+					VC.KWG_GEOMETRY_GET_POINTZ(geometry_ptr, i, ref z);
+
+					pDotTemp.X = x;
+					pDotTemp.Y = y;
+					pDotTemp.Z = z;
+					//多点
+					if (i == 0)
+					{
+                        IMultiPoint pMultiDotTemp = (IMultiPoint)pGeometry;
+                        pMultiDotTemp.X = x;
+                        pMultiDotTemp.Y = y;
+                        pMultiDotTemp.M = 0;
+                        pMultiDotTemp.Z = z;
+
+						pGeometryC.SetGeometry(i, pDotTemp);
+					}
+					else
+					{
+						pGeometryC.AddGeometry(pDotTemp);
+					}
+				}
+				else
+				{
+					IPointCollection tempPC = (IPointCollection)aryGeometry[i];
+					for (int j = 0; j < iPointCount; j++)
+					{
+						IPoint pDotTemp = new PointClass();
+						double x = 0;
+						double y = 0;
+						double z = 0;
+						VC.KWG_GEOMETRY_GET_SEGMENT_POINTX(geometry_ptr, i, j, ref x);
+						VC.KWG_GEOMETRY_GET_SEGMENT_POINTY(geometry_ptr, i, j, ref y);
+						VC.KWG_GEOMETRY_GET_SEGMENT_POINTZ(geometry_ptr, i, j, ref z);
+
+						pDotTemp.X = x;
+						pDotTemp.Y = y;
+						pDotTemp.Z = z;
+						tempPC.AddPoint(pDotTemp);
+					}
+					// The first segment becomes the collection itself and later segments are
+					// appended to it.
+					if (i == 0)
+					{
+						pGeometryC = (IGeometryCollection)aryGeometry[i];
+					}
+					else
+					{
+						pGeometryC.AddGeometry(aryGeometry[i]);
+					}
+				}
+
+			}
+			_Shape = (IGeometry)pGeometryC;
+		}
+
+		#region IFeature 成员
+
+		/// <summary>
+		/// 矢量数据集的句柄
+		/// </summary>
+		IFeatureClass IFeature.Class
+		{
+			get { return (IFeatureClass)_Class; }
+		}
+
+		IGeometry IFeature.Shape
+		{
+			get { return _Shape;}
+			set
+			{ 
+				_Shape=value;
+				_isGeometryUpdate = true;
+			}
+		}
+
+		object IFeature.GetValue(int Index)
+		{
+			return listValue[Index];
+		}
+
+		void IFeature.SetValue(int Index, object Value)
+		{
+			// Values are ignored outside edit mode, so the change is dropped without notice.
+			IFeatureClass pFeatureClass = (IFeatureClass)_Class as IFeatureClass;
+			if (pFeatureClass.IsEdit() == false)
 			{
 				return;
 			}
-			//创建游标
-			if (Filter == null)
+			listValue[Index] = Value;
+			_isDataUpdate = true;
+		}
+
+		bool IFeature.Save()
+		{
+			// The timing table is created lazily with ten slots; Save accumulates time into slots
+			// 0 to 2.
+			if (TimeCounter.m_Times == null)
 			{
-				SearchCount = VC.KWG_FEATURELAYER_GET_GEOMETRY_COUNT(Class.InPtr);
-				RecCount = SearchCount;
-			}
-			else if (Filter.Type == FilterType.QueryFilter)
-			{
-				if (Filter.WhereClause == null || Filter.WhereClause.ToString() =="")
+				TimeCounter.m_Times = new List<double>();
+				for (int i = 0; i < 10; i++)
 				{
-					SearchCount = VC.KWG_FEATURELAYER_GET_GEOMETRY_COUNT(Class.InPtr);
-					RecCount = SearchCount;
-				}
-				else 
-				{
-					// The id buffer is sized to the full feature count, the largest number of
-					// matches any search can return.
-					SearchIds = new int[VC.KWG_FEATURELAYER_GET_GEOMETRY_COUNT(Class.InPtr)];
-					VC.KWG_FEATURELAYER_SEARCHBYSQL(Class.InPtr, Filter.WhereClause, ref SearchIds[0], ref SearchCount);
+					TimeCounter.m_Times.Add(0d);
 				}
 			}
-			else if (Filter.Type == FilterType.GroupFilter)
+			TimeCounter counter = new TimeCounter();
+			IFeatureClass pFeatureClass = (IFeatureClass)_Class as IFeatureClass;
+			if (pFeatureClass.IsEdit() == false)
 			{
-				int iFieldIndex = -1;
-				for (int i = 0; i < Class.Fields.FieldCount; i++)
-				{
-					// A group filter carries a field name; if no field matches, the cursor is left
-					// empty.
-					if (Class.Fields.GetField(i).Name.ToUpper() == Filter.WhereClause.ToString().ToUpper())
-					{
-						iFieldIndex = i;
-						break;
-					}
-				}
-				if (iFieldIndex < 0)
-				{
-					return;
-				}
-				SearchIds = new int[VC.KWG_FEATURELAYER_GET_GEOMETRY_COUNT(Class.InPtr)];
-				VC.KWG_FEATURELAYER_GET_GROUPIDLIST(Class.InPtr, iFieldIndex, ref SearchIds[0], ref SearchCount);
+				return false;
 			}
-			else if (Filter.Type == FilterType.SpatialFilter)
+			IFeatureClass fc = (IFeatureClass)_Class;
+			if (_Shape != null)
 			{
-				ISpatialFilter pSpatialFilter = (ISpatialFilter)Filter;
-				if (pSpatialFilter.Geometry.Type == GeometryType.Point)
-				{
-					IPoint pPoint=(IPoint)pSpatialFilter.Geometry;
-					POINTD vtPoint=new POINTD();
-					vtPoint.X=pPoint.X;
-					vtPoint.Y=pPoint.Y;
-					// In pixel mode the point is screen coordinates, so it is converted to map
-					// units and the buffer is scaled by the display scale; for example a buffer of
-					// 3 at scale 10 searches 30 map units.
-					if (pSpatialFilter.QType == QueryType.Pixel)
-					{
-						int iMap = VC.KWG_LAYER_GET_MAP(Class.InPtr);
-						// A layer not attached to a map has no display condition, so a pixel query
-						// yields no results.
-						if (iMap == 0)
-						{
-							return;
-						}
-						POINTD ptMap;
-						ptMap.X = 0;
-						ptMap.Y = 0;
-						int iDis = VC.KWG_MAP_GET_DISPLAYCONDITION(iMap);
-						if (VC.KWG_DISPLAYCONDITION_PIXEL_TO_MAP(iDis, (int)pPoint.X, (int)pPoint.Y, ref ptMap.X, ref ptMap.Y))
-						{
-							double dbScale = 0;
-							VC.KWG_DISPLAYCONDITION_GET_SCALE(iDis, ref dbScale);
-							SearchIds = new int[VC.KWG_FEATURELAYER_GET_GEOMETRY_COUNT(Class.InPtr)];
-							// A failed search resets the count so no stale ids are read.
-							if (VC.KWG_FEATURELAYER_SEARCHBYPOINT(Class.InPtr, ptMap, pSpatialFilter.Buffer * dbScale, pSpatialFilter.WhereClause, ref SearchIds[0], ref SearchCount) == false)
-							{
-								SearchCount = 0;
-							}
-						}
-					}
-					else
-					{
-						SearchIds = new int[VC.KWG_FEATURELAYER_GET_GEOMETRY_COUNT(Class.InPtr)];
-						if (VC.KWG_FEATURELAYER_SEARCHBYPOINT(Class.InPtr, vtPoint, pSpatialFilter.Buffer, pSpatialFilter.WhereClause, ref SearchIds[0], ref SearchCount) == false)
-						{
-							SearchCount = 0;
-						}
-					}
-				}
-				else if (pSpatialFilter.Geometry.Type == GeometryType.Polygon)
-				{
-					IPolygon pPolygon = (IPolygon)pSpatialFilter.Geometry;
-					POINTD[] vtPoint = new POINTD[pPolygon.PointCount];
-					if (pSpatialFilter.QType == QueryType.Pixel)
-					{
-						int iMap = VC.KWG_LAYER_GET_MAP(Class.InPtr);
-						int iDis = VC.KWG_MAP_GET_DISPLAYCONDITION(iMap);
-						for (int i = 0; i < pPolygon.PointCount; i++)
-						{
-							IPoint pPoint = pPolygon.GetPoint(i);
-							VC.KWG_DISPLAYCONDITION_PIXEL_TO_MAP(iDis, (int)pPoint.X, (int)pPoint.Y, ref vtPoint[i].X, ref vtPoint[i].Y);
-						}
-					}
-					else
-					{
-						for (int i = 0; i < pPolygon.PointCount; i++)
-						{
-							vtPoint[i].X = pPolygon.GetPoint(i).X;
-							vtPoint[i].Y = pPolygon.GetPoint(i).Y;
-						}
-					}
-					SearchIds = new int[VC.KWG_FEATURELAYER_GET_GEOMETRY_COUNT(Class.InPtr)];
-					if (VC.KWG_FEATURELAYER_SEARCHBYPOLYGON(Class.InPtr, ref vtPoint[0], pPolygon.PointCount, pSpatialFilter.WhereClause, ref SearchIds[0], ref SearchCount) == false)
-					{
-						SearchCount = 0;
-					}
-				}
-			}
-			// The cursor walks backwards, starting at the last match.
-			DataRecIndex = SearchCount - 1;
-		}
-
-		IFeature IFeatureCursor.Next()
-		{
-			IFeature pFeature = null;
-			if (DataRecIndex >= 0)
-			{
-				int iDataRec=-1;
-				if (RecCount > 0)
-				{
-					iDataRec = DataRecIndex;
-				}
-				else
-				{
-					iDataRec = SearchIds[DataRecIndex];
-				}
-				pFeature = new FeatureClass((IFeatureClass)_Class, iDataRec);
-				DataRecIndex--;
-			}			
-			return pFeature;
-		}
-
-
-		void IFeatureCursor.Flush()
-		{
-			// Rewinds the cursor to the last match so Next can iterate again.
-			DataRecIndex = SearchCount - 1;
-		}
-
-		
-	}
-
-	/// <summary>
-	/// 矢量数据集类的接口实现
-	/// </summary>
-	public class FeatureClassClass : ClassClass, IFeatureClass
-	{
-		/// <summary>
-		/// 构造函数
-		/// </summary>
-		/// <param name="InPtr">图层指针</param>
-		public FeatureClassClass(int InPtr, bool Used)
-		{
-			m_InPtr = InPtr;
-			m_Used = Used;
-		}
-
-		/// <summary>
-		/// 几何类型
-		/// </summary>
-		GeometryType IFeatureClass.GeometryType
-		{
-			get
-			{
-				int type = VC.KWG_FEATURELAYER_GET_GEOMETRYTYPE(m_InPtr);
-				// The engine codes come in groups of three (for example 1, 11, 21) that map to the
-				// same geometry kind; any other code is reported as null geometry.
-				switch (type)
-                {
-					case 1:
-					case 11:
-					case 21:
-						return GeometryType.Point;
-
-					case 3:
-					case 13:
-					case 23:
-						return GeometryType.Polyline;
-
-					case 5:
-					case 15:
-					case 25:
-						return GeometryType.Polygon;
-
-					case 8:
-					case 18:
-					case 28:
-						return GeometryType.MultiPoint;
-
-					default:
-						return GeometryType.NotGeometry;
-                }
-			}
-		}
-
-		int IFeatureClass.FeatureCount
-		{
-			get { return VC.KWG_FEATURELAYER_GET_GEOMETRY_COUNT(m_InPtr); }
-		}
-
-		IFeature IFeatureClass.GetFeature(int index)
-		{
-			// Out-of-range indexes return null instead of reaching the engine.
-			if (index < 0 || index >= VC.KWG_FEATURELAYER_GET_GEOMETRY_COUNT(m_InPtr))
-			{
-				return null;
-			}
-
-			return new FeatureClass(this, index);
-		}
-
-		FeatureClassType IFeatureClass.FeatureClassType
-		{
-			get { return (FeatureClassType)VC.KWG_FEATURELAYER_GET_TYPE(m_InPtr); }
-		}
-
-		IFields IFeatureClass.Fields
-		{
-			get 
-			{
-				IFields pFields=new FieldsClass(this);
-				return pFields;				
-			}
-		}
-
-		bool IFeatureClass.OpenSpatialIndex(bool CreateNew)
-		{
-			// Index files are named after the layer with a fixed extension, relative to the
-			// current directory unless the name carries a path.
-			string name = ((IClass)this).Name;
-
-			int phSI;
-			//重新创建
-			if (CreateNew)
-			{
-				phSI = VC.KWG_SPATIAL_CREATE(m_InPtr, new StringBuilder((string)(name + ".ksi")));
-				if (phSI == 0)
+				// A shape whose kind differs from the layer's geometry kind is rejected before any
+				// native object is created.
+				if (_Shape.Type != fc.GeometryType)
 				{
 					return false;
 				}
+			}
+
+			int iNewGeometry = 0;
+			if (_isGeometryUpdate)
+			{
+				int iGeometryType = VC.KWG_FEATURELAYER_GET_GEOMETRYTYPE(fc.InPtr);
+				// A null shape is saved as an empty geometry of type 0.
+				if (_Shape == null)
+				{
+					int[] pPointCount2 = new int[1];
+					iNewGeometry= VC.KWG_GEOMETRY_CREATE(0, 0, ref pPointCount2[0]);
+				}
 				else
 				{
-					VC.KWG_FEATURELAYER_SET_SPATIAL_INDEX_ENGINE(m_InPtr, phSI);
-					return true;
+					int[] pPointCount2 = null;
+					IGeometryCollection pGeomC = null;
+					IPointCollection pPointC = null;
+					switch (iGeometryType)
+					{
+						case 1:
+						case 11:
+						case 21:
+							pPointCount2 = new int[1] { 1 };
+							iNewGeometry = VC.KWG_GEOMETRY_CREATE(iGeometryType, 1, ref pPointCount2[0]);
+							VC.KWG_GEOMETRY_SET_POINTX(iNewGeometry, 0, ((IPoint)_Shape).X);
+							VC.KWG_GEOMETRY_SET_POINTY(iNewGeometry, 0, ((IPoint)_Shape).Y);
+							VC.KWG_GEOMETRY_SET_POINTZ(iNewGeometry, 0, ((IPoint)_Shape).Z);
+							VC.KWG_GEOMETRY_MATH_BOUND(iNewGeometry);
+							break;
+
+						case 8:
+						case 18:
+						case 28:
+							// Each point of a multipoint is a one-point segment written with the flat
+							// index, as setGeometry reads it; entries that are not points (a built
+							// MultiPointClass holds itself at index 0) are skipped.
+							pGeomC = (IGeometryCollection)_Shape;
+							List<IPoint> pMultiPts = new List<IPoint>();
+							for (int i = 0; i < pGeomC.GeometryCount; i++)
+							{
+								if (pGeomC.GetGeometry(i) is IPoint)
+								{
+									pMultiPts.Add((IPoint)pGeomC.GetGeometry(i));
+								}
+							}
+							pPointCount2 = new int[Math.Max(pMultiPts.Count, 1)];
+							for (int k = 0; k < pMultiPts.Count; k++)
+							{
+								pPointCount2[k] = 1;
+							}
+							iNewGeometry = VC.KWG_GEOMETRY_CREATE(pMultiPts.Count > 0 ? iGeometryType : 0, pMultiPts.Count, ref pPointCount2[0]);
+							for (int k = 0; k < pMultiPts.Count; k++)
+							{
+								VC.KWG_GEOMETRY_SET_POINTX(iNewGeometry, k, pMultiPts[k].X);
+								VC.KWG_GEOMETRY_SET_POINTY(iNewGeometry, k, pMultiPts[k].Y);
+								VC.KWG_GEOMETRY_SET_POINTZ(iNewGeometry, k, pMultiPts[k].Z);
+							}
+							VC.KWG_GEOMETRY_MATH_BOUND(iNewGeometry);
+							break;
+
+						case 3:
+						case 13:
+						case 23:
+						case 5:
+						case 15:
+						case 25:
+							pGeomC = (IGeometryCollection)_Shape;
+							pPointCount2 = new int[pGeomC.GeometryCount];
+							for (int i = 0; i < pGeomC.GeometryCount; i++)
+							{
+								pPointC = (IPointCollection)pGeomC.GetGeometry(i);
+								switch (iGeometryType)
+								{
+									case 8:
+									case 18:
+									case 28:
+										// Parts below the minimum point count (2 for polyline, 3
+										// for polygon; multipoints are written above) turn the whole
+										// shape into an empty geometry and stop the loop.
+										if (pPointC.PointCount < 1)
+										{
+											iNewGeometry = VC.KWG_GEOMETRY_CREATE(0, 0, ref pPointCount2[0]);
+										}
+										break;
+
+									case 3:
+									case 13:
+									case 23:
+										if (pPointC.PointCount < 2)
+										{
+											iNewGeometry = VC.KWG_GEOMETRY_CREATE(0, 0, ref pPointCount2[0]);
+										}
+										break;
+
+									case 5:
+									case 15:
+									case 25:
+										if (pPointC.PointCount < 3)
+										{
+											iNewGeometry = VC.KWG_GEOMETRY_CREATE(0, 0, ref pPointCount2[0]);
+										}
+										break;
+								}
+								if (iNewGeometry > 0)
+								{
+									break;
+								}
+								pPointCount2[i] = pPointC.PointCount;
+							}
+							if (iNewGeometry == 0)
+							{
+								// Segment point counts are passed as an array whose first element
+								// is given by reference.
+								iNewGeometry = VC.KWG_GEOMETRY_CREATE(iGeometryType, pGeomC.GeometryCount, ref pPointCount2[0]);
+								for (int i = 0; i < pGeomC.GeometryCount; i++)
+								{
+									pPointC = (IPointCollection)pGeomC.GetGeometry(i);
+									for (int j = 0; j < pPointC.PointCount; j++)
+									{
+										VC.KWG_GEOMETRY_SET_SEGMENT_POINTX(iNewGeometry, i, j, pPointC.GetPoint(j).X);
+										VC.KWG_GEOMETRY_SET_SEGMENT_POINTY(iNewGeometry, i, j, pPointC.GetPoint(j).Y);
+										VC.KWG_GEOMETRY_SET_SEGMENT_POINTZ(iNewGeometry, i, j, pPointC.GetPoint(j).Z);
+									}
+								}
+								VC.KWG_GEOMETRY_MATH_BOUND(iNewGeometry);
+							}
+							break;
+					}
 				}
 			}
-			//打开
-			phSI = VC.KWG_SPATIAL_OPEN(m_InPtr, new StringBuilder((string)(name + ".ksi")));
-			if (phSI == 0)
-			{//创建
-				phSI = VC.KWG_SPATIAL_CREATE(m_InPtr, new StringBuilder((string)(name + ".ksi")));
-			}
-			if (phSI == 0)
+
+			TimeCounter.m_Times[0] += counter.GetTime();
+			// Index -1 marks a feature not yet in the layer, so it is added as a new row instead
+			// of updated.
+			if (DataIndex == -1)
 			{
-				return false;
+				int iNewRow = 0;
+				// Shape and KSP layers create rows through the shape layer call; every other layer
+				// type uses the memory layer call.
+				if (fc.FeatureClassType == FeatureClassType.ShapeLayer || fc.FeatureClassType == FeatureClassType.KSPLayer)
+				{
+					iNewRow = VC.KWG_SHAPELAYER_CREATEROW(fc.InPtr);
+				}
+				else
+				{
+					iNewRow = VC.KWG_MEMLAYER_CREATEROW(fc.InPtr);
+				}
+				// On row failure the geometry built above is freed before returning.
+				if (iNewRow == 0)
+				{
+					VC.KWG_GEOMETRY_CLEAR(iNewGeometry);
+					VC.KWG_GEOMETRY_DELETE(iNewGeometry);
+					return false;
+				}
+				for (int i = 0; i < listValue.Count; i++)
+				{
+					VC.KWG_DATAROW_SET_CELL(iNewRow, i, new StringBuilder(listValue[i].ToString()));
+				}
+				int iResult = VC.KWG_FEATURELAYER_ADD_FEATURE(fc.InPtr, iNewRow, iNewGeometry);
+				//更改关联
+				DataIndex = iResult;
+				// The engine receives the row and geometry during the add, so the local native
+				// objects are freed right after.
+				VC.KWG_DATAROW_CLEAR(iNewRow);
+				VC.KWG_DATAROW_DELETE(iNewRow);
+				VC.KWG_GEOMETRY_CLEAR(iNewGeometry);
+				VC.KWG_GEOMETRY_DELETE(iNewGeometry);
+				_isDataUpdate = false;
+				_isGeometryUpdate = false;
+				if (iResult < 0)
+				{
+					return false;
+				}
 			}
 			else
 			{
-				VC.KWG_FEATURELAYER_SET_SPATIAL_INDEX_ENGINE(m_InPtr, phSI);
-				return true;
+				if (_isDataUpdate)
+				{
+					counter.Reset();
+					int iNewRow = 0;
+					if (fc.FeatureClassType == FeatureClassType.ShapeLayer || fc.FeatureClassType == FeatureClassType.KSPLayer)
+					{
+						iNewRow = VC.KWG_SHAPELAYER_CREATEROW(fc.InPtr);
+					}
+					else
+					{
+						iNewRow = VC.KWG_MEMLAYER_CREATEROW(fc.InPtr);
+					}
+					if (iNewRow == 0)
+					{
+						return false;
+					}
+					for (int i = 0; i < listValue.Count; i++)
+					{
+						VC.KWG_DATAROW_SET_CELL(iNewRow, i, new StringBuilder(listValue[i].ToString()));
+					}
+					VC.KWG_FEATURELAYER_UPDATE_DATAROW(fc.InPtr, DataIndex, iNewRow);
+					VC.KWG_DATAROW_CLEAR(iNewRow);
+					VC.KWG_DATAROW_DELETE(iNewRow);
+					_isDataUpdate = false;
+					TimeCounter.m_Times[1] += counter.GetTime();
+				}
+				if (_isGeometryUpdate)
+				{
+					counter.Reset();
+					// iNewGeometry is only built when the geometry flag is set, so this update
+					// always follows the conversion above.
+					VC.KWG_FEATURELAYER_UPDATE_GEOMETRY(fc.InPtr, DataIndex, iNewGeometry);
+					VC.KWG_GEOMETRY_CLEAR(iNewGeometry);
+					VC.KWG_GEOMETRY_DELETE(iNewGeometry);
+					_isGeometryUpdate = false;
+					TimeCounter.m_Times[2] += counter.GetTime();
+				}
 			}
-		}
-
-		bool IFeatureClass.OpenDataIndex(DataIndexType type, bool NoneCreate)
-		{
-			string name = ((IClass)this).Name;
-			int phSI = VC.KWG_KDI_OPEN(new StringBuilder((string)(name + ".kdi")), (int)type, NoneCreate);
-			if (phSI == 0)
-			{
-				return false;
-			}
-			else
-			{
-				VC.KWG_FEATURELAYER_SET_DATA_INDEX_ENGINE(m_InPtr, phSI);				
-				return true;
-			}
-		}
-
-		IFeature IFeatureClass.CreateFeature()
-		{
-			// Features can only be created while the layer is in edit mode.
-			if (!VC.KWG_FEATURELAYER_IS_EDIT(m_InPtr))
-			{
-				return null;
-			}
-			// The new feature has index -1 and is added to the layer only when Save is called.
-			IFeature pFeature = new FeatureClass(this);
-			return pFeature;
-		}
-
-		IFeatureCursor IFeatureClass.Search(IQueryFilter Filter)
-		{
-			return new FeatureCursorClass(this, Filter);
-		}
-
-		bool IFeatureClass.DeleteFeature(IFeature obj)
-		{
-			if (VC.KWG_FEATURELAYER_IS_EDIT(m_InPtr)==false)
-			{
-				return false;
-			}
-			FeatureClass pFeatureClass = (FeatureClass)obj;
-			// The feature is removed by its stored data index; the caller's reference is not
-			// cleared, because only the local parameter is set to null.
-			VC.KWG_FEATURELAYER_DELETE_FEATURE(m_InPtr, pFeatureClass.DataIndex);
-			obj = null;
 			return true;
 		}
 
-		bool IFeatureClass.IsEdit()
+		#endregion
+
+
+		bool IFeature2.AddPoint(double x, double y)
 		{
-			return VC.KWG_FEATURELAYER_IS_EDIT(m_InPtr);		
+			// Points can only be appended to a feature that already exists in the layer.
+			if (DataIndex == -1)
+			{
+				return false;
+			}
+			IFeatureClass fc = (IFeatureClass)_Class;
+			int fcInPtr = fc.InPtr;
+			return VC.KWG_FEATURELAYER_ADD_POINT(fcInPtr, DataIndex, x, y, 0);
 		}
 
-		bool IFeatureClass.BeginEdit()
+		bool IFeature2.AddPoint(double x, double y, double z)
 		{
-			return VC.KWG_FEATURELAYER_EDIT_BEGIN(m_InPtr);
+			if (DataIndex == -1)
+			{
+				return false;
+			}
+			IFeatureClass fc = (IFeatureClass)_Class;
+			int fcInPtr = fc.InPtr;
+			return VC.KWG_FEATURELAYER_ADD_POINT(fcInPtr, DataIndex, x, y, z);
 		}
-
-		bool IFeatureClass.SaveEdit()
-		{
-			bool bret = VC.KWG_FEATURELAYER_EDIT_SAVE(m_InPtr);
-			bool bedit = VC.KWG_FEATURELAYER_IS_EDIT(m_InPtr);
-			return bret;
-		}
-
-		bool IFeatureClass.StopEdit(bool save)
-		{
-			return VC.KWG_FEATURELAYER_EDIT_STOP(m_InPtr, save);
-		}
-		/// <summary>
-		/// Passes through to the engine's compress call and returns its result.
-		/// </summary>
-		bool IFeatureClass.Compress()
-		{
-			return VC.KWG_FEATURELAYER_COMPRESS(m_InPtr);
-		}
-	}
+	}  // FeatureClass
 }
