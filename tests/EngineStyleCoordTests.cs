@@ -158,7 +158,7 @@ namespace geoSync3.Tests
             }
         }
 
-        // Form1.6.cs sets these on every layer it opens; each layer keeps its own label settings.
+        // Form1.OpenProjectAndSurveyStart.cs sets these on every layer it opens; each layer keeps its own label settings.
         [Fact]
         public void LabelSettingsAreKeptPerLayer()
         {

@@ -21,7 +21,7 @@ KWG_API int KWG_KSPLAYER_CREATE(const char *ksp_name, const char *fieldnames, co
     return 0;
 }
 
-/* the extension the program opens KSP layers by (Form1.6.cs), without the dot */
+/* the extension the program opens KSP layers by (Form1.OpenProjectAndSurveyStart.cs), without the dot */
 KWG_API void KWG_GET_KSPEXT(char *shape_name)
 {
     KWG_GUARD;
