@@ -17,9 +17,9 @@ namespace geoSync3.Tests
         {
             Assert.Equal("all", Environment.GetEnvironmentVariable("MONO_IOMAP"));
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "005_geoSync3/data")))
+            while (!Directory.Exists(Path.Combine(dir, "geoSync3/data")))
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            string data = Path.Combine(dir, "005_geoSync3/data");
+            string data = Path.Combine(dir, "geoSync3/data");
             foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
             {
                 string dest = "/Program Files/geoSync3" + file.Substring(data.Length);

@@ -10,7 +10,7 @@ namespace geoSync3.Tests
 {
     // geoSync3's own start (Program.Main): the activation dialog comes up and is closed unconfirmed, then the
     // main window opens with its menu, map control and status panel. Needs MONO_IOMAP=all, a display and the
-    // program's data under /Program Files/geoSync3 (installed here from 005_geoSync3/data as start.sh does).
+    // program's data under /Program Files/geoSync3 (installed here from geoSync3/data as start.sh does).
     [Collection("WinForms")]
     public class AppStartTests
     {

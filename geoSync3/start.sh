@@ -1,5 +1,5 @@
 #!/bin/sh
-# Starts geoSync3 under Mono (needs an X display). Installs the program's data (005_geoSync3/data, the
+# Starts geoSync3 under Mono (needs an X display). Installs the program's data (geoSync3/data, the
 # device folder \Program Files\geoSync3\) under /Program Files/geoSync3 first, as the device installer did.
 # MONO_IOMAP=all maps the program's "\Program Files\..." and "\My Documents\..." paths to "/...".
 set -e
