@@ -596,8 +596,8 @@ namespace geoSync3
                         {
                             try
                             {
-                                IFeatureLayer BBBB = (IFeatureLayer)mapControl1.Map.GetLayer(i1);
-                                string fnames = BBBB.Caption;
+                                IFeatureLayer featureLayer = (IFeatureLayer)mapControl1.Map.GetLayer(i1);
+                                string fnames = featureLayer.Caption;
 
                                 string[] fileKey = fnames.Split('_');
 

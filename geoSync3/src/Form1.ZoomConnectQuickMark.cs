@@ -67,13 +67,13 @@ namespace geoSync3
                 mapControl1.MapRefresh();
             }
         }
-        int iii = 0;
+        int scaleTicks = 0;
  
         // 주기적으로 실행되는 함수.
         public void ScaleChangeTimer(Object state)
         {
-            // iii counts ticks and only grows, so its parity alone decides which ticks refresh.
-            if(iii%2 == 0)
+            // scaleTicks counts ticks and only grows, so its parity alone decides which ticks refresh.
+            if(scaleTicks%2 == 0)
                 Zoom_In_Quick_dele();
 
             // The scale is halved on every tick, so each tick zooms in twice as far. The rescale
@@ -81,7 +81,7 @@ namespace geoSync3
             // change MapScale. For example, a scale of 8000 becomes 4000, then 2000, then 1000
             // over three ticks.
             mapControl1.Map.MapScale = mapControl1.MapScale / 2;
-            iii++;
+            scaleTicks++;
 
          }
 

@@ -222,26 +222,26 @@ namespace geoSync3
                 //격자 만들어주기
 
                 //레이어 검색할 때 가장 첫번째 모두 결과 담을 변수 
-                 int nowma = 0;
+                 int gridLayerIndex = 0;
                 //레이어 검색할 때 결과값  담을 변수 int형
                 int temp = 0;
                 //레이어 검색할 때 결과값  담을 변수 String형
-                string tempma;
-                // Finds the first layer whose caption contains "GridPolyline". nowma keeps its
-                // index, so a later GetLayer(nowma) reads the same layer. If none matches, nowma
-                // stays 0.
+                string layerCaption;
+                // Finds the first layer whose caption contains "GridPolyline". gridLayerIndex keeps
+                // its index, so a later GetLayer(gridLayerIndex) reads the same layer. If none
+                // matches, gridLayerIndex stays 0.
                 for (; temp < _mapcontrol.Map.LayerCount; temp++)
                 {
                     if (_mapcontrol.Map.GetLayer(temp).Type != LayerType.FeatureLayer)
                         continue;
                     IFeatureLayer layer = (IFeatureLayer)_mapcontrol.Map.GetLayer(temp);
 
-                    tempma = layer.Caption;
+                    layerCaption = layer.Caption;
                     //GridPolyline 레이어를 찾아서 nowma에 임시로 담기
-                    if (tempma.IndexOf("GridPolyline") != -1)
+                    if (layerCaption.IndexOf("GridPolyline") != -1)
                     {
                    
-                        nowma = temp;
+                        gridLayerIndex = temp;
                         SetGrid grid = new SetGrid(layer);
                         grid.ShowDialog();
                         // When the SetGrid dialog ends with checkGrid false, the new layer and its
@@ -282,7 +282,7 @@ namespace geoSync3
                 wr.Close();
                 fileStream.Close();
 
-                IFeatureLayer layer2 = (IFeatureLayer)_mapcontrol.Map.GetLayer(nowma);
+                IFeatureLayer layer2 = (IFeatureLayer)_mapcontrol.Map.GetLayer(gridLayerIndex);
                 //가져온 레이어를 클래스로 변환 
                 m_pFeatureClass = (IFeatureClass)layer2.Class;
                 //이것을 시작하지 않으면 에러 
