@@ -283,7 +283,7 @@ namespace geoSync3.Tests
             }
             H.Get<Button>(f1, "_Okeys").PerformClick();
             Assert.False(H.Get<bool>(f1, "check_Grid"));
-            Assert.Equal(1, (int)Map.Map.MapAngle);
+            Assert.Equal(1, Map.Map.MapAngle);
 
             H.Call(form, "MapRotation_Click");
             Assert.True(H.Get<bool>(f1, "MAPR"));
@@ -299,7 +299,7 @@ namespace geoSync3.Tests
             H.Call(form, "MapRotation_Click");
             Assert.False(H.Get<bool>(f1, "MAPR"));
             H.Call(form, "MapClear_Click");
-            Assert.Equal(0, (int)Map.Map.MapAngle);
+            Assert.Equal(0, Map.Map.MapAngle);
         }
     }
 }

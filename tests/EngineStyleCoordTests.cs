@@ -106,7 +106,7 @@ namespace geoSync3.Tests
                 Assert.True(ft.Save());
             }
             IFeatureLayer layer = new FeatureLayerClass(fc);
-            map.AddLayer((ILayer)layer);
+            map.AddLayer(layer);
             return layer;
         }
 

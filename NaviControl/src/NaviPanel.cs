@@ -213,16 +213,16 @@ namespace NaviControl
 
             // Rotates each vertex by deg about the centre; with deg = 0 the tip lands at
             // (centre.X, centre.Y - 30).
-            rotp1ArrowX = (double)(centre.X - p1ArrowX * Math.Cos(deg) - p1ArrowY * Math.Sin(deg));
-            rotp1ArrowY = (double)(centre.Y + p1ArrowX * Math.Sin(deg) + p1ArrowY * Math.Cos(deg));
+            rotp1ArrowX = centre.X - p1ArrowX * Math.Cos(deg) - p1ArrowY * Math.Sin(deg);
+            rotp1ArrowY = centre.Y + p1ArrowX * Math.Sin(deg) + p1ArrowY * Math.Cos(deg);
 
-            rotp2ArrowX = (double)(centre.X - p2ArrowX * Math.Cos(deg) - p2ArrowY * Math.Sin(deg));
+            rotp2ArrowX = centre.X - p2ArrowX * Math.Cos(deg) - p2ArrowY * Math.Sin(deg);
             // The sine term flips sign here compared with the tip, which stays correct only while
             // the tip's X offset is 0.
-            rotp2ArrowY = (double)(centre.Y + (-1) * p2ArrowX * Math.Sin(deg) + p2ArrowY * Math.Cos(deg));
+            rotp2ArrowY = centre.Y + (-1) * p2ArrowX * Math.Sin(deg) + p2ArrowY * Math.Cos(deg);
 
-            rotp3ArrowX = (double)(centre.X - p3ArrowX * Math.Cos(deg) - p3ArrowY * Math.Sin(deg));
-            rotp3ArrowY = (double)(centre.Y + (-1) * p3ArrowX * Math.Sin(deg) + p3ArrowY * Math.Cos(deg));
+            rotp3ArrowX = centre.X - p3ArrowX * Math.Cos(deg) - p3ArrowY * Math.Sin(deg);
+            rotp3ArrowY = centre.Y + (-1) * p3ArrowX * Math.Sin(deg) + p3ArrowY * Math.Cos(deg);
 
             //Draw the Arrow
             g.DrawLine(pen, (int)rotp1ArrowX, (int)rotp1ArrowY,

@@ -235,7 +235,7 @@ namespace NorteZa.Carto
 		void IFeature.SetValue(int Index, object Value)
 		{
 			// Values are ignored outside edit mode, so the change is dropped without notice.
-			IFeatureClass pFeatureClass = (IFeatureClass)_Class as IFeatureClass;
+			IFeatureClass pFeatureClass = (IFeatureClass)_Class;
 			if (pFeatureClass.IsEdit() == false)
 			{
 				return;
@@ -257,7 +257,7 @@ namespace NorteZa.Carto
 				}
 			}
 			TimeCounter counter = new TimeCounter();
-			IFeatureClass pFeatureClass = (IFeatureClass)_Class as IFeatureClass;
+			IFeatureClass pFeatureClass = (IFeatureClass)_Class;
 			if (pFeatureClass.IsEdit() == false)
 			{
 				return false;

@@ -273,7 +273,7 @@ namespace NorteZa.Carto
 			//重新创建
 			if (CreateNew)
 			{
-				phSI = VC.KWG_SPATIAL_CREATE(m_InPtr, new StringBuilder((string)(name + ".ksi")));
+				phSI = VC.KWG_SPATIAL_CREATE(m_InPtr, new StringBuilder(name + ".ksi"));
 				if (phSI == 0)
 				{
 					return false;
@@ -285,10 +285,10 @@ namespace NorteZa.Carto
 				}
 			}
 			//打开
-			phSI = VC.KWG_SPATIAL_OPEN(m_InPtr, new StringBuilder((string)(name + ".ksi")));
+			phSI = VC.KWG_SPATIAL_OPEN(m_InPtr, new StringBuilder(name + ".ksi"));
 			if (phSI == 0)
 			{//创建
-				phSI = VC.KWG_SPATIAL_CREATE(m_InPtr, new StringBuilder((string)(name + ".ksi")));
+				phSI = VC.KWG_SPATIAL_CREATE(m_InPtr, new StringBuilder(name + ".ksi"));
 			}
 			if (phSI == 0)
 			{
@@ -304,7 +304,7 @@ namespace NorteZa.Carto
 		bool IFeatureClass.OpenDataIndex(DataIndexType type, bool NoneCreate)
 		{
 			string name = ((IClass)this).Name;
-			int phSI = VC.KWG_KDI_OPEN(new StringBuilder((string)(name + ".kdi")), (int)type, NoneCreate);
+			int phSI = VC.KWG_KDI_OPEN(new StringBuilder(name + ".kdi"), (int)type, NoneCreate);
 			if (phSI == 0)
 			{
 				return false;

@@ -273,7 +273,7 @@ namespace NorteZa.Carto
                 // The value must implement INorteZaPtr; its pointer is passed as is and its used
                 // flag is left untouched.
                 SyteLin.NorteZa.WinAPI.VC.Imp.KWG_FEATURELAYER_SET_PROJECTION(this.m_class.InPtr,
-                   ((NorteZa.Base.INorteZaPtr)value).InPtr);
+                   value.InPtr);
 			}
 		}
 		#endregion

@@ -37,7 +37,7 @@ namespace NorteZa.Carto
             {
                 // Every layer member reads through m_class.InPtr, so m_class must be set before
                 // any of them is used.
-                return (LayerType)(Imp.KWG_LAYER_GET_TYPE(this.m_class.InPtr));
+                return Imp.KWG_LAYER_GET_TYPE(this.m_class.InPtr);
             }
         }
 
@@ -84,7 +84,7 @@ namespace NorteZa.Carto
                 // A new wrapper is made on each read and marked used, since the map belongs to the
                 // native layer, not the wrapper.
                 Map layer = new Map(Temp, true);
-                return (layer as Map);
+                return layer;
             }
         }
 

@@ -101,7 +101,7 @@ namespace NorteZa.CoordinateSystem
             {
                 // The native int is cast straight to the enum, so a code with no enum member still
                 // comes back as that number.
-                return (CoordinateSystemType)(int)VC.KWG_COORDINATESYSTEM_GET_TYPE(m_InPtr);
+                return (CoordinateSystemType)VC.KWG_COORDINATESYSTEM_GET_TYPE(m_InPtr);
             }
         }
 

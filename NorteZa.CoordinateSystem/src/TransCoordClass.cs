@@ -36,7 +36,7 @@ namespace NorteZa.CoordinateSystem
         {
             // The native library keeps the handle as an int, so it is only valid while a pointer
             // fits in 32 bits.
-            int pTransCoord = (int)VC.KWG_TRANSCOORD_CREATE(new StringBuilder(FileName));
+            int pTransCoord = VC.KWG_TRANSCOORD_CREATE(new StringBuilder(FileName));
             if (pTransCoord != 0)
             {
                 return new TransCoordClass(pTransCoord, false);
@@ -61,7 +61,7 @@ namespace NorteZa.CoordinateSystem
         {
             // The result comes straight from the native call, and x1 and y1 should be read only
             // when it returns true.
-            return (bool)VC.KWG_TRANS_POINT(m_InPtr, x, y, ref x1, ref y1);
+            return VC.KWG_TRANS_POINT(m_InPtr, x, y, ref x1, ref y1);
         }
     }
 }

@@ -172,7 +172,7 @@ namespace NorteZa.Driver.Shape
             }
             // The cast requires fClass to implement INorteZaPtr; otherwise an
             // InvalidCastException is thrown.
-            return VC.KWG_SHAPELAYER_COPYTO(((INorteZaPtr)fClass).InPtr, new StringBuilder(FileNameNoExt));
+            return VC.KWG_SHAPELAYER_COPYTO(fClass.InPtr, new StringBuilder(FileNameNoExt));
         }
 
         #region IDataFactory 成员

@@ -516,7 +516,7 @@ namespace NorteZa.Geometry
         /// <returns></returns>
         IGeometry IGeometryCollection.GetGeometry(int Index)
         {
-            IGeometry iGeo = (IGeometry)geoList[Index];
+            IGeometry iGeo = geoList[Index];
             return iGeo;
         }
         /// <summary>

@@ -574,7 +574,7 @@ namespace NorteZa.MapControls
                 case GeometryType.MultiPoint:
                     {
                         IMultiPoint NewMulPoit = new MultiPointClass();
-                        IGeometryCollection geoColl = (IGeometryCollection)NewMulPoit;
+                        IGeometryCollection geoColl = NewMulPoit;
                         for (int i = 0; i < pts.Count; i++)
                         {
                             geoColl.AddGeometry(pts[i]);
@@ -595,23 +595,23 @@ namespace NorteZa.MapControls
                 case GeometryType.Polyline:
                     {
                         IPolyline NewPolyLine = new PolylineClass();
-                        IPointCollection ptsColl = (IPointCollection)NewPolyLine;
+                        IPointCollection ptsColl = NewPolyLine;
                         for (int i = 0; i < pts.Count; i++)
                         {
                             ptsColl.AddPoint(pts[i]);
                         }
-                        Geometry = (IGeometry)NewPolyLine;
+                        Geometry = NewPolyLine;
                         break;
                     }
                 case GeometryType.Polygon:
                     {
                         IPolygon NewPolygon = new PolygonClass();
-                        IPointCollection ptsColl = (IPointCollection)NewPolygon;
+                        IPointCollection ptsColl = NewPolygon;
                         for (int i = 0; i < pts.Count; i++)
                         {
                             ptsColl.AddPoint(pts[i]);
                         }
-                        Geometry = (IGeometry)NewPolygon;
+                        Geometry = NewPolygon;
                         break;
                     }
             }

@@ -225,7 +225,7 @@ namespace NorteZa.MapControls
 
 					// The native call draws the map into the DrawWork buffer; only on success is
 					// that buffer copied onto the PictureBox image through its HDC.
-					if (KWG_DRAWWORK_DRAWMAP(this.m_drawwork.DrawInptr, ((NorteZa.Base.NorteZaPtrClass)this.Map).InPtr))	//画在DrawWork的缓冲中，再显示
+					if (KWG_DRAWWORK_DRAWMAP(this.m_drawwork.DrawInptr, Map.InPtr))	//画在DrawWork的缓冲中，再显示
 					{
                         Graphics gg = Graphics.FromImage(picMap.Image);
                         IntPtr Hdc = gg.GetHdc();
@@ -317,7 +317,7 @@ namespace NorteZa.MapControls
 			}
 			this.Map.Envelope = this.lsitEnvelope[this.GoToIndex];
 
-			if (KWG_DRAWWORK_DRAWMAP(this.m_drawwork.DrawInptr, ((NorteZa.Base.NorteZaPtrClass)this.Map).InPtr))	
+			if (KWG_DRAWWORK_DRAWMAP(this.m_drawwork.DrawInptr, Map.InPtr))	
 			{
                 Graphics gg = Graphics.FromImage(picMap.Image);
                 IntPtr Hdc = gg.GetHdc();
@@ -341,7 +341,7 @@ namespace NorteZa.MapControls
 				this.GoToIndex++;		
 				this.Map.Envelope = this.lsitEnvelope[this.GoToIndex];
 
-                if (KWG_DRAWWORK_DRAWMAP(this.m_drawwork.DrawInptr, ((NorteZa.Base.NorteZaPtrClass)this.Map).InPtr))
+                if (KWG_DRAWWORK_DRAWMAP(this.m_drawwork.DrawInptr, Map.InPtr))
                 {
                     Graphics gg = Graphics.FromImage(picMap.Image);
                     IntPtr Hdc = gg.GetHdc();

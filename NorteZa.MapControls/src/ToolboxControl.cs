@@ -316,7 +316,7 @@ namespace NorteZa.MapControls
             // 
             // panMain
             // 
-            this.panMain.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(201)))), ((int)(((byte)(220)))), ((int)(((byte)(233)))));
+            this.panMain.BackColor = System.Drawing.Color.FromArgb(((byte)(201)), ((byte)(220)), ((byte)(233)));
             this.panMain.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panMain.Location = new System.Drawing.Point(16, 0);
             this.panMain.Name = "panMain";

@@ -558,8 +558,8 @@ namespace geoSkyplot
         {
             // Integer division puts the right-hand column at half the width. For example, 228 / 2
             // = 114.
-            this.labelLong.Left = (int)(this.panelInfo.Width / 2);
-            this.labelAlt.Left = (int)(this.panelInfo.Width / 2);
+            this.labelLong.Left = this.panelInfo.Width / 2;
+            this.labelAlt.Left = this.panelInfo.Width / 2;
         }
 
         /// <summary>
@@ -651,8 +651,8 @@ namespace geoSkyplot
                         // offset of (3, 4) gives 25.
                         if ((Math.Abs(keyValuePair.Value.Xpos - e.X) < 8) && (Math.Abs(keyValuePair.Value.Ypos - e.Y) < 8))
                         {
-                            double distance = Math.Pow((double)(keyValuePair.Value.Xpos - e.X), (double)2.0) +
-                                          Math.Pow((double)(keyValuePair.Value.Ypos - e.Y), (double)2.0);
+                            double distance = Math.Pow(keyValuePair.Value.Xpos - e.X, (double)2.0) +
+                                          Math.Pow(keyValuePair.Value.Ypos - e.Y, (double)2.0);
                             if (distance < bestDistance)
                             {
                                 satellite = keyValuePair.Value;
@@ -670,7 +670,7 @@ namespace geoSkyplot
                         // The tooltip is moved left by the amount it would stick out. For example,
                         // with X = 200, width 95 and a panel width of 228, the left edge becomes
                         // 200 - 67 = 133, so the right edge lands on 228.
-                        this.panelToolTip.Left = (int)(e.X - ((e.X + this.panelToolTip.Width) - this.skyPanel.Width));
+                        this.panelToolTip.Left = e.X - ((e.X + this.panelToolTip.Width) - this.skyPanel.Width);
                     }
                     else
                     {
@@ -680,7 +680,7 @@ namespace geoSkyplot
                     {
                         // The same clamp is applied vertically, so the bottom edge stays inside
                         // the chart.
-                        this.panelToolTip.Top = (int)(e.Y - ((e.Y + this.panelToolTip.Height) - this.skyPanel.Height));
+                        this.panelToolTip.Top = e.Y - ((e.Y + this.panelToolTip.Height) - this.skyPanel.Height);
                     }
                     else
                     {
@@ -797,9 +797,9 @@ namespace geoSkyplot
             // 
             // skyPanel
             // 
-            this.skyPanel.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.skyPanel.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.skyPanel.BackColor = System.Drawing.Color.Transparent;
             this.skyPanel.Controls.Add(this.pictureBoxGraphicalSwitch);
             this.skyPanel.Location = new System.Drawing.Point(0, 0);
@@ -862,9 +862,9 @@ namespace geoSkyplot
             // 
             // dataGrid1
             // 
-            this.dataGrid1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.dataGrid1.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.dataGrid1.BackgroundColor = System.Drawing.SystemColors.Control;
             this.dataGrid1.Location = new System.Drawing.Point(0, 18);
             this.dataGrid1.Name = "dataGrid1";
@@ -1052,7 +1052,7 @@ namespace geoSkyplot
             // 
             // pictureBoxListSwtch
             // 
-            this.pictureBoxListSwtch.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
+            this.pictureBoxListSwtch.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.pictureBoxListSwtch.Image = ((System.Drawing.Image)(resources.GetObject("pictureBoxListSwtch.Image")));
             this.pictureBoxListSwtch.Location = new System.Drawing.Point(194, 1);
             this.pictureBoxListSwtch.Name = "pictureBoxListSwtch";
@@ -1061,7 +1061,7 @@ namespace geoSkyplot
             // 
             // pictureBoxGraphicalSwitch
             // 
-            this.pictureBoxGraphicalSwitch.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
+            this.pictureBoxGraphicalSwitch.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.pictureBoxGraphicalSwitch.Image = ((System.Drawing.Image)(resources.GetObject("pictureBoxGraphicalSwitch.Image")));
             this.pictureBoxGraphicalSwitch.Location = new System.Drawing.Point(211, 1);
             this.pictureBoxGraphicalSwitch.Name = "pictureBoxGraphicalSwitch";

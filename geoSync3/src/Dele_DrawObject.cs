@@ -98,7 +98,7 @@ namespace geoSync3
             if (pFeature1 == null)
                 pFeature1 = pFeatureClass1.CreateFeature();
             line1.AddPoint(geo_point);
-            pFeature1.Shape = line1 as IGeometry;
+            pFeature1.Shape = line1;
             pFeature1.Save();
             }
             finally

@@ -162,7 +162,7 @@ namespace geoSync3
                         Pos = mapControl1.MapToScreen(MappingPoint((draw_point_point[i]).X, (draw_point_point[i]).Y).X, MappingPoint((draw_point_point[i]).X, (draw_point_point[i]).Y).Y);
 
                         // A 7-pixel square from Pos-3 to Pos+3 is centred on the point.
-                        mapControl1.DrawPoint(new System.Drawing.Pen(Color.Red), (Brush)new System.Drawing.SolidBrush(Color.Red), new Rectangle(Pos.X - 3, Pos.Y - 3, 7, 7));
+                        mapControl1.DrawPoint(new System.Drawing.Pen(Color.Red), new System.Drawing.SolidBrush(Color.Red), new Rectangle(Pos.X - 3, Pos.Y - 3, 7, 7));
                     }
                     catch { }
                     
@@ -628,7 +628,7 @@ namespace geoSync3
                     {
                         Pos = mapControl1.MapToScreen(MappingPoint((draw_point_point[i]).X, (draw_point_point[i]).Y).X, MappingPoint((draw_point_point[i]).X, (draw_point_point[i]).Y).Y);
 
-                        mapControl1.DrawPoint(new System.Drawing.Pen(Color.Red), (Brush)new System.Drawing.SolidBrush(Color.Red), new Rectangle(Pos.X - 3, Pos.Y - 3, 7, 7));
+                        mapControl1.DrawPoint(new System.Drawing.Pen(Color.Red), new System.Drawing.SolidBrush(Color.Red), new Rectangle(Pos.X - 3, Pos.Y - 3, 7, 7));
                     }
                     catch { }
 
@@ -742,7 +742,7 @@ namespace geoSync3
                     {
                         Pos = mapControl1.MapToScreen(MappingPoint((draw_point_point[i]).X, (draw_point_point[i]).Y).X, MappingPoint((draw_point_point[i]).X, (draw_point_point[i]).Y).Y);
 
-                        mapControl1.DrawPoint(new System.Drawing.Pen(Color.Red), (Brush)new System.Drawing.SolidBrush(Color.Red), new Rectangle(Pos.X - 3, Pos.Y - 3, 7, 7));
+                        mapControl1.DrawPoint(new System.Drawing.Pen(Color.Red), new System.Drawing.SolidBrush(Color.Red), new Rectangle(Pos.X - 3, Pos.Y - 3, 7, 7));
                     }
                     catch { }
 
@@ -860,7 +860,7 @@ namespace geoSync3
                     {
                         Pos = mapControl1.MapToScreen(MappingPoint((draw_point_point[i]).X, (draw_point_point[i]).Y).X, MappingPoint((draw_point_point[i]).X, (draw_point_point[i]).Y).Y);
 
-                        mapControl1.DrawPoint(new System.Drawing.Pen(Color.Red), (Brush)new System.Drawing.SolidBrush(Color.Red), new Rectangle(Pos.X - 3, Pos.Y - 3, 7, 7));
+                        mapControl1.DrawPoint(new System.Drawing.Pen(Color.Red), new System.Drawing.SolidBrush(Color.Red), new Rectangle(Pos.X - 3, Pos.Y - 3, 7, 7));
                     }
                     catch { }
 

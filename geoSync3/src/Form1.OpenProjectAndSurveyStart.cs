@@ -154,7 +154,7 @@ namespace geoSync3
                     String projectName = Path.GetFileNameWithoutExtension(openFilename);
                     Map map = new Map(projectName);
 
-                    this.mapControl1.Map = (Map)map;
+                    this.mapControl1.Map = map;
                     mapControl1.MapRefresh();
                     layerControlForCombox1.Map = mapControl1;
 
@@ -367,7 +367,7 @@ namespace geoSync3
                                         alayer.FeatureLayerIsAllowSameLabel = false;
 
                                         
-                                        IFeatureClass ifc = (IFeatureClass)((ILayer)alayer).Class;
+                                        IFeatureClass ifc = (IFeatureClass)alayer.Class;
 
                                         // The label field "Nothing" means no labels (index -1).
                                         // Any other name is looked up in the layer's fields, and
@@ -439,7 +439,7 @@ namespace geoSync3
                                         alayer.FeatureLayerIsAllowSameLabel = false;
 
 
-                                        IFeatureClass ifc = (IFeatureClass)((ILayer)alayer).Class;
+                                        IFeatureClass ifc = (IFeatureClass)alayer.Class;
 
                                         if (sc.LabelViewField.ToString() == "Nothing")
                                         {
@@ -509,7 +509,7 @@ namespace geoSync3
                                         alayer.FeatureLayerIsAllowSameLabel = false;
 
 
-                                        IFeatureClass ifc = (IFeatureClass)((ILayer)alayer).Class;
+                                        IFeatureClass ifc = (IFeatureClass)alayer.Class;
 
                                         if (sc.LabelViewField.ToString() == "Nothing")
                                         {

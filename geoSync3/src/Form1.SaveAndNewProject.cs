@@ -101,7 +101,7 @@ namespace geoSync3
                 // For example, 10 fixes gives Math.Round(6.87) = 7 points; with three or fewer,
                 // every fix is used.
                 if (avg_point.Count > 3)
-                    tatal_count = (long)(Math.Round(((double)avg_point.Count * 68.7 / (double)100)));
+                    tatal_count = (long)(Math.Round((avg_point.Count * 68.7 / 100)));
                 else
                     tatal_count = avg_point.Count;
                 // Because the list is sorted ascending by accuracy value, these are the fixes with
@@ -155,7 +155,7 @@ namespace geoSync3
                     Thread.Sleep(1000);
                     try
                     {
-                        ((IFeatureClass)((NorteZa.Carto.ILayer)(IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
+                        ((IFeatureClass)((IFeatureLayer)layerControlForCombox1.GetLayer()).Class).SaveEdit();
                     }
                     catch (Exception ex)
                     {

@@ -1148,7 +1148,7 @@ namespace geoSync3
 
                 // A copy of the point is assigned as the shape, so the feature does not share the
                 // stored IPoint object.
-                feat.Shape = (IGeometry)tmpipoint;
+                feat.Shape = tmpipoint;
                 feat.Save();
             }
 

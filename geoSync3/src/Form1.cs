@@ -908,7 +908,7 @@ namespace geoSync3
                             // These are UTM projection constants: false easting 500000, scale
                             // 0.9996, and the WGS84 semi-major axis and inverse flattening.
                             double f0 = default(double);
-                            double fe = (long)500000;
+                            double fe = 500000;
                             double k0 = 0.9996;
                             double de = 0.0;
                             double ae;
@@ -938,7 +938,7 @@ namespace geoSync3
                             else
                             {
                                 l0 = (((x - 60) * 6) - 180 + 3);
-                                f0 = (long)10000000;
+                                f0 = 10000000;
                             }
                             if (l0 < 0)
                                 l0 = l0 + 360;

@@ -211,12 +211,12 @@ namespace geoSync3
 
                             // Vertices are copied so the same outline can be drawn as the
                             // highlight after the refresh.
-                            points = new PointClass[((IPointCollection)theLine).PointCount];
+                            points = new PointClass[theLine.PointCount];
 
-                            for (int i = 0; i < ((IPointCollection)theLine).PointCount; i++)
+                            for (int i = 0; i < theLine.PointCount; i++)
                             {
-                                IPoint thePoint = ((IPointCollection)theLine).GetPoint(i);
-                                points[i] = ((IPointCollection)theLine).GetPoint(i);
+                                IPoint thePoint = theLine.GetPoint(i);
+                                points[i] = theLine.GetPoint(i);
 
                                 if (i == 0)
                                 {
@@ -246,12 +246,12 @@ namespace geoSync3
                             memFeature.Shape = thePoly;
                             memFeature.Save();
 
-                            points = new PointClass[((IPointCollection)thePoly).PointCount];
+                            points = new PointClass[thePoly.PointCount];
 
-                            for (int i = 0; i < ((IPointCollection)thePoly).PointCount; i++)
+                            for (int i = 0; i < thePoly.PointCount; i++)
                             {
-                                IPoint thePoint = ((IPointCollection)thePoly).GetPoint(i);
-                                points[i] = ((IPointCollection)thePoly).GetPoint(i);
+                                IPoint thePoint = thePoly.GetPoint(i);
+                                points[i] = thePoly.GetPoint(i);
 
 
                                 if (i == 0)
@@ -361,16 +361,16 @@ namespace geoSync3
                     {
                         case GeometryType.Polyline:
                             _mapControl.DrawLine(pen, points);
-                            _mapControl.DrawString("←이곳이 " + listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Text + " 입니다.", new Font(FontFamily.GenericSerif, 6, System.Drawing.FontStyle.Bold), new SolidBrush(Color.Blue), (float)sPoint.X, (float)sPoint.Y);
+                            _mapControl.DrawString("←이곳이 " + listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Text + " 입니다.", new Font(FontFamily.GenericSerif, 6, System.Drawing.FontStyle.Bold), new SolidBrush(Color.Blue), sPoint.X, sPoint.Y);
                             break;
                         case GeometryType.Point:
                             _mapControl.DrawPoint(pen, brush, nav_x, nav_y, 8);
-                            _mapControl.DrawString("←이곳이 " + listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Text + " 입니다.", new Font(FontFamily.GenericSerif, 6, System.Drawing.FontStyle.Bold), new SolidBrush(Color.Blue), (float)sPoint.X, (float)sPoint.Y);
+                            _mapControl.DrawString("←이곳이 " + listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Text + " 입니다.", new Font(FontFamily.GenericSerif, 6, System.Drawing.FontStyle.Bold), new SolidBrush(Color.Blue), sPoint.X, sPoint.Y);
                             break;
                         case GeometryType.Polygon:
 
                             _mapControl.DrawPolygon(pen, brush, points);
-                            _mapControl.DrawString("←이곳이 " + listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Text + " 입니다.", new Font(FontFamily.GenericSerif, 6, System.Drawing.FontStyle.Bold), new SolidBrush(Color.Blue), (float)sPoint.X, (float)sPoint.Y);
+                            _mapControl.DrawString("←이곳이 " + listViewPOIs.Items[listViewPOIs.SelectedIndices[0]].Text + " 입니다.", new Font(FontFamily.GenericSerif, 6, System.Drawing.FontStyle.Bold), new SolidBrush(Color.Blue), sPoint.X, sPoint.Y);
 
                             break;
                     }

@@ -313,7 +313,7 @@ namespace geoSync3
                     m_ptNew3.X = right;
                     m_ptNew3.Y = tempCur;
                     pline2.AddPoint(m_ptNew3);
-                    feature.Shape = (IGeometry)pline2;
+                    feature.Shape = pline2;
                     feature.Save();
 
                     pline2 = new PolylineClass();
@@ -329,7 +329,7 @@ namespace geoSync3
                     pline2.AddPoint(m_ptNew2);
 
 
-                    feature.Shape = (IGeometry)pline2;
+                    feature.Shape = pline2;
                     feature.Save();
                     tempCur = tempTopTop;
 
@@ -368,7 +368,7 @@ namespace geoSync3
                     tempm_pt3.X = tempLEFT;
                     tempm_pt3.Y = bottom;
                     tempppline.AddPoint(tempm_pt3);
-                    featur.Shape = (IGeometry)tempppline;
+                    featur.Shape = tempppline;
                     featur.Save();
 
                     tempppline = new PolylineClass();
@@ -382,7 +382,7 @@ namespace geoSync3
                     tempm_pt.X = tempXCur;
                     tempm_pt.Y = bottom;
                     tempppline.AddPoint(tempm_pt);
-                    featur.Shape = (IGeometry)tempppline;
+                    featur.Shape = tempppline;
                     featur.Save();
                     tempLEFT = tempXCur;
 

@@ -68,7 +68,7 @@ namespace geoSync3
             }
             else
             {
-                flayer = (IFeatureLayer)_layer;
+                flayer = _layer;
                 string text = flayer.Name;
 
                 string layer_name = _layer.Name;

@@ -557,8 +557,8 @@ namespace geoSync3
 			
 			tm.ProjCal(csys, lgt, ltt , ref x, ref y );
 
-			((IDisposable)csys).Dispose();
-			((IDisposable)tm).Dispose();
+			csys.Dispose();
+			tm.Dispose();
 
 		}
 		#endregion

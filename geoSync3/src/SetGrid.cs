@@ -258,13 +258,13 @@ namespace geoSync3
             switch (pFeaLayer.GeometryType.ToString())
             {                
                 case "Polyline":	
-					pFeaLayerRender.PolylineStyle.SetLineSymbolColor(0,Color.FromArgb((int)polyline_c_R,(int)polyline_c_G,(int)polyline_c_B));
+					pFeaLayerRender.PolylineStyle.SetLineSymbolColor(0,Color.FromArgb(polyline_c_R, polyline_c_G, polyline_c_B));
 					// The width box is a drop-down list, so it holds one of the widths 1-5.
 					pFeaLayerRender.PolylineStyle.SetLineSymbolWidth(0,int.Parse(line_thickness.Text));					
 					break;
             }
             // The renderer is assigned to a new layer object built from the feature class.
-            pFeaLayer.Render = (IFeatureLayerRender)pFeaLayerRender;
+            pFeaLayer.Render = pFeaLayerRender;
 
             // Stored as "R,G,B", for example "255,0,0" for red.
             Form1.RGB = polyline_c_R.ToString() + "," + polyline_c_G.ToString() + "," + polyline_c_B.ToString();

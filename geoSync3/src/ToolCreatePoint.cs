@@ -224,8 +224,8 @@ namespace geoSync3
 			    Form1.feat_name_count++;
                 Form1.feat_point_count++;
 
-				feat = fc.CreateFeature() as IFeature;
-				feat.Shape = listPoint[i] as IGeometry;
+				feat = fc.CreateFeature();
+				feat.Shape = listPoint[i];
                 // Field layout: field 0 is the name counter, field 1 the "점" label, field 2 is
                 // empty, and any later field receives its own index.
                 for (int j = 0; j < fc.Fields.FieldCount; j++)

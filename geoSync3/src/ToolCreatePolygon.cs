@@ -61,7 +61,7 @@ namespace geoSync3
                 polygon.AddPoint(point);
                 
             }
-            feat.Shape = polygon as IGeometry;
+            feat.Shape = polygon;
 
             // Save writes the feature before SaveEdit ends the edit session that BeginEdit opened.
             feat.Save();

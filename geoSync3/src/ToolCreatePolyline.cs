@@ -58,7 +58,7 @@ namespace geoSync3
                 polyline.AddPoint(point);
                 
             }
-            feat.Shape = polyline as IGeometry;
+            feat.Shape = polyline;
 
             feat.Save();
             featLayer.SaveEdit();

@@ -16,7 +16,7 @@ namespace geoSync3
 			// number, before any layer is searched.
 			spf.Buffer = Double.Parse(Settings.POISearchRadius);
 			spf.QType = NorteZa.Carto.QueryType.Map;
-			spf.Geometry = (NorteZa.Geometry.IGeometry)this.Map.PointToMapPoint(e.X, e.Y);
+			spf.Geometry = this.Map.PointToMapPoint(e.X, e.Y);
 
 			NorteZa.Carto.IFeatureClass fclass;
 			NorteZa.Carto.IFeatureCursor fcur ;
@@ -27,7 +27,7 @@ namespace geoSync3
 				if (this.Map.Map.GetLayer(i).Type == NorteZa.Carto.LayerType.FeatureLayer)
 				{					
 					fclass =  (NorteZa.Carto.IFeatureClass)this.Map.Map.GetLayer(i).Class;
-					fcur = fclass.Search((NorteZa.Carto.IQueryFilter)spf);
+					fcur = fclass.Search(spf);
 					// Flush runs before the first Next call on the new cursor.
 					fcur.Flush();
 					NorteZa.Carto.IFeature fe = fcur.Next();
@@ -35,7 +35,7 @@ namespace geoSync3
 					{
 						// Only points are listed; X and Y come from the shape's first vertex.
 						if (fe.Shape.Type == NorteZa.Geometry.GeometryType.Point)
-							fl.listViewPOIs.Items.Add(new ListViewItem(new String[]{fe.GetValue(fclass.Fields.FindField(Settings.POISearchField)).ToString(), ((NorteZa.Geometry.IPointCollection)(NorteZa.Geometry.IPolyline)fe.Shape).GetPoint(0).X.ToString(), ((NorteZa.Geometry.IPointCollection)(NorteZa.Geometry.IPolyline)fe.Shape).GetPoint(0).Y.ToString()}));
+							fl.listViewPOIs.Items.Add(new ListViewItem(new String[]{fe.GetValue(fclass.Fields.FindField(Settings.POISearchField)).ToString(), ((NorteZa.Geometry.IPolyline)fe.Shape).GetPoint(0).X.ToString(), ((NorteZa.Geometry.IPolyline)fe.Shape).GetPoint(0).Y.ToString()}));
 						fe = fcur.Next();
 					}
 				}

@@ -86,7 +86,7 @@ namespace geoSync3
                 case GeometryType.Point:
                     if (listPoint.Count>0)
                     {
-                        geo =(IPoint) listPoint[0];
+                        geo = listPoint[0];
                     }
                     break;
                 case GeometryType.Polygon:

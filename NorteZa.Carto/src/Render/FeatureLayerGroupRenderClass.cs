@@ -104,12 +104,12 @@ namespace NorteZa.Carto.Render
             set
             {
                 // A style already owned elsewhere is silently ignored rather than attached twice.
-                if (((NorteZa.Base.INorteZaPtr)value).Used) return;
+                if (value.Used) return;
                 int StyleplInPtr = SyteLin.NorteZa.WinAPI.VC.Imp.KWG_GROUPRENDER_GET_STYLE_BASE(m_InPtr);
                 // After this call the native render holds the style, so it is marked used to keep
                 // the wrapper from deleting it.
-                SyteLin.NorteZa.WinAPI.VC.Imp.KWG_STYLE_SET_POINTSTYLE(StyleplInPtr, ((NorteZa.Base.INorteZaPtr)value).InPtr);
-                ((NorteZa.Base.INorteZaPtr)value).Used = true;
+                SyteLin.NorteZa.WinAPI.VC.Imp.KWG_STYLE_SET_POINTSTYLE(StyleplInPtr, value.InPtr);
+                value.Used = true;
             }
         }
 
@@ -123,10 +123,10 @@ namespace NorteZa.Carto.Render
             }
             set
             {
-                if (((NorteZa.Base.INorteZaPtr)value).Used) return;
+                if (value.Used) return;
                 int StyleplInPtr = SyteLin.NorteZa.WinAPI.VC.Imp.KWG_GROUPRENDER_GET_STYLE_BASE(m_InPtr);
-                SyteLin.NorteZa.WinAPI.VC.Imp.KWG_STYLE_SET_LINESTYLE(StyleplInPtr, ((NorteZa.Base.INorteZaPtr)value).InPtr);
-                ((NorteZa.Base.INorteZaPtr)value).Used = true;
+                SyteLin.NorteZa.WinAPI.VC.Imp.KWG_STYLE_SET_LINESTYLE(StyleplInPtr, value.InPtr);
+                value.Used = true;
             }
         }
 
@@ -158,10 +158,10 @@ namespace NorteZa.Carto.Render
             if (Index < 0) return false;
             // Returns false for an already-owned style so one native style is never shared by two
             // owners.
-            if (((NorteZa.Base.INorteZaPtr)PointStyle).Used) return false;
+            if (PointStyle.Used) return false;
             int Inptr = SyteLin.NorteZa.WinAPI.VC.Imp.KWG_GROUPRENDER_GET_STYLE(m_InPtr, Index);
-            SyteLin.NorteZa.WinAPI.VC.Imp.KWG_STYLE_SET_POINTSTYLE(Inptr, ((NorteZa.Base.INorteZaPtr)PointStyle).InPtr);
-            ((NorteZa.Base.INorteZaPtr)PointStyle).Used = true;
+            SyteLin.NorteZa.WinAPI.VC.Imp.KWG_STYLE_SET_POINTSTYLE(Inptr, PointStyle.InPtr);
+            PointStyle.Used = true;
             return true;
         }
 
@@ -179,10 +179,10 @@ namespace NorteZa.Carto.Render
             int Index = SyteLin.NorteZa.WinAPI.VC.Imp.KWG_GROUPRENDER_GET_INDEX(m_InPtr, GroupValue);
             if (Index < 0) return false;
             // Same ownership rule as SetPointStyle: a used style is rejected with false.
-            if (((NorteZa.Base.INorteZaPtr)PolylineStyle).Used) return false;
+            if (PolylineStyle.Used) return false;
             int Inptr = SyteLin.NorteZa.WinAPI.VC.Imp.KWG_GROUPRENDER_GET_STYLE(m_InPtr, Index);
-            SyteLin.NorteZa.WinAPI.VC.Imp.KWG_STYLE_SET_LINESTYLE(Inptr, ((NorteZa.Base.INorteZaPtr)PolylineStyle).InPtr);
-            ((NorteZa.Base.INorteZaPtr)PolylineStyle).Used = true;
+            SyteLin.NorteZa.WinAPI.VC.Imp.KWG_STYLE_SET_LINESTYLE(Inptr, PolylineStyle.InPtr);
+            PolylineStyle.Used = true;
             return true;
         }
 

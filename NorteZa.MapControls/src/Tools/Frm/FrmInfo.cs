@@ -75,7 +75,7 @@ namespace NorteZa.MapControls.Tools.Frm
             // 
             // grid
             // 
-            this.grid.BackgroundColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(128)))), ((int)(((byte)(128)))));
+            this.grid.BackgroundColor = System.Drawing.Color.FromArgb(((byte)(128)), ((byte)(128)), ((byte)(128)));
             this.grid.Dock = System.Windows.Forms.DockStyle.Fill;
             this.grid.Location = new System.Drawing.Point(76, 0);
             this.grid.Name = "grid";
