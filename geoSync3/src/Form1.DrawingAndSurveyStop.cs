@@ -22,7 +22,6 @@ namespace geoSync3
             string str = gpsConnect.GPSTime;
             int num2 = 0;
             Exception exception;
-            bool flag = false;
             if (shp_style == "point")
             {
                 shpstyle_draw = true;
@@ -139,7 +138,6 @@ namespace geoSync3
                 {
                     projectcount = 2;
                 }
-                flag = false;
                 try
                 {
                     // pts holds the points from start_draw_count to the end, plus one extra slot

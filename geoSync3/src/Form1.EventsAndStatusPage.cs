@@ -316,9 +316,6 @@ namespace geoSync3
         {
             if (Form1.datwnd_type == 1)
             {
-                string ModelName = "";
-                ModelName = "연결 안됨";
-
                 datwnd.label.Text = "GPS ";
 
                 datwnd.label1.Text = "PDOP: ";
@@ -374,7 +371,6 @@ namespace geoSync3
                 }
                 else
                 {
-                    string StationName = "";
                     datwnd.label5.Text = "" + "실시간 보정: ";
 
                     datwnd.label6.Text = "" + "Interval: ";

@@ -468,7 +468,6 @@ namespace geoSync3
                     {
                         double x_num1 = 0;
                         double y_num1 = 0;
-                        double z_num1 = 0;
                         x_num1 = rev_x * 10000;
                         y_num1 = rev_y * 10000;
 

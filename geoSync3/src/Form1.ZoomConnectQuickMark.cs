@@ -877,11 +877,10 @@ namespace geoSync3
                     double GetAccuracy = System.Convert.ToDouble(est[0]);   //정확도 값이다.
                     if (gpsConnect.CoordSelect <= -1)
                     {
-                        double dtmpx, dtmpy, dtmpz;
+                        double dtmpx, dtmpy;
 
                         dtmpx = 0;
                         dtmpy = 0;
-                        dtmpz = 0;
 
                         // Coordinates are multiplied by 10000 before the Kalman filter when
                         // CoordSelect is -1 or below, and divided back afterwards. For example,

@@ -855,7 +855,6 @@ namespace geoSync3
             string SIDO, SIGNGU, UMD, RI;
             string SIGNGU_Before = "";
             string UMD_Before = "";
-            bool color = true;
             while (reader.Peek() > -1)
             {
                 line = reader.ReadLine();
@@ -900,7 +899,6 @@ namespace geoSync3
             string SIDO, SIGNGU, UMD, RI;
             string SIGNGU_Before = "";
             string UMD_Before = "";
-            bool color = true;
             while (reader.Peek() > -1)
             {
                 line = reader.ReadLine();
