@@ -96,27 +96,27 @@ namespace geoSync3
                         }
                     }
                 }
-                long tatal_count = 0;
+                long total_count = 0;
                 // Only the best 68.7 percent of fixes are averaged once there are more than three.
                 // For example, 10 fixes gives Math.Round(6.87) = 7 points; with three or fewer,
                 // every fix is used.
                 if (avg_point.Count > 3)
-                    tatal_count = (long)(Math.Round((avg_point.Count * 68.7 / 100)));
+                    total_count = (long)(Math.Round((avg_point.Count * 68.7 / 100)));
                 else
-                    tatal_count = avg_point.Count;
+                    total_count = avg_point.Count;
                 // Because the list is sorted ascending by accuracy value, these are the fixes with
                 // the smallest estimated accuracy figures.
-                for (i = 0; i < tatal_count; i++)
+                for (i = 0; i < total_count; i++)
                 {
                     x += avg_point[i].X;
                     y += avg_point[i].Y;
                     z += avg_point[i].Z;
                 }
-                // If draw_point_point was empty, tatal_count is 0 and the division gives NaN for
+                // If draw_point_point was empty, total_count is 0 and the division gives NaN for
                 // each coordinate, which then becomes the stored point.
-                x = x / tatal_count;
-                y = y / tatal_count;
-                z = z / tatal_count;
+                x = x / total_count;
+                y = y / total_count;
+                z = z / total_count;
                 IPoint point_pt = new NorteZa.Geometry.PointClass();
                 point_pt.X = x;
                 point_pt.Y = y;
