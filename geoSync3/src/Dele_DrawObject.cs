@@ -46,60 +46,53 @@ namespace geoSync3
             mut.WaitOne();
             try
             {
-
-            p_XY sent = (p_XY)pXY;
-            // The first call binds to layer 0 and starts editing it; later calls reuse that class
-            // and the same growing line.
-            if (pFeatureClass1 == null)
-            {
-                IFeatureLayer pFeatureLyr1 = (IFeatureLayer)_mapControl1.Map.GetLayer(0);
-                pFeatureClass1 = (IFeatureClass)pFeatureLyr1.Class;
-                line1 = new PolylineClass();
-                pFeatureClass1.BeginEdit();
-            }
-
-            Pen DrawPen = new Pen(Color.Blue, 2.0F);    //画笔
-            Brush DrawBrush = new SolidBrush(Color.Yellow);
-            Point sc_point;//转屏幕坐标
-            sc_point = new Point();
-
-            sc_point = _mapControl1.MapToScreen(sent.pd_gps_X, sent.pd_gps_Y);
-            IPoint geo_point = new PointClass();
-            geo_point.X = sent.pd_gps_X;
-            geo_point.Y = sent.pd_gps_Y;
-            point.Add(sc_point);//屏幕坐标组合
-            listPoint.Add(geo_point);//地图坐标组合
-
-            //设置中心点
-            if (point.Count == 1)
-            {
-                // Only the first position re-centres the map, so the screen points stored after it
-                // use the new view.
-                _mapControl1.Map.CenterAt = geo_point;
-            }
-            if (point.Count > 1)
-            {
-                //画线
-                Point[] tmpPoint = new Point[point.Count];
-                for (int i = 0; i < point.Count; i++)
+                p_XY sent = (p_XY)pXY;
+                // The first call binds to layer 0 and starts editing it; later calls reuse that class
+                // and the same growing line.
+                if (pFeatureClass1 == null)
                 {
-                    tmpPoint[i].X = point[i].X;
-                    tmpPoint[i].Y = point[i].Y;
+                    IFeatureLayer pFeatureLyr1 = (IFeatureLayer)_mapControl1.Map.GetLayer(0);
+                    pFeatureClass1 = (IFeatureClass)pFeatureLyr1.Class;
+                    line1 = new PolylineClass();
+                    pFeatureClass1.BeginEdit();
                 }
-                // The line is drawn only when called off the UI thread; a call made on the UI
-                // thread draws nothing.
-                if (_mapControl1.InvokeRequired)
+
+                Pen DrawPen = new Pen(Color.Blue, 2.0F);    //画笔
+                Brush DrawBrush = new SolidBrush(Color.Yellow);
+                Point sc_point;//转屏幕坐标
+                sc_point = new Point();
+
+                sc_point = _mapControl1.MapToScreen(sent.pd_gps_X, sent.pd_gps_Y);
+                IPoint geo_point = new PointClass();
+                geo_point.X = sent.pd_gps_X;
+                geo_point.Y = sent.pd_gps_Y;
+                point.Add(sc_point);//屏幕坐标组合
+                listPoint.Add(geo_point);//地图坐标组合
+
+                //设置中心点
+                if (point.Count == 1)
                 {
-                    _mapControl1.Invoke(new DrawLineDelegate(_mapControl1.DrawLine), DrawPen, listPoint.ToArray());
+                    // Only the first position re-centres the map, so the screen points stored after it
+                    // use the new view.
+                    _mapControl1.Map.CenterAt = geo_point;
                 }
-            }
-            // One feature is created for the first position; later positions update its line and
-            // save it again.
-            if (pFeature1 == null)
-                pFeature1 = pFeatureClass1.CreateFeature();
-            line1.AddPoint(geo_point);
-            pFeature1.Shape = line1;
-            pFeature1.Save();
+                if (point.Count > 1)
+                {
+                    //画线
+                    // The line is drawn only when called off the UI thread; a call made on the UI
+                    // thread draws nothing.
+                    if (_mapControl1.InvokeRequired)
+                    {
+                        _mapControl1.Invoke(new DrawLineDelegate(_mapControl1.DrawLine), DrawPen, listPoint.ToArray());
+                    }
+                }
+                // One feature is created for the first position; later positions update its line and
+                // save it again.
+                if (pFeature1 == null)
+                    pFeature1 = pFeatureClass1.CreateFeature();
+                line1.AddPoint(geo_point);
+                pFeature1.Shape = line1;
+                pFeature1.Save();
             }
             finally
             {
