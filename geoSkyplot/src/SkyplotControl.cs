@@ -576,6 +576,7 @@ namespace geoSkyplot
                                                     this.minimumElevationMask,
                                                     this.velocityBearing,
                                                     this.magneticDeclination});
+                skyPanel.Invoke(new UpdateCallback(this.skyPanel.Refresh));
             }
             else
             {
@@ -583,15 +584,8 @@ namespace geoSkyplot
                                       this.minimumElevationMask,
                                       this.velocityBearing,
                                       this.magneticDeclination);
-            }
-            // Refresh repaints straight away, so the new buffer shows without waiting for the
-            // message loop.
-            if (skyPanel.InvokeRequired)
-            {
-                skyPanel.Invoke(new UpdateCallback(this.skyPanel.Refresh));
-            }
-            else
-            {
+                // Refresh repaints straight away, so the new buffer shows without waiting for the
+                // message loop.
                 this.skyPanel.Refresh();
             }
         }
