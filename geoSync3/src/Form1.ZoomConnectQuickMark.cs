@@ -58,7 +58,6 @@ namespace geoSync3
             {
                 dele_Zoom_In_Quick dd = new dele_Zoom_In_Quick(Zoom_In_Quick_dele);
                 Invoke(dd);
-                Invoke(new MethodInvoker(View_Scale2));
 
             }
             else
