@@ -105,6 +105,16 @@ namespace geoSync3.Tests
                 Assert.Equal(z.MaxY, map.Envelope.MaxY, 9);
                 Run(new CommandAfterView(), mc);
                 Assert.Equal(full.MaxX, map.Envelope.MaxX, 9);
+                // a refresh after a step back keeps the later views; a new extent then follows the one stepped to
+                Run(new CommandBeforeView(), mc);
+                mc.MapRefresh();
+                Run(new CommandAfterView(), mc);
+                Assert.Equal(full.MaxX, map.Envelope.MaxX, 9);
+                Run(new CommandBeforeView(), mc);
+                Run(new CommandFullMap(), mc);
+                Run(new CommandBeforeView(), mc);
+                Assert.Equal(z.MaxX, map.Envelope.MaxX, 9);
+                Run(new CommandAfterView(), mc);
 
                 string caption = null;
                 int boxes = 0;

@@ -213,8 +213,7 @@ namespace NorteZa.MapControls
 						//在视图窗口中回到某个窗口，从此窗口开始走
 						if ( this.GoToIndex != this.lsitEnvelope.Count - 1)
 						{
-							this.lsitEnvelope = new List<IEnvelope>();
-							this.lsitEnvelope.Add(this.Map.Envelope);
+							this.lsitEnvelope.RemoveRange(this.GoToIndex + 1, this.lsitEnvelope.Count - this.GoToIndex - 1);
 						}
 						this.lsitEnvelope.Add(this.Map.Envelope);
 						this.GoToIndex = this.lsitEnvelope.Count - 1;
@@ -310,12 +309,13 @@ namespace NorteZa.MapControls
 		{
 			// At the first entry the index stays at 0 and that extent is drawn again. Drawing goes
 			// straight to the native library, not through MapRefresh, so the history and GoToIndex
-			// are left as they are.
+			// are left as they are, and the extent is not marked as a new one.
 			if (this.GoToIndex > 0)
 			{
 				this.GoToIndex--;		
 			}
 			this.Map.Envelope = this.lsitEnvelope[this.GoToIndex];
+			this.Map.EnvelopeUpdate = false;
 
 			if (KWG_DRAWWORK_DRAWMAP(this.m_drawwork.DrawInptr, Map.InPtr))	
 			{
@@ -340,6 +340,7 @@ namespace NorteZa.MapControls
 			{
 				this.GoToIndex++;		
 				this.Map.Envelope = this.lsitEnvelope[this.GoToIndex];
+				this.Map.EnvelopeUpdate = false;
 
                 if (KWG_DRAWWORK_DRAWMAP(this.m_drawwork.DrawInptr, Map.InPtr))
                 {
