@@ -262,7 +262,7 @@ namespace geoSync3.Tests
         [Fact]
         public void DrawToolSavesAPointOnAPointLayerAtTheClick()
         {
-            Form form = new Form();
+            Form form = new HostForm();
             Map map = new Map("draw");
             Squares(map);
             MemoryFeatureClassField id = new MemoryFeatureClassField();
@@ -284,6 +284,16 @@ namespace geoSync3.Tests
                 IPoint p = (IPoint)poles.GetFeature(0).Shape, at = mc.PointToMapPoint(120, 80);
                 Assert.Equal(at.X, p.X, 9);
                 Assert.Equal(at.Y, p.Y, 9);
+
+                // saved again with no point clicked, by the tool and by the edit environment: no shape, no crash
+                WithDialogs(f => f.DialogResult = DialogResult.Yes, () => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(save, new object[] { EventArgs.Empty }));
+                mc.editEnvironment.Layer = layer;
+                mc.editEnvironment.Show();
+                DrawControl draw = (DrawControl)mc.editEnvironment.GetType().GetField("draw", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mc.editEnvironment);
+                save = (PictureBox)typeof(DrawControl).GetField("picTopLeft", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(draw);
+                WithDialogs(f => f.DialogResult = DialogResult.Yes, () => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(save, new object[] { EventArgs.Empty }));
+                Assert.Equal(3, poles.FeatureCount);
+                Assert.Null(poles.GetFeature(2).Shape);
             }
             finally
             {

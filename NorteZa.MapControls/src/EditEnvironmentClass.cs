@@ -585,8 +585,9 @@ namespace NorteZa.MapControls
                 case GeometryType.Point:
                     {
                         IPoint NewPoit = new PointClass();
-                        // A point feature keeps only the first vertex, so pts must hold at least
-                        // one entry. Any extra vertices are dropped.
+                        // A point feature keeps only the first vertex; any extra vertices are
+                        // dropped. With none placed, the shape is left null.
+                        if (pts.Count == 0) break;
                         NewPoit.X = pts[0].X;
                         NewPoit.Y = pts[0].Y;
                         Geometry = NewPoit;

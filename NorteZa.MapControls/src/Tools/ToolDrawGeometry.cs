@@ -229,8 +229,8 @@ namespace NorteZa.MapControls.Tools
                         break;
                     case GeometryType.Point:
                         IPoint p = new  PointClass();
-                        // Only the first point is used. An empty list throws
-                        // ArgumentOutOfRangeException.
+                        // Only the first point is used. An empty list leaves geometry null.
+                        if (pts.Count == 0) break;
                         p.X = pts[0].X;
                         p.Y = pts[0].Y;
                         geometry = p;
