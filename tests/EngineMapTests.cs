@@ -158,6 +158,8 @@ namespace geoSync3.Tests
                 layer.Render = render;
                 mc.Map = map;
                 map.Envelope = Env(0, 0, 100, 50);              // 0.5 map units per pixel
+                mc.Size = new Size(200, 0);                     // a window with no room for the map, then room again
+                mc.Size = new Size(200, 100);
                 mc.MapRefresh();
 
                 string png = Path.Combine(Path.GetTempPath(), "enginemap_" + Guid.NewGuid().ToString("N") + ".png");

@@ -648,7 +648,8 @@ namespace NorteZa.MapControls
 
         private void picMap_Resize(object sender, System.EventArgs e)
         {
-            if (EditEnvironmentClass.IsDesignMode() == false)
+            // A control with no area keeps its bitmap, as no bitmap can be made for it.
+            if (EditEnvironmentClass.IsDesignMode() == false && this.Width > 0 && this.Height > 0)
             {
                 if (this.picMap.Image != null)
                 {
