@@ -98,6 +98,11 @@ namespace geoSync3.Tests
             Assert.Null(fc.Search(sf).Next());
             q.WhereClause = new StringBuilder("nosuchfield = 1");
             Assert.Null(fc.Search(q).Next());
+
+            // the layer's wrapper of its map doesn't own it: destroying that wrapper leaves the map
+            map.GetLayer(0).Map.Destory();
+            Assert.Equal(1, map.LayerCount);
+            Assert.Equal("test", map.MapName);
         }
 
         [Fact]

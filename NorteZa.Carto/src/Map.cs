@@ -47,12 +47,13 @@ namespace NorteZa.Carto
             }
         }
         /// <summary>
-        /// Deletes the native map straight away. It zeroes the pointer afterwards so the
-        /// finalizer's nonzero check skips a second delete.
+        /// Deletes the native map straight away when this wrapper owns it, as the finalizer
+        /// does. It zeroes the pointer afterwards so the finalizer's nonzero check skips a
+        /// second delete.
         /// </summary>
         public void Destory()
         {
-            if (m_InPtr != 0)
+            if (!m_Used && m_InPtr != 0)
             {
                 VC.KWG_MAP_DELETE(m_InPtr);
                 m_InPtr = 0;
