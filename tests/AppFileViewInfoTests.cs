@@ -164,7 +164,8 @@ namespace geoSync3.Tests
             string a;
             F form = NewProject(null, out a);
             string dxf = Dir + a + "_bg.dxf";
-            Dxf(dxf, "LINE", "8", "POLES", "10", "200000.0", "20", "450000.0", "11", "200300.0", "21", "450100.0");
+            Dxf(dxf, "LINE", "8", "POLES", "10", "200000.0", "20", "450000.0", "11", "200300.0", "21", "450100.0", "0", "SOLID", "8", "LOT",
+                "10", "200200.0", "20", "450000.0", "11", "200300.0", "21", "450000.0", "12", "200200.0", "22", "450050.0", "13", "200300.0", "23", "450050.0");
             AnswerFile(dxf);
             H.Call(form, "BackMapOpen_Click");
             NorteZa.Carto.Map map = Map(form).Map;
@@ -193,6 +194,17 @@ namespace geoSync3.Tests
             Assert.Equal(saved, File.ReadAllText(Dir + a + "_bg.set"));
 
             H.Get<LayerControlForCombox>(form, "layerControlForCombox1").SetLayer(0);
+            // 속성 정보 on the drawing (the table view): the line tapped after the lot shows its length alone
+            H.Call(form, "Select_Feature_Information_M_Click");
+            foreach (double[] at in new[] { new[] { 200280.0, 450010 }, new[] { 200030.0, 450010 } })
+            {
+                System.Drawing.Point tap = Map(form).MapToScreen(at[0], at[1]);
+                Mouse(Map(form), "OnMouseDown", tap.X, tap.Y);
+                Mouse(Map(form), "OnMouseUp", tap.X, tap.Y);
+                H.Get<Button>(Map(form).CurTool, "_bt3").PerformClick();
+            }
+            Assert.StartsWith("길이", H.Get<Label>(Map(form).CurTool, "_lab4").Text);
+            Assert.Equal("", H.Get<Label>(Map(form).CurTool, "_lab5").Text);
             H.Call(form, "Layer_Remove_Click");
             Assert.Equal(0, map.LayerCount);
             Assert.DoesNotContain("_bg.dxf", File.ReadAllText(Dir + a + ".gsp"));

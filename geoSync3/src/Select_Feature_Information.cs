@@ -280,6 +280,8 @@ namespace geoSync3
 							IPoint[] pts2 = getPts(pline.GetGeometry(0));
 							distance2 = 0;
 							distance = 0;
+							// A line has one readout, so the other label is cleared of the last feature's.
+							_lab5.Text = "";
 							if(gpsConnect2.CoordSelect <= -1)
 							{
 								// A line is not closed, so unlike the polygon perimeter no
@@ -395,6 +397,9 @@ namespace geoSync3
                             LV.Items.Add(lvi);
 						}
 						
+						// The readouts of the last feature are cleared; a point leaves them empty.
+						_lab4.Text = "";
+						_lab5.Text = "";
 						IGeometry sgeometry = f.Shape;
 						switch (sgeometry.Type)
 						{
