@@ -277,21 +277,24 @@ namespace geoSync3.Tests
                 tool.OnCreate(mc);
                 mc.CurTool = tool;
                 tool.OnMouseDown(mc, new MouseEventArgs(MouseButtons.Left, 1, 120, 80, 0));
-                PictureBox save = (PictureBox)typeof(DrawControl).GetField("picTopLeft", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .GetValue(All(mc).OfType<DrawControl>().Single());
-                WithDialogs(f => f.DialogResult = DialogResult.Yes, () => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(save, new object[] { EventArgs.Empty }));
+                // the save button (the top left one) of a cross-hair box, answered Yes
+                Action<DrawControl> pressSave = box =>
+                {
+                    PictureBox save = (PictureBox)typeof(DrawControl).GetField("picTopLeft", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                    WithDialogs(f => f.DialogResult = DialogResult.Yes, () => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(save, new object[] { EventArgs.Empty }));
+                };
+                DrawControl toolBox = All(mc).OfType<DrawControl>().Single();
+                pressSave(toolBox);
                 Assert.Equal(1, poles.FeatureCount);
                 IPoint p = (IPoint)poles.GetFeature(0).Shape, at = mc.PointToMapPoint(120, 80);
                 Assert.Equal(at.X, p.X, 9);
                 Assert.Equal(at.Y, p.Y, 9);
 
                 // saved again with no point clicked, by the tool and by the edit environment: no shape, no crash
-                WithDialogs(f => f.DialogResult = DialogResult.Yes, () => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(save, new object[] { EventArgs.Empty }));
+                pressSave(toolBox);
                 mc.editEnvironment.Layer = layer;
                 mc.editEnvironment.Show();
-                DrawControl draw = (DrawControl)mc.editEnvironment.GetType().GetField("draw", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mc.editEnvironment);
-                save = (PictureBox)typeof(DrawControl).GetField("picTopLeft", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(draw);
-                WithDialogs(f => f.DialogResult = DialogResult.Yes, () => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(save, new object[] { EventArgs.Empty }));
+                pressSave((DrawControl)mc.editEnvironment.GetType().GetField("draw", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mc.editEnvironment));
                 Assert.Equal(3, poles.FeatureCount);
                 Assert.Null(poles.GetFeature(2).Shape);
             }
